@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty class; it has no members.
+/// </summary>
+public class MainUI
+{
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using Protocol;
+
+public class RewardVideoPopupComponentUI : BaseUI {
+
+    public UISprite IconSpr;
+
+    public UILabel RewardLabel;
+
+    public override void Show()
+    {
+        
+    }
+
+    /// <summary>
+    /// count is shown with a leading plus. An unknown assetType leaves the sprite unchanged.
+    /// </summary>
+    public void Init(int assetType,long count)
+    {
+        RewardLabel.text = "+" + count;
+        switch (assetType)
+        {
+            case CurrencyAssetType.Chest:
+                IconSpr.spriteName = "宝箱30";
+                break;
+            case CurrencyAssetType.Coin:
+                IconSpr.spriteName = "gold";
+                break;
+            case CurrencyAssetType.Cash:
+                IconSpr.spriteName = "cash";
+                break;
+            case GoldLogType.EX:
+                IconSpr.spriteName = "IconExp";
+                break;
+            default:
+                break;
+        }
+    }
+
+}
