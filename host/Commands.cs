@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>
+    /// The typed commands of the start, one a line: wait S, press Type.Method [args],
+    /// click path/to/object, input Type.field text, screen, quit.
+    /// </summary>
+    public class Commands
+    {
+        static readonly Assembly game = Assembly.Load("Assembly-CSharp");
+        readonly TextWriter output;
+
+        public Commands(TextWriter output) { this.output = output; }
+
+        /// <summary>Runs one command; false once it was quit.</summary>
+        public bool Execute(string line)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) return true;
+            string rest = words.Length > 1 ? words[1] : "";
+            switch (words[0])
+            {
+                case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
+                case "press": Press(rest); break;
+                case "click": Click(rest); break;
+                case "input": Input(rest); break;
+                case "screen": Screen(); break;
+                case "quit": return false;
+                default: output.WriteLine("unknown command: " + words[0]); break;
+            }
+            return true;
+        }
+
+        public void Run(TextReader input)
+        {
+            string line;
+            while ((line = input.ReadLine()) != null)
+                if (!Execute(line)) return;
+        }
+
+        static Component Live(string typeName)
+        {
+            Type type = game.GetType(typeName) ?? typeof(Engine).Assembly.GetType(typeName);
+            if (type == null) return null;
+            return UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().FirstOrDefault();
+        }
+
+        void Press(string rest)
+        {
+            string[] words = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            int dot = words[0].LastIndexOf('.');
+            Component target = Live(words[0].Substring(0, dot));
+            string name = words[0].Substring(dot + 1);
+            string[] args = words.Skip(1).ToArray();
+            MethodInfo method = target?.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+            if (method == null)
+            {
+                output.WriteLine("no live " + words[0] + " with " + args.Length + " arguments");
+                return;
+            }
+            object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+            try { method.Invoke(target, values); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        }
+
+        static object Convert(string text, Type type)
+        {
+            if (type.IsEnum) return Enum.Parse(type, text);
+            return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+
+        static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+        static IEnumerable<Transform> All(Transform t)
+        {
+            yield return t;
+            foreach (Transform child in t)
+                foreach (Transform d in All(child)) yield return d;
+        }
+
+        void Click(string path)
+        {
+            GameObject go = Engine.Roots().SelectMany(r => All(r.transform))
+                .Where(t => t.gameObject.activeInHierarchy)
+                .Select(t => t.gameObject)
+                .FirstOrDefault(g => PathOf(g.transform) == path || PathOf(g.transform).EndsWith("/" + path));
+            if (go == null)
+            {
+                output.WriteLine("no active object " + path);
+                return;
+            }
+            go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        }
+
+        void Input(string rest)
+        {
+            string[] words = rest.Split(new[] { ' ' }, 2);
+            int dot = words[0].LastIndexOf('.');
+            Component target = Live(words[0].Substring(0, dot));
+            FieldInfo field = target?.GetType().GetField(words[0].Substring(dot + 1), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+            object box = field?.GetValue(target);
+            PropertyInfo value = box?.GetType().GetProperty("value") ?? box?.GetType().GetProperty("text");
+            if (value == null)
+            {
+                output.WriteLine("no live input " + words[0]);
+                return;
+            }
+            value.SetValue(box, words.Length > 1 ? words[1] : "");
+        }
+
+        static bool IsGame(Component c) { return c != null && c.GetType().Assembly == game; }
+
+        void Screen()
+        {
+            foreach (GameObject root in Engine.Roots())
+                Print(root.transform);
+        }
+
+        void Print(Transform t)
+        {
+            if (!t.gameObject.activeInHierarchy) return;
+            Component[] mine = t.gameObject.GetComponents<Component>().Where(IsGame).ToArray();
+            if (mine.Length > 0)
+            {
+                output.WriteLine(PathOf(t) + " [" + string.Join(", ", mine.Select(c => c.GetType().Name)) + "]");
+                foreach (string text in Labels(t, true)) output.WriteLine("  \"" + text + "\"");
+            }
+            foreach (Transform child in t) Print(child);
+        }
+
+        /// <summary>The texts of the active labels under t, down to the next object with a game component.</summary>
+        static IEnumerable<string> Labels(Transform t, bool top)
+        {
+            if (!t.gameObject.activeInHierarchy || (!top && t.gameObject.GetComponents<Component>().Any(IsGame))) yield break;
+            foreach (Component c in t.gameObject.GetComponents<Component>())
+            {
+                PropertyInfo text = c.GetType().Name == "UILabel" ? c.GetType().GetProperty("text") : null;
+                if (text != null && (!(c is Behaviour b) || b.enabled)) yield return text.GetValue(c) as string;
+            }
+            foreach (Transform child in t)
+                foreach (string s in Labels(child, false)) yield return s;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>
+    /// The scenes of the game: each scene's root components, and the serialized settings that
+    /// the scene would hold on them.
+    /// </summary>
+    public static class SceneTable
+    {
+        public static void Install()
+        {
+            Engine.Scenes["GameStart"] = new Type[] { };
+            Engine.Configure = Configure;
+        }
+
+        static void Configure(Component root)
+        {
+        }
+
+        /// <summary>Starts an empty world whose saved data lives under dataPath, and loads GameStart.</summary>
+        public static void Start(string dataPath)
+        {
+            Engine.Reset(dataPath);
+            Install();
+            Engine.LoadNow("GameStart");
+        }
+    }
+}

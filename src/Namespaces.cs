@@ -1,0 +1,3 @@
+// Namespaces that some scripts import and that hold nothing.
+namespace Network { }
+namespace unity_testing { }

@@ -1,0 +1,297 @@
+// Stand-in for Unity's assets: Resources.Load, the asset types, placeholder prefabs and
+// Instantiate. Art is missing, so a texture, material, sprite or clip is a blank placeholder
+// named after its path; a TextAsset is read from the game's Resources folder; a prefab is a
+// placeholder carrying the MonoBehaviour named after the path's last part, or the classes
+// that Resources/<path>.prefab names one a line, with its serialized fields filled.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public string text { get; internal set; }
+        public byte[] bytes { get; internal set; }
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D() { }
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+
+        public Texture mainTexture
+        {
+            get { return GetTexture("_MainTex"); }
+            set { SetTexture("_MainTex", value); }
+        }
+
+        public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
+
+        public Texture GetTexture(string propertyName) { return textures.TryGetValue(propertyName, out Texture t) ? t : null; }
+    }
+
+    public class Sprite : Object
+    {
+    }
+
+    public class AudioClip : Object
+    {
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        internal static void Clear() { loaded.Clear(); }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static Object Load(string path, Type type)
+        {
+            if (typeof(Component).IsAssignableFrom(type))
+                return (Load(path, typeof(GameObject)) as GameObject)?.GetComponent(type);
+            if (type == typeof(Object)) type = Guess(path);
+            string key = type.Name + ":" + path;
+            if (loaded.TryGetValue(key, out Object cached)) return cached;
+            Object asset;
+            if (type == typeof(TextAsset)) asset = ReadText(path);
+            else if (type == typeof(GameObject)) asset = Prefabs.Asset(path);
+            else asset = (Object)Activator.CreateInstance(type == typeof(Texture) ? typeof(Texture2D) : type, true);
+            if (asset == null) return null;
+            asset.name = Path.GetFileName(path);
+            loaded[key] = asset;
+            return asset;
+        }
+
+        /// <summary>An untyped load: a text file, else a prefab with a known component, else art.</summary>
+        static Type Guess(string path)
+        {
+            if (TextFile(path) != null) return typeof(TextAsset);
+            if (Prefabs.ComponentTypes(path).Length > 0) return typeof(GameObject);
+            return typeof(Texture2D);
+        }
+
+        static string TextFile(string path)
+        {
+            string full = Path.Combine(Engine.ResourcesPath, path);
+            string dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir)) return null;
+            return Directory.GetFiles(dir, Path.GetFileName(full) + ".*").FirstOrDefault(f => !f.EndsWith(".prefab"));
+        }
+
+        static TextAsset ReadText(string path)
+        {
+            string file = TextFile(path);
+            if (file == null) return null;
+            byte[] bytes = File.ReadAllBytes(file);
+            return new TextAsset { bytes = bytes, text = System.Text.Encoding.UTF8.GetString(bytes) };
+        }
+    }
+
+    internal static class Prefabs
+    {
+        static Dictionary<string, Type> componentTypes;
+
+        static Type FindType(string name)
+        {
+            if (componentTypes == null)
+            {
+                componentTypes = new Dictionary<string, Type>();
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    Type[] types;
+                    try { types = a.GetTypes(); }
+                    catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                    foreach (Type t in types)
+                        if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !componentTypes.ContainsKey(t.Name))
+                            componentTypes[t.Name] = t;
+                }
+            }
+            componentTypes.TryGetValue(name, out Type found);
+            return found;
+        }
+
+        internal static Type[] ComponentTypes(string path)
+        {
+            string list = Path.Combine(Engine.ResourcesPath, path + ".prefab");
+            IEnumerable<string> names = File.Exists(list)
+                ? File.ReadAllLines(list).Select(l => l.Trim()).Where(l => l.Length > 0)
+                : new[] { Path.GetFileName(path) };
+            return names.Select(FindType).Where(t => t != null).ToArray();
+        }
+
+        internal static GameObject Asset(string path)
+        {
+            GameObject go = Build(Path.GetFileName(path), ComponentTypes(path));
+            go.prefabPath = path;
+            return go;
+        }
+
+        /// <summary>Builds a placeholder outside the world: its components with their serialized fields filled.</summary>
+        internal static GameObject Build(string name, Type[] types)
+        {
+            GameObject go = new GameObject(name, false);
+            List<Component> chain = new List<Component>();
+            foreach (Type t in types) chain.Add(go.Attach(t));
+            foreach (Component c in chain.ToArray()) Fill(c, c, chain, 0);
+            return go;
+        }
+
+        static bool Serialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute))) return false;
+            return f.IsPublic || f.IsDefined(typeof(SerializeField));
+        }
+
+        static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (Serialized(f)) yield return f;
+        }
+
+        static void Fill(object target, Component host, List<Component> chain, int depth)
+        {
+            foreach (FieldInfo f in SerializedFields(target.GetType()))
+            {
+                if (f.GetValue(target) != null && !(f.GetValue(target) is Object o && !o)) continue;
+                object value = Blank(f.FieldType, f.Name, host, chain, depth);
+                if (value != null) f.SetValue(target, value);
+            }
+        }
+
+        static object Blank(Type type, string name, Component host, List<Component> chain, int depth)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (type == typeof(GameObject)) return Child(name, host).gameObject;
+            if (type == typeof(Transform)) return Child(name, host);
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
+                Component above = chain.FirstOrDefault(type.IsInstanceOfType);
+                if (above != null) return above;
+                Component c = Child(name, host).gameObject.Attach(type);
+                chain.Add(c);
+                Fill(c, c, chain, depth + 1);
+                chain.Remove(c);
+                return c;
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract || type == typeof(Object)) return null;
+                Object asset = (Object)Activator.CreateInstance(type, true);
+                asset.name = name;
+                return asset;
+            }
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && depth < 7 && type.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(type))
+            {
+                object plain = Activator.CreateInstance(type);
+                Fill(plain, host, chain, depth + 1);
+                return plain;
+            }
+            return null;
+        }
+
+        static Transform Child(string name, Component host)
+        {
+            GameObject child = new GameObject(name, false);
+            child.transform.SetParent(host.transform, false);
+            return child.transform;
+        }
+
+        internal static Object Instantiate(Object original, Transform parent)
+        {
+            if (original is Component component)
+            {
+                GameObject copy = (GameObject)Instantiate(component.gameObject, parent);
+                return copy.components[component.gameObject.components.IndexOf(component)];
+            }
+            if (!(original is GameObject source))
+            {
+                Object asset = (Object)Activator.CreateInstance(original.GetType(), true);
+                asset.name = original.name + "(Clone)";
+                return asset;
+            }
+            GameObject made;
+            if (source.prefabPath != null)
+                made = Build(source.name, ComponentTypes(source.prefabPath));
+            else
+            {
+                Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+                made = Copy(source, map);
+                foreach (KeyValuePair<Object, Object> pair in map)
+                    if (pair.Key is Component c && !(c is Transform))
+                        foreach (FieldInfo f in SerializedFields(c.GetType()))
+                            f.SetValue(pair.Value, Remap(f.GetValue(c), map));
+            }
+            made.name = source.name + "(Clone)";
+            if (parent != null) made.transform.SetParent(parent, false);
+            if (!made.live) Engine.Register(made);
+            if (made.activeInHierarchy) Engine.Activate(made);
+            return made;
+        }
+
+        static GameObject Copy(GameObject source, Dictionary<Object, Object> map)
+        {
+            GameObject go = new GameObject(source.name, false) { tag = source.tag, layer = source.layer };
+            if (!source.activeSelf) go.SetActive(false);
+            map[source] = go;
+            map[source.transform] = go.transform;
+            go.transform.localPosition = source.transform.localPosition;
+            go.transform.localRotation = source.transform.localRotation;
+            go.transform.localScale = source.transform.localScale;
+            foreach (Component c in source.components)
+            {
+                if (c is Transform || c.destroyed) continue;
+                Component made = go.Attach(c.GetType());
+                if (c is Behaviour b) ((Behaviour)made).enabled = b.enabled;
+                map[c] = made;
+            }
+            foreach (Transform child in source.transform.children)
+                Copy(child.gameObject, map).transform.SetParent(go.transform, false);
+            return go;
+        }
+
+        static object Remap(object value, Dictionary<Object, Object> map)
+        {
+            if (value is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : value;
+            if (value is Array array)
+            {
+                Array copy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
+                for (int i = 0; i < array.Length; i++) copy.SetValue(Remap(array.GetValue(i), map), i);
+                return copy;
+            }
+            if (value is IList list && value.GetType().IsGenericType)
+            {
+                IList copy = (IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in list) copy.Add(Remap(item, map));
+                return copy;
+            }
+            return value;
+        }
+    }
+}
