@@ -32,6 +32,9 @@ namespace UnityEngine
         static AsyncOperation pendingOperation;
         static float fixedTime;
 
+        /// <summary>Runs at each Reset, for stand-ins that keep state for a run.</summary>
+        internal static event Action Resetting;
+
         internal class Invocation
         {
             public string method;
@@ -56,6 +59,7 @@ namespace UnityEngine
             PlayerPrefs.Load();
             Resources.Clear();
             SceneManager.active = new Scene();
+            if (Resetting != null) Resetting();
         }
 
         /// <summary>Runs an action on the main thread at the start of the next frame; safe from any thread.</summary>

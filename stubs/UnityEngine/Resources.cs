@@ -52,6 +52,7 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
+        public Texture2D texture { get; internal set; }
     }
 
     public class AudioClip : Object
