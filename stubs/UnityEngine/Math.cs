@@ -1,5 +1,5 @@
-// Stand-in for Unity's value types and math: Vector2, Vector3, Quaternion, Color, Rect,
-// Mathf and Random (seeded by Engine.Reset, so runs repeat).
+// Stand-in for Unity's value types and math: Vector2, Vector3, Vector4, Quaternion, Color, Rect,
+// AnimationCurve, Mathf and Random (seeded by Engine.Reset, so runs repeat).
 using System;
 
 namespace UnityEngine
@@ -90,6 +90,18 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Vector3 v && x == v.x && y == v.y && z == v.z; }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
         public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
+    }
+
+    public struct Vector4
+    {
+        public float x, y, z, w;
+
+        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+    }
+
+    /// <summary>A curve set in the inspector; curves are scene data, so it holds no keys here.</summary>
+    public class AnimationCurve
+    {
     }
 
     public struct Quaternion
