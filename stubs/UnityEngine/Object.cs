@@ -150,6 +150,15 @@ namespace UnityEngine
             return m == null ? null : StartCoroutine(m.Invoke(this, null) as IEnumerator);
         }
 
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            System.Reflection.MethodInfo m = Engine.FindMessage(GetType(), methodName);
+            if (m == null) return null;
+            System.Reflection.ParameterInfo[] ps = m.GetParameters();
+            object[] args = ps.Length == 0 ? null : new[] { value is IConvertible ? Convert.ChangeType(value, ps[0].ParameterType) : value };
+            return StartCoroutine(m.Invoke(this, args) as IEnumerator);
+        }
+
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null) routine.Stop();
