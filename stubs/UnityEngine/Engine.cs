@@ -71,7 +71,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance();
-            while (posted.TryDequeue(out Action action)) Guard(action);
+            for (int n = posted.Count; n > 0 && posted.TryDequeue(out Action action); n--) Guard(action);
             if (pendingScene != null)
             {
                 string scene = pendingScene;
