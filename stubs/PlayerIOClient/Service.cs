@@ -1,7 +1,7 @@
 // Stand-in for the PlayerIO service itself, in process: accounts, BigDB tables, achievements and
 // rooms. Its state belongs to the engine's world: a world reset starts an empty service.
-// Requests are answered on the main
-// thread at the start of a later frame (Engine.Post), never inside the call that made them.
+// Requests are answered on the main thread at the start of a later frame (Engine.Post), never
+// inside the call that made them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
