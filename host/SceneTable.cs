@@ -12,12 +12,22 @@ namespace Host
     {
         public static void Install()
         {
-            Engine.Scenes["GameStart"] = new Type[] { };
+            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager) };
             Engine.Configure = Configure;
         }
 
         static void Configure(Component root)
         {
+            UIManager ui = root as UIManager;
+            if (ui != null)
+            {
+                // The anchors place themselves at the screen's corners.
+                ui.LeftTop.gameObject.AddComponent<LeftTopNode>();
+                ui.LeftBottom.gameObject.AddComponent<LeftBottomNode>();
+                ui.RightTop.gameObject.AddComponent<RightTopNode>();
+                ui.RightBottom.gameObject.AddComponent<RightBottomNode>();
+                ui.Center3D.gameObject.AddComponent<Center3DNode>();
+            }
         }
 
         /// <summary>Starts an empty world whose saved data lives under dataPath, and loads GameStart.</summary>

@@ -760,7 +760,7 @@ public class BattleEndUI : PopUpMenuBaseUI
     void SetRewardActivityStartTime()
     {
         // Only online logins record the activity timers.
-        if (DataManager.Instance.LoginState != LoginStateEnum.Online)
+        if (DataManager.Instance.LoginState != LoginType.IN)
         {
             return;
         }

@@ -261,7 +261,7 @@ public class ContestButtonComponentUI : BaseUI
 	{
 		// roomUIInfos is set only for these three game types; any other type keeps the list from
 		// an earlier call, or null on first use.
-		if (DataManager.Instance.GameType == GameType.SingleOnLine)
+		if (DataManager.Instance.GameType == GameType.SingleOnline8Ball)
 		{
 			roomUIInfos = JsonManager.Instance.singleRoomConfigure8Ball;
 		}

@@ -63,7 +63,7 @@ public class JsonManager
 	/// <summary>
 	/// Every cue, read by findCueByID.
 	/// </summary>
-	private List<CueConfigure> cueConfigure;
+	public List<CueConfigure> cueConfigure;
 
 	private JsonManager()
 	{

@@ -34,7 +34,7 @@ public class MainSingleMatch3DUI : BaseUI
         // more buttons to the list.
         Inited = false;
 
-        if (DataManager.Instance.GameType == GameType.SingleOnlinePool_8Ball)
+        if (DataManager.Instance.GameType == GameType.SingleOnline8Ball)
         {
             configure = JsonManager.Instance.singleRoomConfigure8Ball;
         }

@@ -107,7 +107,7 @@ public class PlayerIODataBaseServerSessionManager : MonoBehaviour
 		if (UIManager.Instance.ContainsUI("Loading"))
 			UIManager.Instance.DestroyUI("Loading");
 		NewGameManager.Instance.IsDisconnect = false;
-		if(DataManager.Instance.LoginState != LoginStateType.Normal)
+		if(DataManager.Instance.LoginState != LoginType.IN)
 		{
 			if (UIManager.Instance.ContainsUI("LoginUI"))
 				(UIManager.Instance.GetUI("LoginUI") as LoginUI).HideBtn();

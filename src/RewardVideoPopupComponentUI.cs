@@ -20,16 +20,16 @@ public class RewardVideoPopupComponentUI : BaseUI {
         RewardLabel.text = "+" + count;
         switch (assetType)
         {
-            case CurrencyAssetType.Chest:
+            case AssetType.BOX:
                 IconSpr.spriteName = "宝箱30";
                 break;
-            case CurrencyAssetType.Coin:
+            case AssetType.COINS:
                 IconSpr.spriteName = "gold";
                 break;
-            case CurrencyAssetType.Cash:
+            case AssetType.CASH:
                 IconSpr.spriteName = "cash";
                 break;
-            case GoldLogType.EX:
+            case AssetType.EXP:
                 IconSpr.spriteName = "IconExp";
                 break;
             default:

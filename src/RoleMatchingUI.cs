@@ -328,7 +328,7 @@ public class RoleMatchingUI : BaseUI
 	/// </summary>
 	public void SetEntryFee(long fee)
 	{
-		if (DataManager.Instance.GameType == GameType.SingleOn8Ball) {
+		if (DataManager.Instance.GameType == GameType.SingleOnline8Ball) {
 
 			if (fee == 0) {
 				EntryFee = JsonManager.Instance.
@@ -380,7 +380,7 @@ public class RoleMatchingUI : BaseUI
 					return;
 				}
 			}
-			if (DataManager.Instance.GameType == GameType.SingleOn8Ball) {
+			if (DataManager.Instance.GameType == GameType.SingleOnline8Ball) {
 				PlayerIORoomSessionManager.Instance.MatchSingleEnemy (JsonManager.Instance.singleRoomConfigure8Ball [NewGameManager.Instance.SingleRoomIndex].RoomType);
 			} else 	if (DataManager.Instance.GameType == GameType.SingleOnlineSnooker) {
 				PlayerIORoomSessionManager.Instance.MatchSingleEnemy (JsonManager.Instance.singleRoomConfigureSnooker [NewGameManager.Instance.SingleRoomIndex].RoomType);

@@ -51,7 +51,7 @@ namespace Protocol
 					{
 						GameScenesManager.Instance.LoadScene ("Snooker",()=>{AchievementManager.Instance.InitPerGame(false);});
 					}
-					else if(DataManager.Instance.GameType == GameType.SingleOnLineEight)
+					else if(DataManager.Instance.GameType == GameType.SingleOnline8Ball)
 					{						
 						GameScenesManager.Instance.LoadScene ("PhysicsTest",()=>{AchievementManager.Instance.InitPerGame(false);});
 					}

@@ -51,7 +51,7 @@ namespace Protocol
             {
                 sceneName = "Snooker";
             }
-            if (DataManager.Instance.GameType == GameType.RandomBall)
+            if (DataManager.Instance.GameType == GameType.SingleOnline8Ball)
             {
                 sceneName = "PhysicsTest";
             }

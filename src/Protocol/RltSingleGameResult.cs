@@ -47,7 +47,7 @@ namespace Protocol
 				// The coin reward is credited on the client only for games against a human.
 				if(!NewGameManager.Instance.PlayWithAI){
 
-					if(DataManager.Instance.GameType == GameType.Online8Ball){
+					if(DataManager.Instance.GameType == GameType.SingleOnline8Ball){
 						for(int i = 0; i < JsonManager.Instance.singleRoomConfigure8Ball.Count; i++){
 							// The digits after the first seven characters of RoomType are parsed
 							// as the room id. A shorter or non-numeric RoomType throws here.
@@ -89,7 +89,7 @@ namespace Protocol
 				}
 				// The win streak exists only for 8-ball and snooker. The assets object is created
 				// on first use, so the first win leaves the streak at 1.
-				if(DataManager.Instance.GameType == GameType.Online8Ball || DataManager.Instance.GameType == GameType.SingleOnlineSnooker){
+				if(DataManager.Instance.GameType == GameType.SingleOnline8Ball || DataManager.Instance.GameType == GameType.SingleOnlineSnooker){
 					if(PlayerDataManager.Instance.currRoledata.playerContestAssets != null){
 						PlayerDataManager.Instance.currRoledata.playerContestAssets.WinStreak+=1;
 					}
@@ -104,7 +104,7 @@ namespace Protocol
 				AnalyticsManager.Instance.LogScreen("BattleFinish-win");
 
 				if(NewGameManager.Instance.PlayWithAI){
-			        if(DataManager.Instance.GameType == GameType.Online8Ball || DataManager.Instance.GameType == GameType.SingleOnlineSnooker){
+			        if(DataManager.Instance.GameType == GameType.SingleOnline8Ball || DataManager.Instance.GameType == GameType.SingleOnlineSnooker){
 						AnalyticsManager.Instance.CustomEvent("number", "BeatAI", "all", 1);	
 					
 						// The extra analytics events depend on the AI level being 10, and the last
@@ -119,7 +119,7 @@ namespace Protocol
 				}
 				AnalyticsManager.Instance.CustomEvent("gameresult", "win", "all", 1);
 
-				if(DataManager.Instance.GameType == GameType.Online8Ball || DataManager.Instance.GameType == GameType.SingleOnLineSidePocket){
+				if(DataManager.Instance.GameType == GameType.SingleOnline8Ball || DataManager.Instance.GameType == GameType.SingleOnLineSidePocket){
 					AnalyticsManager.Instance.CustomEvent("gameresult", "8ball_win", "all", 1);
 				}
 				if(DataManager.Instance.GameType == GameType.SingleOnlineSnooker){
@@ -143,7 +143,7 @@ namespace Protocol
 
 				// A loss resets the streak only when the assets object already exists. No object
 				// is created here.
-				if(DataManager.Instance.GameType == GameType.Online8Ball || DataManager.Instance.GameType == GameType.SingleOnlineSnooker){
+				if(DataManager.Instance.GameType == GameType.SingleOnline8Ball || DataManager.Instance.GameType == GameType.SingleOnlineSnooker){
 					if(PlayerDataManager.Instance.currRoledata.playerContestAssets != null){
 						PlayerDataManager.Instance.currRoledata.playerContestAssets.WinStreak = 0;
 					}
@@ -183,7 +183,7 @@ namespace Protocol
 						else
 							((UIManager.Instance.GetUI("TipsInfoUI")) as TipsInfoUI).Init(JsonManager.Instance.languageConfigure[710]);
 					}
-				}else if(DataManager.Instance.GameType == GameType.Online8Ball){
+				}else if(DataManager.Instance.GameType == GameType.SingleOnline8Ball){
 					// For 8-ball, the tip appears on a win where the ball at index 8 in
 					// AllBallsList is not out.
 					if(

@@ -21,7 +21,7 @@ namespace Protocol
 				(UIManager.Instance.GetUI("BattleEndUI") as BattleEndUI).ShowGetBox();
 			}
 
-			if(DataManager.Instance.GameType == GameType.Online8Ball){
+			if(DataManager.Instance.GameType == GameType.SingleOnline8Ball){
 				// SingleRoomIndex must be a valid index into the config list for the current game
 				// type.
 				AnalyticsManager.Instance.ResourceGotEvent(4, 1, "win", JsonManager.Instance.singleRoomConfigure8Ball[NewGameManager.Instance.SingleRoomIndex].RoomType);

@@ -51,7 +51,7 @@ namespace Protocol
 			// AI games go to the matching local server for the game type, and the turn flag is
 			// inverted when passed. Any type not listed is not sent at all.
 			if(NewGameManager.Instance.PlayWithAI){
-				if(DataManager.Instance.GameType == GameType.Online8Ball || DataManager.Instance.GameType == GameType.Offline8Ball){
+				if(DataManager.Instance.GameType == GameType.SingleOnline8Ball || DataManager.Instance.GameType == GameType.Offline8Ball){
 				ClientServer.Instance.SyncBallPosHandler(!DataManager.Instance.IsMyTurn, para);
 				}
 				else if(DataManager.Instance.GameType == GameType.SingleOnlineSnooker || DataManager.Instance.GameType == GameType.OfflineSnooker){

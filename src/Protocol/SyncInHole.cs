@@ -24,7 +24,7 @@ namespace Protocol {
 						}
 					
 					
-					if ((DataManager.Instance.GameType == GameType.Single8Ball) || (DataManager.Instance.GameType == GameType.Offline8Ball))  {
+					if ((DataManager.Instance.GameType == GameType.SingleOnline8Ball) || (DataManager.Instance.GameType == GameType.Offline8Ball))  {
 						ClientServer.Instance.SyncInHoleHandler(holeID, ballID);
 						}
 					else if ((DataManager.Instance.GameType == GameType.SingleOnlineSnooker) || (DataManager.Instance.GameType == GameType.OfflineSnooker))  {

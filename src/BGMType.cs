@@ -1,0 +1,7 @@
+/// <summary>
+/// Background music tracks, by index.
+/// </summary>
+public enum BGMType
+{
+    BGMLOGIN = 0,
+}
