@@ -1,0 +1,6 @@
+namespace AI
+{
+    public class EightBallAI : AIBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AI
+{
+    public class MagicShotSolver : AiLogicSolver
+    {
+        public MagicShotSolver(AIBase ai) : base(ai)
+        {
+        }
+    }
+}

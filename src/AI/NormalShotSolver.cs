@@ -1,0 +1,9 @@
+namespace AI
+{
+    public class NormalShotSolver : AiLogicSolver
+    {
+        public NormalShotSolver(AIBase ai) : base(ai)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace AI
+{
+    public class SnookerMoveWhiteBallSolver : AiLogicSolver
+    {
+        public SnookerMoveWhiteBallSolver(AIBase ai) : base(ai)
+        {
+        }
+    }
+}

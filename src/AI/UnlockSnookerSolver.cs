@@ -1,0 +1,9 @@
+namespace AI
+{
+    public class UnlockSnookerSolver : AiLogicSolver
+    {
+        public UnlockSnookerSolver(AIBase ai) : base(ai)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace AI
+{
+    public class WorstSolver : AiLogicSolver
+    {
+        public WorstSolver(AIBase ai) : base(ai)
+        {
+        }
+    }
+}
