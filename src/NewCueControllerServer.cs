@@ -6,5 +6,6 @@ public partial class NewCueController
 {
     public void ShotFromServer(RltShotBall shot)
     {
+        Replay(shot.I, new Vector3(shot.X, 0f, shot.Z), shot.Phi, new Vector2(shot.Cuex, shot.Cuey));
     }
 }

@@ -74,16 +74,51 @@ public class NewGameManager : MonoBehaviour
     public int score2;
     public int remain;
 
-    // The shot timer.
+    // The shot timer: the shooter's time left is DataManager.LeftTime.
     public bool ShotTimeRunning;
     public float ShotTimeTotal;
-    public float ShotCurrentTime;
 
+    /// <summary>Counts the turn messages, so the table sees each new turn once.</summary>
+    public int TurnCount;
+
+    /// <summary>Resets the match's state for a new game on a fresh table.</summary>
+    public void NewMatch(bool playWithAI)
+    {
+        PlayWithAI = playWithAI;
+        GamePause = false;
+        GameStarted = false;
+        GameOver = false;
+        WaitPlayer = false;
+        CanControlCue = false;
+        Shoted = false;
+        IsDragWhiteBall = false;
+        canDragWhiteBallInSnooker = false;
+        IsFirstShot = true;
+        IsObeyRules = true;
+        IsShowTipInfo = false;
+        IsGetCurrentPlayerAndTime = false;
+        TargetBall = 0;
+        ComboCount = 0;
+        OverTimeNum = 0;
+        FirstHitBallID = -1;
+        HitWallsCount = 0;
+        AllIsSleeping = true;
+        NetWorkAllIsSleeping = true;
+        LastMySleepTime = -1f;
+        score1 = 0;
+        score2 = 0;
+        remain = SnookerRemianCounter();
+        ShotTimeRunning = false;
+        DataManager.Instance.winnerID = string.Empty;
+    }
+
+    /// <summary>A turn begins: the shooter has total seconds.</summary>
     public void StartCalculateShotTime(float total)
     {
         ShotTimeTotal = total;
-        ShotCurrentTime = 0f;
+        DataManager.Instance.LeftTime = total;
         ShotTimeRunning = true;
+        TurnCount++;
     }
 
     public void StopCalculateShotTime()
@@ -91,15 +126,48 @@ public class NewGameManager : MonoBehaviour
         ShotTimeRunning = false;
     }
 
+    /// <summary>The other player's time left, as their client reports it.</summary>
     public void SetShotCurrentTime(float current)
     {
-        ShotCurrentTime = current;
+        DataManager.Instance.LeftTime = current;
     }
 
-    /// <summary>The points still on the table in snooker.</summary>
+    /// <summary>
+    /// Snooker: the points still on the table: 8 for each red (the red and a black after it),
+    /// then the colours from the one to hit on.
+    /// </summary>
     public int SnookerRemianCounter()
     {
-        return 0;
+        if (m_kTableController == null || !m_kTableController.IsSnooker) return 0;
+        int reds = 0;
+        int colours = 0;
+        for (int i = 1; i < m_kTableController.AllBallsList.Count; i++)
+        {
+            PoolBall ball = m_kTableController.AllBallsList[i];
+            if (ball.ballIsOut) continue;
+            if (ball.ID <= 15) reds++;
+            else colours += ball.ID - 14;
+        }
+        if (reds > 0) return reds * 8 + 27;
+        return colours;
+    }
+
+    void Update()
+    {
+        if (!ShotTimeRunning || !GameStarted || GameOver || GamePause || !AllIsSleeping) return;
+        if (m_kTableController == null || m_kTableController.ShotRunning) return;
+        if (Shoted && !m_kTableController.WaitingForHole) return;
+        DataManager.Instance.LeftTime -= Time.deltaTime;
+        if (DataManager.Instance.LeftTime > 0f) return;
+        DataManager.Instance.LeftTime = 0f;
+        ShotTimeRunning = false;
+        // The shooter's own client gives the turn away when the time is up.
+        if (DataManager.Instance.IsMyTurn)
+        {
+            OverTimeNum++;
+            CanControlCue = false;
+            m_kTableController.Send(new Protocol.ReqChangeTurn());
+        }
     }
 
     void Awake()
