@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -17,6 +18,7 @@ namespace Game.Tests
 
         public GameRun()
         {
+            ForgetSingletons();
             SceneTable.Start(DataPath);
             commands = new Commands(Output);
         }
@@ -24,6 +26,14 @@ namespace Game.Tests
         public void Do(params string[] lines)
         {
             foreach (string line in lines) commands.Execute(line);
+        }
+
+        /// <summary>The game's lazily made singletons start anew, as in a new process.</summary>
+        static void ForgetSingletons()
+        {
+            foreach (Type type in typeof(UIManager).Assembly.GetTypes())
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+                    if (f.FieldType == type && (f.Name == "_instance" || f.Name == "instance")) f.SetValue(null, null);
         }
 
         public void Dispose()

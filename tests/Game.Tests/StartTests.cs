@@ -1,5 +1,3 @@
-using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -7,17 +5,20 @@ namespace Game.Tests
     public class StartTests
     {
         [Fact]
-        public void GameStartRunsTheFramesOfTheGamesComponents()
+        public void GameStartShowsTheBackground()
         {
             using (GameRun run = new GameRun())
             {
-                Assert.Equal("GameStart", SceneManager.GetActiveScene().name);
-                GameObject node = new GameObject("node");
-                node.AddComponent<ResetPos>();
-                node.transform.localPosition = new Vector3(0, 301, 0);
-                run.Do("wait 0.1");
-                Assert.Equal(-300f, node.transform.localPosition.y);
+                run.Do("wait 1");
+                Assert.True(UIManager.Instance.ContainsUI("MainBG"));
+                Assert.Contains("UIManager/Center/MainBG [MainBG]", Screen(run));
             }
+        }
+
+        static string Screen(GameRun run)
+        {
+            run.Do("screen");
+            return run.Output.ToString();
         }
     }
 }
