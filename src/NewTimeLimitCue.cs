@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The time-limited cues: cues given for a number of minutes (LifeTime above 0), the free ones
+/// the player may claim once, and the half-price offer of an expired one, which runs for a day
+/// after the cue's time is over. The lists are read from the player's cues as they are now.
+/// </summary>
+public class NewTimeLimitCue
+{
+    private static NewTimeLimitCue _instance;
+    public static NewTimeLimitCue Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new NewTimeLimitCue();
+            }
+            return _instance;
+        }
+    }
+
+    /// <summary>
+    /// How long the half-price offer of an expired cue runs.
+    /// </summary>
+    private static readonly TimeSpan OfferTime = TimeSpan.FromDays(1);
+
+    /// <summary>
+    /// Free cues claimed this session whose claim the server has not confirmed yet.
+    /// </summary>
+    private readonly List<int> claiming = new List<int>();
+
+    private static List<CueAsset> PlayerCues
+    {
+        get { return PlayerDataManager.Instance.currRoledata.playerCuesAssets.CuesList; }
+    }
+
+    private static DateTime EndOf(CueAsset cue)
+    {
+        return cue.GotTime.AddMinutes(cue.LifeTime);
+    }
+
+    /// <summary>
+    /// The cues the player can use now: the bought ones and the time-limited ones still running.
+    /// </summary>
+    public List<CueAsset> MyCueList
+    {
+        get
+        {
+            List<CueAsset> list = new List<CueAsset>();
+            foreach (CueAsset cue in PlayerCues)
+            {
+                if (cue.LifeTime <= 0 || EndOf(cue) > TimeManager.Instance.ServerTime)
+                {
+                    list.Add(cue);
+                }
+            }
+            return list;
+        }
+    }
+
+    /// <summary>
+    /// The time-limited cues still running.
+    /// </summary>
+    public List<CueAsset> TimeLimitCueListCanUse
+    {
+        get
+        {
+            List<CueAsset> list = new List<CueAsset>();
+            foreach (CueAsset cue in PlayerCues)
+            {
+                if (cue.LifeTime > 0 && EndOf(cue) > TimeManager.Instance.ServerTime)
+                {
+                    list.Add(cue);
+                }
+            }
+            return list;
+        }
+    }
+
+    /// <summary>
+    /// The time-limited cues whose time is over.
+    /// </summary>
+    public List<CueAsset> ExpiredCue
+    {
+        get
+        {
+            List<CueAsset> list = new List<CueAsset>();
+            foreach (CueAsset cue in PlayerCues)
+            {
+                if (cue.LifeTime > 0 && EndOf(cue) <= TimeManager.Instance.ServerTime)
+                {
+                    list.Add(cue);
+                }
+            }
+            return list;
+        }
+    }
+
+    /// <summary>
+    /// The expired cues offered at half price: their offer still runs and the player has not
+    /// bought them.
+    /// </summary>
+    public List<CueAsset> HalfPriseCueList
+    {
+        get
+        {
+            List<CueAsset> list = new List<CueAsset>();
+            foreach (CueAsset cue in ExpiredCue)
+            {
+                if (EndOf(cue) + OfferTime > TimeManager.Instance.ServerTime && !CheckCueIsBuy(cue.Id) && !list.Exists(c => c.Id == cue.Id))
+                {
+                    list.Add(cue);
+                }
+            }
+            return list;
+        }
+    }
+
+    /// <summary>
+    /// A new session starts: no claim is waiting.
+    /// </summary>
+    public void ClearAlllist()
+    {
+        claiming.Clear();
+    }
+
+    /// <summary>
+    /// Whether the player owns the cue for good.
+    /// </summary>
+    public bool CheckCueIsBuy(int cueId)
+    {
+        return PlayerCues.Exists(c => c.Id == cueId && c.LifeTime <= 0);
+    }
+
+    /// <summary>
+    /// Whether the player may use the cue now, bought or time-limited.
+    /// </summary>
+    public bool MarkICanUseThisCue(int cueId)
+    {
+        return MyCueList.Exists(c => c.Id == cueId);
+    }
+
+    public bool IsHalfPriseCue(int cueId)
+    {
+        return HalfPriseCueList.Exists(c => c.Id == cueId);
+    }
+
+    /// <summary>
+    /// Whether the free time-limited cue has been claimed already: the player has held it, or a
+    /// claim of it is on its way.
+    /// </summary>
+    public bool MarkCueUsed(CueAsset cue)
+    {
+        return cue != null && (claiming.Contains(cue.Id) || PlayerCues.Exists(c => c.Id == cue.Id && c.LifeTime > 0));
+    }
+
+    /// <summary>
+    /// Claims a free time-limited cue from the server, once.
+    /// </summary>
+    public void OnPressUseBtn(CueAsset cue)
+    {
+        if (MarkCueUsed(cue))
+        {
+            return;
+        }
+        claiming.Add(cue.Id);
+        PlayerIODataBaseServerSessionManager.Instance.SendMsg(new Protocol.ReqGetLifeTimeLimitCue(cue.Id, cue.LifeTime));
+    }
+
+    /// <summary>
+    /// Buys the cue at its half price from the server.
+    /// </summary>
+    public void OnPressBuyBtn(int cueId)
+    {
+        PlayerIODataBaseServerSessionManager.Instance.SendMsg(new Protocol.ReqBuyLifeTimeLimitCue(cueId));
+    }
+
+    /// <summary>
+    /// The server gave a claimed time-limited cue; it is in the player's cues already.
+    /// </summary>
+    public void WhenGetTimeLimitCue(CueAsset cue)
+    {
+        claiming.Remove(cue.Id);
+    }
+
+    /// <summary>
+    /// The player got a cue for good: the time-limited copies of it are dropped.
+    /// </summary>
+    public void WhenBuyCue(CueAsset cue)
+    {
+        if (cue.LifeTime > 0)
+        {
+            return;
+        }
+        PlayerCues.RemoveAll(c => c.Id == cue.Id && c.LifeTime > 0);
+    }
+
+    /// <summary>
+    /// A time-limited cue's time is over: if it is the cue in use, the player goes back to the
+    /// default cue, as the top bar does.
+    /// </summary>
+    public void WhenCueLiftTimeIsOver(CueAsset cue)
+    {
+        if (PlayerDataManager.Instance.currRoledata.userbase.UsingCue == cue.Id && !CheckCueIsBuy(cue.Id))
+        {
+            PlayerDataManager.Instance.currRoledata.userbase.UsingCue = 400;
+            PlayerIODataBaseServerSessionManager.Instance.MyRoom.ReqChangeCue(400);
+        }
+    }
+
+    /// <summary>
+    /// The half-price offer shown has run out: another one still running is picked.
+    /// </summary>
+    public void WhenBuyLimitCueTimeIsOver()
+    {
+        if (PopupBestOfferUI.HalfPriceCueId != -1 && !IsHalfPriseCue(PopupBestOfferUI.HalfPriceCueId))
+        {
+            PopupBestOfferUI.HalfPriceCueId = -1;
+            PopupBestOfferUI.HalfPricCue();
+        }
+    }
+
+    /// <summary>
+    /// Time left of a time-limited cue.
+    /// </summary>
+    public TimeSpan CueLifeTimeCountDown(CueAsset cue)
+    {
+        return EndOf(cue) - TimeManager.Instance.ServerTime;
+    }
+
+    /// <summary>
+    /// Time left of the half-price offer of the cue; none when it has no offer.
+    /// </summary>
+    public TimeSpan BuyTimeLimitCueCounterDown(int cueId)
+    {
+        CueAsset cue = HalfPriseCueList.Find(c => c.Id == cueId);
+        if (cue == null)
+        {
+            return TimeSpan.Zero;
+        }
+        return EndOf(cue) + OfferTime - TimeManager.Instance.ServerTime;
+    }
+
+    /// <summary>
+    /// Time left of a day that began at start.
+    /// </summary>
+    public TimeSpan OneDayCountDown(DateTime start)
+    {
+        return start.AddDays(1) - TimeManager.Instance.ServerTime;
+    }
+}
