@@ -48,6 +48,14 @@ namespace UnityEngine
         public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
 
         public Texture GetTexture(string propertyName) { return textures.TryGetValue(propertyName, out Texture t) ? t : null; }
+
+        readonly Dictionary<string, float> numbers = new Dictionary<string, float>();
+
+        public void SetFloat(string propertyName, float value) { numbers[propertyName] = value; }
+
+        public void SetInt(string propertyName, int value) { numbers[propertyName] = value; }
+
+        public int GetInt(string propertyName) { return numbers.TryGetValue(propertyName, out float v) ? (int)v : 0; }
     }
 
     public class Sprite : Object
