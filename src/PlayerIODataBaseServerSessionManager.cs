@@ -166,6 +166,19 @@ public class PlayerIODataBaseServerSessionManager : MonoBehaviour
 	{
 		msgQueue.Enqueue(m);
 	}
+	void Update()
+	{
+		while (msgQueue.Count > 0)
+		{
+			tmpMsg = msgQueue.Dequeue();
+			tmpType = MsgType.map[int.Parse(tmpMsg.Type)];
+			tmpObj = Activator.CreateInstance(tmpType);
+			tmpPropertys = tmpType.GetProperties();
+			for (tmpI = 0; tmpI < tmpPropertys.Length; tmpI++)
+				tmpType.InvokeMember(tmpPropertys[tmpI].Name, BindingFlags.SetProperty, null, tmpObj, new object[] { tmpMsg[tmpI] });
+			(tmpObj as RltProtocolBase).handler();
+		}
+	}
 
 	/// <summary>
 	/// Both buttons do the same teardown. The flags are reset first so HandleRoomDisconnect returns

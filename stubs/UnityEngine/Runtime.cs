@@ -144,6 +144,14 @@ namespace UnityEngine
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 
         public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
+
+        /// <summary>Malformed text throws ArgumentException, as Unity's does.</summary>
+        public static object FromJson(string json, Type type)
+        {
+            try { return JsonSerializer.Deserialize(json, type, options); }
+            catch (JsonException e) { throw new ArgumentException(e.Message, e); }
+        }
+
         public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
     }
 
