@@ -1,0 +1,49 @@
+using UnityEngine;
+
+namespace Protocol
+{
+    /// <summary>
+    /// The technology points of ReqAddTechPoint are added to the track at Index.
+    /// </summary>
+    public class RltAddTechPointSuccess : RltProtocolBase
+    {
+        private int index;
+        private int value;
+
+        public RltAddTechPointSuccess()
+        {
+        }
+
+        public int Index
+        {
+            get
+            {
+                return index;
+            }
+
+            set
+            {
+                index = value;
+            }
+        }
+
+        public int Value
+        {
+            get
+            {
+                return value;
+            }
+
+            set
+            {
+                value = value;
+            }
+        }
+
+        public override void handler()
+        {
+            // The points were spent on the server; the player's technology is read again.
+            PlayerDataManager.Instance.currRoledata.playerTechAssets.Load(PlayerDataManager.Instance.currRoledata.serverID, null, null);
+        }
+    }
+}

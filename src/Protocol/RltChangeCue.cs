@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace Protocol
+{
+    /// <summary>
+    /// The cue in use is now the one of ReqChangeCue.
+    /// </summary>
+    public class RltChangeCue : RltProtocolBase
+    {
+        private int cueID;
+
+        public RltChangeCue()
+        {
+        }
+
+        public int CueID
+        {
+            get
+            {
+                return cueID;
+            }
+
+            set
+            {
+                cueID = value;
+            }
+        }
+
+        public override void handler()
+        {
+            PlayerDataManager.Instance.currRoledata.userbase.UsingCue = cueID;
+        }
+    }
+}
