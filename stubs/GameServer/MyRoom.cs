@@ -1,0 +1,353 @@
+// Stand-in for the game server's "MyRoom", the player's own room: it answers the player's requests
+// for their data (id, profile, coins, cues, technology, sign-in, rewards, shop) from the player's
+// objects in BigDB and the shipped configs, and creates a new player's data on the first login.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using PlayerIOClient;
+
+namespace GameServer
+{
+    public class MyRoom : RoomHandler
+    {
+        // The message ids the client uses (its MsgType).
+        const int ReqSaveUserInfo = 14, ReqMyServerID = 15, ReqInitialPlayerInfos = 16, ReqBuyCue = 24,
+            SyncPlayWithAIResult = 25, ReqGetFreeCoins = 28, ReqChangeCue = 29, ReqReChargeCue = 30,
+            ReqAddTechPoint = 31, ReqOthersAchievements = 32, ReqAddAchievementsProgress = 33, ReqOpenBox = 36,
+            ReqActivityProgressInfo = 37, ReqSign = 38, ReqPurchaseProduct = 42, ReqDealOrder = 43,
+            ReqBindProfile = 44, ReqBuy = 45, ReqGetTurntableReward = 48, ReqSetCountry = 50, ReqRankReward = 51,
+            ReqGetLifeTimeLimitCue = 53, ReqBuyLifeTimeLimitCue = 54, ReqGetActivitySevenSignReward = 56,
+            ReqUseCash = 57, ReqUseCoins = 63, SyncAllIsSleeping = 9;
+
+        const int RltAllIsSleeping = 10010, RltMyServerID = 10015, RltBuyCue = 10019, RltGetFreeCoins = 10025,
+            RltChangeCue = 10026, RltReChargeCueSuccess = 10027, RltAddTechPointSuccess = 10028,
+            RltInitialCoinsSuccess = 10029, RltOthersAchievements = 10033, RltGotAssets = 10037,
+            RltActivityProgressInfo = 10038, RltPurchaseProduct = 10040, RltDealOrder = 10041, RltBindProfile = 10042,
+            RltGetCoinsOrGems = 10046, Rlt7DaysSign = 10049, RltRankReward = 10053, RltGetLifeTimeLimitCue = 10055,
+            RltBuyLifeTimeLimitCue = 10056, RltUseCash = 10060;
+
+        // The asset codes of a reward string "type|value#" (the client's AssetType).
+        const int COINS = 1, CASH = 2, VIP = 3, BOX = 4, TECH = 7, CUEFRAGMENT = 8, CUE = 9, EXP = 10;
+
+        /// <summary>The technology tracks in the order of the technology table.</summary>
+        static readonly string[] Tracks = { "Force", "Aim", "Spin", "Trace", "Time", "Exp", "Coins" };
+
+        static readonly Random random = new Random(0);
+        static int nextOrder;
+
+        public override void GotMessage(Player player, Message message)
+        {
+            int type;
+            if (!int.TryParse(message.Type, out type)) return;
+            string id = player.ConnectUserId;
+            MyRoomPlayer data = MyRoomPlayer.Of(id);
+            switch (type)
+            {
+                case ReqMyServerID:
+                    player.Send(Reply(RltMyServerID, id, Now().ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), 0L));
+                    break;
+                case ReqInitialPlayerInfos:
+                    player.Send(Reply(RltInitialCoinsSuccess));
+                    break;
+                case ReqSaveUserInfo:
+                    if (!string.IsNullOrEmpty(message.GetString(0))) data.User.Set("NickName", message.GetString(0));
+                    if (!string.IsNullOrEmpty(message.GetString(1))) data.User.Set("IconUrl", message.GetString(1));
+                    break;
+                case ReqSetCountry:
+                    data.User.Set("Country", message.GetString(0));
+                    break;
+                case ReqGetFreeCoins:
+                    GetFreeCoins(player, data);
+                    break;
+                case ReqBuyCue:
+                    BuyCue(player, data, message.GetInt(0));
+                    break;
+                case ReqChangeCue:
+                    {
+                        int cue = message.GetInt(0);
+                        if (cue == 400 || data.CueIndex(cue) >= 0) data.User.Set("UsingCue", cue);
+                        player.Send(Reply(RltChangeCue, data.User.GetInt("UsingCue")));
+                    }
+                    break;
+                case ReqReChargeCue:
+                    ReChargeCue(player, data, message.GetInt(0));
+                    break;
+                case ReqUseCoins:
+                    {
+                        long coins = message.GetLong(0);
+                        if (data.Coins.GetLong("Coins") >= coins) data.Coins.Set("Coins", data.Coins.GetLong("Coins") - coins);
+                        SendCoins(player, data);
+                    }
+                    break;
+                case ReqUseCash:
+                    {
+                        // Cash bought the coins the player was short of.
+                        long coins = message.GetLong(0);
+                        int cash = message.GetInt(1);
+                        bool paid = data.Coins.GetInt("Cash") >= cash;
+                        if (paid)
+                        {
+                            data.Coins.Set("Cash", data.Coins.GetInt("Cash") - cash);
+                            data.Coins.Set("Coins", data.Coins.GetLong("Coins") + coins);
+                        }
+                        player.Send(Reply(RltUseCash, paid, message.GetInt(2)));
+                        SendCoins(player, data);
+                    }
+                    break;
+                case ReqBuy:
+                    {
+                        // A treasure of the shop: its boxes for its price in cash.
+                        List<Dictionary<string, object>> treasures = MyRoomConfig.Table("ShopTreasureConfigure");
+                        int item = message.GetInt(0);
+                        if (item < 0 || item >= treasures.Count) break;
+                        int price = Convert.ToInt32(treasures[item]["Price"]);
+                        if (data.Coins.GetInt("Cash") < price)
+                        {
+                            SendCoins(player, data);
+                            break;
+                        }
+                        data.Coins.Set("Cash", data.Coins.GetInt("Cash") - price);
+                        Grant(player, data, BOX + "|" + Convert.ToInt32(treasures[item]["Num"]) + "#");
+                    }
+                    break;
+                case ReqOpenBox:
+                    {
+                        // A box holds a fragment of one of the treasure cues.
+                        if (data.Coins.GetInt("Box") <= 0)
+                        {
+                            SendCoins(player, data);
+                            break;
+                        }
+                        data.Coins.Set("Box", data.Coins.GetInt("Box") - 1);
+                        int[] cues = MyRoomConfig.Ints(MyRoomConfig.Object("CuesShopConfigure")["TreasureTabID"]);
+                        player.Send(Reply(RltGotAssets, CUEFRAGMENT + "|" + cues[random.Next(cues.Length)] + "#"));
+                    }
+                    break;
+                case ReqAddTechPoint:
+                    AddTechPoint(player, data, message.GetInt(0), message.GetInt(1));
+                    break;
+                case ReqSign:
+                    {
+                        // One sign-in a day; a second one gets the day already signed as its flag.
+                        DateTime last = data.Coins.GetDateTime("SevenSignLasetTime", DateTime.MinValue);
+                        if (last.Date == Now().Date)
+                        {
+                            player.Send(Reply(Rlt7DaysSign, false, last.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                            break;
+                        }
+                        Signed(data);
+                        player.Send(Reply(Rlt7DaysSign, true, string.Empty));
+                    }
+                    break;
+                case ReqGetActivitySevenSignReward:
+                    if (data.Coins.GetDateTime("SevenSignLasetTime", DateTime.MinValue).Date == Now().Date) break;
+                    Signed(data);
+                    Grant(player, data, message.GetString(0));
+                    break;
+                case ReqGetTurntableReward:
+                    Grant(player, data, message.GetString(0));
+                    break;
+                case ReqActivityProgressInfo:
+                    player.Send(Reply(RltActivityProgressInfo, string.Empty));
+                    break;
+                case ReqPurchaseProduct:
+                    player.Send(Reply(RltPurchaseProduct, ++nextOrder, message.GetInt(0), message.GetString(1)));
+                    break;
+                case ReqDealOrder:
+                    DealOrder(player, data, message.GetString(2));
+                    break;
+                case ReqBindProfile:
+                    data.User.Set("Fb", true);
+                    player.Send(Reply(RltBindProfile, true));
+                    break;
+                case ReqRankReward:
+                    {
+                        // The reward of last week's rank, once a week for each ranking.
+                        int week = message.GetInt(1) + 1;
+                        int rankType = message.GetInt(2);
+                        string field = rankType == 0 ? "GotWeek" : "GotCountryWeek";
+                        bool got = data.User.GetInt(field, 0) != week;
+                        if (got) data.User.Set(field, week);
+                        player.Send(Reply(RltRankReward, got, rankType));
+                    }
+                    break;
+                case ReqGetLifeTimeLimitCue:
+                    {
+                        DateTime now = Now();
+                        data.AddCue(message.GetInt(0), now, message.GetInt(1));
+                        player.Send(Reply(RltGetLifeTimeLimitCue, message.GetInt(0), message.GetInt(1), now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)));
+                    }
+                    break;
+                case ReqBuyLifeTimeLimitCue:
+                    BuyLifeTimeLimitCue(player, data, message.GetInt(0));
+                    break;
+                case ReqOthersAchievements:
+                    player.Send(Reply(RltOthersAchievements));
+                    break;
+                case ReqAddAchievementsProgress:
+                    {
+                        Achievement now = Service.Current.AchievementsOf(id).FirstOrDefault(a => a.Id == message.GetString(0));
+                        if (now != null) Service.Current.SetProgress(id, now.Id, now.Progress + message.GetInt(1));
+                    }
+                    break;
+                case SyncPlayWithAIResult:
+                    {
+                        // A game against the AI counts like any other in the player's record.
+                        data.Contest.Set("TotalGames", data.Contest.GetInt("TotalGames", 0) + 1);
+                        bool won = message.GetString(0) == id;
+                        data.Contest.Set("WinGames", data.Contest.GetInt("WinGames", 0) + (won ? 1 : 0));
+                        data.Contest.Set("WinStreak", won ? data.Contest.GetInt("WinStreak", 0) + 1 : 0);
+                    }
+                    break;
+                case SyncAllIsSleeping:
+                    // The player's table is the only one in a game against the AI.
+                    player.Send(Reply(RltAllIsSleeping));
+                    break;
+            }
+        }
+
+        static Message Reply(int type, params object[] values)
+        {
+            return new Message(type.ToString(CultureInfo.InvariantCulture), values);
+        }
+
+        static DateTime Now() { return DateTime.Now; }
+
+        /// <summary>Tells the client that its coins or cash changed; it reads them again.</summary>
+        static void SendCoins(Player player, MyRoomPlayer data)
+        {
+            player.Send(Reply(RltGetCoinsOrGems, data.Coins.GetLong("Coins"), data.Coins.GetInt("Cash")));
+        }
+
+        /// <summary>
+        /// Free coins: one for every 10 minutes since the last ones, at most 48, times the VIP
+        /// level's free coins factor.
+        /// </summary>
+        static void GetFreeCoins(Player player, MyRoomPlayer data)
+        {
+            DateTime last = data.Coins.GetDateTime("FreeTime", DateTime.MinValue);
+            int minutes = (int)Math.Min(480, (Now() - last).TotalMinutes);
+            int gold = minutes / 10;
+            List<Dictionary<string, object>> vip = MyRoomConfig.Table("VIPConfigure");
+            int level = Math.Max(1, vip.Count(v => data.User.GetInt("Vip", 0) >= Convert.ToInt32(v["NeedPoint"])));
+            gold = (int)(gold * Convert.ToSingle(vip[level - 1]["FreeGoldCoins"], CultureInfo.InvariantCulture));
+            if (gold <= 0)
+            {
+                player.Send(Reply(RltGetFreeCoins, false));
+                return;
+            }
+            data.Coins.Set("Coins", data.Coins.GetLong("Coins") + gold);
+            data.Coins.Set("FreeTime", Now());
+            player.Send(Reply(RltGetFreeCoins, true));
+            SendCoins(player, data);
+        }
+
+        static void BuyCue(Player player, MyRoomPlayer data, int cueID)
+        {
+            Dictionary<string, object> cue = MyRoomConfig.Cue(cueID);
+            if (cue == null || data.CueIndex(cueID) >= 0 || !data.Pay(Convert.ToInt64(cue["CostCoins"]), Convert.ToInt32(cue["CostCash"])))
+            {
+                player.Send(Reply(RltBuyCue, false, cueID));
+                return;
+            }
+            data.AddCue(cueID, Now(), 0);
+            player.Send(Reply(RltBuyCue, true, cueID));
+            SendCoins(player, data);
+        }
+
+        /// <summary>A time-limited cue costs what the cue costs, and lasts a day.</summary>
+        static void BuyLifeTimeLimitCue(Player player, MyRoomPlayer data, int cueID)
+        {
+            Dictionary<string, object> cue = MyRoomConfig.Cue(cueID);
+            if (cue == null || !data.Pay(Convert.ToInt64(cue["CostCoins"]), Convert.ToInt32(cue["CostCash"])))
+            {
+                player.Send(Reply(RltBuyLifeTimeLimitCue, -1, 0, string.Empty));
+                return;
+            }
+            DateTime now = Now();
+            data.AddCue(cueID, now, 24 * 60);
+            player.Send(Reply(RltBuyLifeTimeLimitCue, cueID, 24 * 60, now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)));
+            SendCoins(player, data);
+        }
+
+        /// <summary>Recharging a worn cue costs its charge cost in coins and makes it new.</summary>
+        static void ReChargeCue(Player player, MyRoomPlayer data, int index)
+        {
+            DatabaseArray cues = data.CueList();
+            if (index < 0 || index >= cues.Count) return;
+            DatabaseObject owned = cues.GetObject(index);
+            Dictionary<string, object> cue = MyRoomConfig.Cue(owned.GetInt("Id"));
+            if (cue == null || !data.Pay(Convert.ToInt64(cue["ChargeCost"]), 0))
+            {
+                SendCoins(player, data);
+                return;
+            }
+            owned.Set("UsedTimes", 0);
+            player.Send(Reply(RltReChargeCueSuccess, index));
+            SendCoins(player, data);
+        }
+
+        /// <summary>Spends unspent technology points on a track, up to the track's last step.</summary>
+        static void AddTechPoint(Player player, MyRoomPlayer data, int index, int value)
+        {
+            if (index < 0 || index >= Tracks.Length || value <= 0 || data.Tech.GetInt("Last", 0) < value) return;
+            string track = Tracks[index];
+            int steps = MyRoomConfig.Ints(MyRoomConfig.Table("TechnologyConfigure")[index]["NeedPoints"]).Length;
+            int now = data.Tech.GetInt(track, 0);
+            value = Math.Min(value, steps - 1 - now);
+            if (value <= 0) return;
+            data.Tech.Set(track, now + value);
+            data.Tech.Set("Max" + track, Math.Max(data.Tech.GetInt("Max" + track, 0), now + value));
+            data.Tech.Set("Last", data.Tech.GetInt("Last", 0) - value);
+            player.Send(Reply(RltAddTechPointSuccess, index, value));
+        }
+
+        /// <summary>A sign-in: the count of the week goes on, and starts again on a Monday.</summary>
+        static void Signed(MyRoomPlayer data)
+        {
+            DateTime now = Now();
+            data.Coins.Set("SevenSignLasetTime", now);
+            data.Coins.Set("SevenSignCount", now.DayOfWeek == DayOfWeek.Monday ? 1 : data.Coins.GetInt("SevenSignCount", 0) + 1);
+        }
+
+        /// <summary>A paid order: the product's coins, cash or gift pack, and its VIP points.</summary>
+        static void DealOrder(Player player, MyRoomPlayer data, string productID)
+        {
+            string assets = null;
+            foreach (Dictionary<string, object> p in MyRoomConfig.Table("CoinsShopConfigure"))
+                if ((string)p["ProductID"] == productID) assets = COINS + "|" + p["DefaultCoin"] + "#" + VIP + "|" + p["VIP_Exp"] + "#";
+            foreach (Dictionary<string, object> p in MyRoomConfig.Table("CashShopConfigure"))
+                if ((string)p["ProductID"] == productID) assets = CASH + "|" + p["DefaultCash"] + "#" + VIP + "|" + p["VIP_Exp"] + "#";
+            foreach (Dictionary<string, object> p in MyRoomConfig.Table("ActivityGiftConfigure"))
+                if ((string)p["ProdctId"] == productID) assets = (string)p["Asset"];
+            if (assets == null) return;
+            data.User.Set("PurchasedUser", true);
+            player.Send(Reply(RltDealOrder));
+            Grant(player, data, assets);
+        }
+
+        /// <summary>Adds a reward "type|value#..." to the player's data and sends it as RltGotAssets.</summary>
+        static void Grant(Player player, MyRoomPlayer data, string assets)
+        {
+            foreach (string entry in (assets ?? string.Empty).Split('#'))
+            {
+                string[] parts = entry.Split('|');
+                if (parts.Length < 2) continue;
+                int type, value;
+                if (!int.TryParse(parts[0], out type) || !int.TryParse(parts[1], out value)) continue;
+                switch (type)
+                {
+                    case COINS: data.Coins.Set("Coins", data.Coins.GetLong("Coins") + value); break;
+                    case CASH: data.Coins.Set("Cash", data.Coins.GetInt("Cash") + value); break;
+                    case BOX: data.Coins.Set("Box", data.Coins.GetInt("Box") + value); break;
+                    case VIP: data.User.Set("Vip", data.User.GetInt("Vip", 0) + value); break;
+                    case TECH: data.Tech.Set("Last", data.Tech.GetInt("Last", 0) + value); break;
+                    case EXP: data.User.Set("Exp", data.User.GetInt("Exp", 0) + value); break;
+                    case CUE: if (data.CueIndex(value) < 0) data.AddCue(value, Now(), 0); break;
+                }
+            }
+            player.Send(Reply(RltGotAssets, assets ?? string.Empty));
+        }
+    }
+}
