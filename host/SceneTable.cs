@@ -12,7 +12,7 @@ namespace Host
     {
         public static void Install()
         {
-            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager) };
+            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOBlackJackRoomSessionManager) };
             Engine.Configure = Configure;
         }
 

@@ -13,6 +13,7 @@ namespace GameServer
         /// <summary>Room type -> its handler type (a RoomHandler with a parameterless constructor).</summary>
         public static readonly Dictionary<string, Type> Types = new Dictionary<string, Type>
         {
+            { "TwentyEight", typeof(TwentyEightRoom) },
         };
 
         internal static RoomHandler Create(string roomType)
