@@ -13,6 +13,10 @@ namespace Host
         public static void Install()
         {
             Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOBlackJackRoomSessionManager) };
+            // The match scenes: 8 ball and 9 ball on PhysicsTest, snooker, side pocket.
+            Engine.Scenes["PhysicsTest"] = new Type[] { typeof(TableController) };
+            Engine.Scenes["Snooker"] = new Type[] { typeof(TableController) };
+            Engine.Scenes["SideScene"] = new Type[] { typeof(TableController) };
             Engine.Configure = Configure;
         }
 

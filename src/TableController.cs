@@ -52,9 +52,12 @@ public partial class TableController : MonoBehaviour
     {
         NewGameManager.Instance.m_kTableController = this;
         BuildBalls();
-        GameObject cue = new GameObject("Cue");
-        cue.transform.SetParent(transform, false);
-        CueController = cue.AddComponent<NewCueController>();
+        if (CueController == null)
+        {
+            GameObject cue = new GameObject("CueController");
+            cue.transform.SetParent(transform, false);
+            CueController = cue.AddComponent<NewCueController>();
+        }
         eightBallAI = new AI.EightBallAI();
         snookerAI = new AI.SnookerAI();
         _9ballAI = new AI.NineBallsAI();
@@ -372,6 +375,41 @@ public partial class TableController : MonoBehaviour
         }
         return best;
     }
+
+    /// <summary>Shows the six pockets to pick from; the shot waits for the pick while the time runs.</summary>
+    public void InitSelectBag()
+    {
+        SelectedHole = -1;
+        WaitingForHole = true;
+        ShowBags();
+    }
+
+    /// <summary>Hides the pockets at the start of a turn.</summary>
+    public void ResetSelectBallBag()
+    {
+        WaitingForHole = false;
+        SelectedHole = -1;
+        HideBags();
+    }
+
+    /// <summary>A pocket was picked (the bag marked itself): the others go back to plain, the shot may go.</summary>
+    public void RefreshBallBag()
+    {
+        PickedBag(ref SelectedHole);
+        WaitingForHole = false;
+    }
+
+    /// <summary>A called pocket picked without the bags (the AI's call).</summary>
+    public void SelectHole(int hole)
+    {
+        SelectedHole = hole;
+        WaitingForHole = false;
+    }
+
+    // The pockets' look, in TableControllerSelectBags.cs once SelectBag is in the build.
+    partial void ShowBags();
+    partial void HideBags();
+    partial void PickedBag(ref int picked);
 
     /// <summary>Snooker: the colours potted this turn go back to their spots (or the nearest free point).</summary>
     public void PutColorBallsBackToTheDefaultPosition()

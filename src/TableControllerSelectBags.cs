@@ -5,10 +5,9 @@ public partial class TableController
 {
     public SelectBag[] selectBags;
 
-    /// <summary>Shows the six pockets to pick from; the shot waits for the pick.</summary>
-    public void InitSelectBag()
+    partial void ShowBags()
     {
-        if (selectBags == null)
+        if (selectBags == null || selectBags.Length == 0)
         {
             selectBags = new SelectBag[PoolPhysics.Pockets.Length];
             for (int i = 0; i < selectBags.Length; i++)
@@ -27,15 +26,10 @@ public partial class TableController
             selectBags[i].ISelected = false;
             selectBags[i].Icon.spriteName = "white-circle";
         }
-        SelectedHole = -1;
-        WaitingForHole = true;
     }
 
-    /// <summary>Hides the pockets at the start of a turn.</summary>
-    public void ResetSelectBallBag()
+    partial void HideBags()
     {
-        WaitingForHole = false;
-        SelectedHole = -1;
         if (selectBags == null) return;
         for (int i = 0; i < selectBags.Length; i++)
         {
@@ -44,22 +38,19 @@ public partial class TableController
         }
     }
 
-    /// <summary>A pocket was picked: the others go back to plain, and the shot may go.</summary>
-    public void RefreshBallBag()
+    partial void PickedBag(ref int picked)
     {
         if (selectBags == null) return;
-        int picked = SelectedHole;
+        int was = picked;
         for (int i = 0; i < selectBags.Length; i++)
         {
-            if (selectBags[i].ISelected && selectBags[i].Id != SelectedHole) picked = selectBags[i].Id;
+            if (selectBags[i].ISelected && selectBags[i].Id != was) picked = selectBags[i].Id;
         }
-        SelectedHole = picked;
         for (int i = 0; i < selectBags.Length; i++)
         {
             if (selectBags[i].Id == picked) continue;
             selectBags[i].ISelected = false;
             selectBags[i].Icon.spriteName = "white-circle";
         }
-        WaitingForHole = false;
     }
 }

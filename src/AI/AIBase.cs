@@ -94,7 +94,9 @@ namespace AI
 
             if (table.WaitingForHole)
             {
-                table.Send(new Protocol.ReqSelectHole(plan.Pocket >= 0 ? plan.Pocket : 0));
+                int hole = plan.Pocket >= 0 ? plan.Pocket : 0;
+                table.SelectHole(hole);
+                table.Send(new Protocol.ReqSelectHole(hole));
                 float waited = 0f;
                 while (table.WaitingForHole && waited < 3f)
                 {
