@@ -15,6 +15,25 @@ namespace GameServer
         {
             { "MyRoom", typeof(MyRoom) },
             { "TwentyEight", typeof(TwentyEightRoom) },
+            { "ESingle0", typeof(MatchRoom) },
+            { "ESingle1", typeof(MatchRoom) },
+            { "ESingle2", typeof(MatchRoom) },
+            { "ESingle3", typeof(MatchRoom) },
+            { "ESingle4", typeof(MatchRoom) },
+            { "ESingle5", typeof(MatchRoom) },
+            { "SSingle0", typeof(MatchRoom) },
+            { "SSingle1", typeof(MatchRoom) },
+            { "SSingle2", typeof(MatchRoom) },
+            { "SSingle3", typeof(MatchRoom) },
+            { "SSingle4", typeof(MatchRoom) },
+            { "SSingle5", typeof(MatchRoom) },
+            { "NSingle0", typeof(MatchRoom) },
+            { "NSingle1", typeof(MatchRoom) },
+            { "NSingle2", typeof(MatchRoom) },
+            { "NSingle3", typeof(MatchRoom) },
+            { "NSingle4", typeof(MatchRoom) },
+            { "NSingle5", typeof(MatchRoom) },
+            { "NineBallMatchRoom", typeof(MatchRoomLobby) },
         };
 
         internal static RoomHandler Create(string roomType)

@@ -1,0 +1,46 @@
+// Stand-in for the game server's shared match room of side pocket ("NineBallMatchRoom"): it pairs
+// the players who join, asks the first to create the single room, and sends the other there once
+// it exists.
+using System.Collections.Generic;
+using PlayerIOClient;
+
+namespace GameServer
+{
+    public class MatchRoomLobby : RoomHandler
+    {
+        const int SyncCreateRoomSuccess = 55;
+        const int RltMatchSuccessAndNeedCreateRoom = 10058, RltCreateRoomSuccess = 10059;
+
+        /// <summary>The single room type the pair plays in.</summary>
+        const string SingleRoomType = "NSingle0";
+
+        readonly List<Player> waiting = new List<Player>();
+        readonly Dictionary<Player, Player> pairs = new Dictionary<Player, Player>();
+
+        public override void UserJoined(Player player)
+        {
+            waiting.Add(player);
+            if (waiting.Count < 2) return;
+            Player first = waiting[0], second = waiting[1];
+            waiting.RemoveRange(0, 2);
+            pairs[first] = second;
+            first.Send(RltMatchSuccessAndNeedCreateRoom.ToString(), SingleRoomType);
+        }
+
+        public override void UserLeft(Player player)
+        {
+            waiting.Remove(player);
+            pairs.Remove(player);
+        }
+
+        public override void GotMessage(Player player, Message message)
+        {
+            Player second;
+            if (message.Type == SyncCreateRoomSuccess.ToString() && pairs.TryGetValue(player, out second))
+            {
+                pairs.Remove(player);
+                second.Send(RltCreateRoomSuccess.ToString(), SingleRoomType, message.GetString(0));
+            }
+        }
+    }
+}
