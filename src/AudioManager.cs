@@ -54,6 +54,20 @@ public class AudioManager
         PlaySound((int)type);
     }
 
+    /// <summary>
+    /// The sounds named by hidden ids, kept apart from the numbered ones.
+    /// </summary>
+    public HashSet<place> PlacedSounds = new HashSet<place>();
+
+    public void PlaySound(place sound)
+    {
+        if (PlayerPrefs.GetInt("enableSound") != 0)
+        {
+            return;
+        }
+        PlacedSounds.Add(sound);
+    }
+
     public void PlaySound(int index, float volume = 1f)
     {
         if (PlayerPrefs.GetInt("enableSound") != 0)

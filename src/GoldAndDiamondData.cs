@@ -8,12 +8,12 @@ public class GoldAndDiamondData
 {
     public string UIName;
     public long Coins;
-    public int Cash;
+    public long Cash;
     public Transform Trans;
     public bool IsActivity;
     public int ActivityId;
 
-    public GoldAndDiamondData(string uiName, long coins, int cash, Transform trans, bool isActivity = false, int activityId = 0)
+    public GoldAndDiamondData(string uiName, long coins, long cash, Transform trans, bool isActivity = false, int activityId = 0)
     {
         UIName = uiName;
         Coins = coins;

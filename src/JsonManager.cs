@@ -60,6 +60,8 @@ public class JsonManager
 
 	public List<ShopTreasureConfigure> shopTreasureConfigure;
 
+	public List<Main2DMenuConfigure> main2DMenuConfigure;
+
 	/// <summary>
 	/// Every cue, read by findCueByID.
 	/// </summary>
@@ -84,6 +86,7 @@ public class JsonManager
 		slotsConfigure = LoadList<SlotsConfigure>("SlotsConfigure");
 		rankConfigure = LoadList<RankConfigure>("RankConfigure");
 		shopTreasureConfigure = LoadList<ShopTreasureConfigure>("ShopTreasureConfigure");
+		main2DMenuConfigure = LoadList<Main2DMenuConfigure>("Main2DMenuConfigure");
 	}
 
 	/// <summary>

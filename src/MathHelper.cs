@@ -33,9 +33,9 @@ public class MathHelper
     /// </summary>
     private System.Random random = new System.Random(0);
 
-    public void setSeed(int seed)
+    public void setSeed(long seed)
     {
-        random = new System.Random(seed);
+        random = new System.Random((int)seed);
     }
 
     /// <summary>
@@ -53,15 +53,15 @@ public class MathHelper
     /// <summary>
     /// The experience a player has in all on reaching the level after this one; 0 for level 0.
     /// </summary>
-    public int GetExpByLevel(int level)
+    public long GetExpByLevel(int level)
     {
-        return level <= 0 ? 0 : 50 * level * (level + 1);
+        return level <= 0 ? 0 : 50L * level * (level + 1);
     }
 
     /// <summary>
     /// The VIP level from 1 up for the VIP points.
     /// </summary>
-    public int GetVipLevel(int points)
+    public int GetVipLevel(uint points)
     {
         int level = 0;
         foreach (VIPConfigure configure in JsonManager.Instance.vipConfigure)

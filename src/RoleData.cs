@@ -24,33 +24,47 @@ public class RoleData
     }
 
     /// <summary>
-    /// Hands the player's picture to done: downloaded for a web address, trying up to tries
-    /// times, else the built-in one.
+    /// The player's picture, once LoadIcon has got it.
     /// </summary>
-    public void LoadIcon(string iconUrl, Action<Texture2D> done, int tries = 1)
+    public Texture2D userIcon;
+
+    /// <summary>
+    /// Hands the player's picture to done: downloaded for a web address, giving up after timeOut
+    /// seconds (never, when negative) for the built-in one; else the built-in one.
+    /// </summary>
+    public void LoadIcon(string iconUrl, Action<Texture2D> done, float timeOut = -1f)
     {
         if (!string.IsNullOrEmpty(iconUrl) && iconUrl.StartsWith("http"))
         {
-            UIManager.Instance.StartCoroutine(Download(iconUrl, done, tries));
+            UIManager.Instance.StartCoroutine(Download(iconUrl, done, timeOut));
         }
         else
         {
-            done(Resources.Load<Texture2D>("Texture/" + GetPlayerHead(iconUrl)));
+            Got(Resources.Load<Texture2D>("Texture/" + GetPlayerHead(iconUrl)), done);
         }
     }
 
-    private IEnumerator Download(string url, Action<Texture2D> done, int tries)
+    private IEnumerator Download(string url, Action<Texture2D> done, float timeOut)
     {
-        for (int i = 0; i < tries; i++)
+        WWW www = new WWW(url);
+        float start = Time.time;
+        while (!www.isDone && (timeOut < 0 || Time.time - start < timeOut))
         {
-            WWW www = new WWW(url);
-            yield return www;
-            if (string.IsNullOrEmpty(www.error))
-            {
-                done(www.texture);
-                yield break;
-            }
+            yield return null;
         }
-        done(Resources.Load<Texture2D>("Texture/" + GetPlayerHead(string.Empty)));
+        if (www.isDone && string.IsNullOrEmpty(www.error))
+        {
+            Got(www.texture, done);
+        }
+        else
+        {
+            Got(Resources.Load<Texture2D>("Texture/" + GetPlayerHead(string.Empty)), done);
+        }
+    }
+
+    private void Got(Texture2D icon, Action<Texture2D> done)
+    {
+        userIcon = icon;
+        done(icon);
     }
 }

@@ -13,8 +13,8 @@ public class UserBase : PlayerAssets
     public string Country = string.Empty;
     public Texture2D countryIcon;
     public int Level = 1;
-    public int Exp;
-    public int Vip;
+    public long Exp;
+    public uint Vip;
     public int UsingCue = 400;
 
     /// <summary>
@@ -51,8 +51,8 @@ public class UserBase : PlayerAssets
         IconUrl = data.GetString("IconUrl", string.Empty);
         Country = data.GetString("Country", string.Empty);
         Level = data.GetInt("Level", 1);
-        Exp = data.GetInt("Exp", 0);
-        Vip = data.GetInt("Vip", 0);
+        Exp = data.GetLong("Exp", 0);
+        Vip = data.GetUInt("Vip", 0);
         UsingCue = data.GetInt("UsingCue", 400);
         LevelGiftMask = data.GetInt("LevelGiftMask", 0);
         Fb = data.GetBool("Fb", false);
