@@ -87,7 +87,7 @@ public partial class TableController : MonoBehaviour
         }
         NewGameManager.Instance.NewMatch(offline || ClientServer.Instance.IsAI());
         // The lobby's screens make way for the match's.
-        foreach (string name in new string[] { "PopupOfflineUI", "MainLeftBottomUI", "MainRightTopUI", "MainLeftTopUI", "MainSingleMatch3DUI", "MainCenter2DUI", "MainRightBottomUI", "MainBG" })
+        foreach (string name in new string[] { "PopupOfflineUI", "MainLeftBottomUI", "MainRightTopUI", "MainLeftTopUI", "MainSingleMatch3DUI", "MainCenter2DUI", "MainRightBottomUI", "MainBackLoginUI", "MainBG" })
         {
             UIManager.Instance.DestroyUI(name);
         }

@@ -95,8 +95,9 @@ namespace AI
             if (table.WaitingForHole)
             {
                 int hole = plan.Pocket >= 0 ? plan.Pocket : 0;
+                // The AI sits at the client's own server: its call goes straight there.
                 table.SelectHole(hole);
-                table.Send(new Protocol.ReqSelectHole(hole));
+                ClientServer.Instance.ReqSelectHoleHandler(hole);
                 float waited = 0f;
                 while (table.WaitingForHole && waited < 3f)
                 {
