@@ -23,14 +23,14 @@ public class ClientServer : ClientServerBase
         }
     }
 
-    /// <summary>The player who has the small balls; empty while the table is open.</summary>
-    string smallOwner = string.Empty;
+    /// <summary>The player who has the small balls; null while the table is open.</summary>
+    string smallOwner;
     int calledHole = -1;
 
     public override void NewGame()
     {
         base.NewGame();
-        smallOwner = string.Empty;
+        smallOwner = null;
         calledHole = -1;
     }
 
@@ -45,7 +45,7 @@ public class ClientServer : ClientServerBase
     /// <summary>-1 the player has the small balls, 1 the big ones, 0 open table.</summary>
     int GroupOf(string id)
     {
-        if (smallOwner.Length == 0) return 0;
+        if (smallOwner == null) return 0;
         return smallOwner == id ? -1 : 1;
     }
 

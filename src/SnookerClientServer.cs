@@ -30,7 +30,8 @@ public class SnookerClientServer : ClientServerBase
     int target = 1;
     int deltaScore;
     bool resetWhite;
-    string lastFouler = string.Empty;
+    /// <summary>The player who fouled last shot; null when the last shot was no foul.</summary>
+    string lastFouler;
     Vector3 whiteAtShot;
     readonly Dictionary<string, int> scores = new Dictionary<string, int>();
 
@@ -41,7 +42,7 @@ public class SnookerClientServer : ClientServerBase
         target = 1;
         deltaScore = 0;
         resetWhite = false;
-        lastFouler = string.Empty;
+        lastFouler = null;
         scores.Clear();
         scores[MyID] = 0;
         scores[AIID] = 0;
@@ -147,7 +148,7 @@ public class SnookerClientServer : ClientServerBase
             SendTurn(false);
             return;
         }
-        lastFouler = string.Empty;
+        lastFouler = null;
         scores[shooter] += points;
         deltaScore = points;
         if (points > 0)
@@ -179,10 +180,10 @@ public class SnookerClientServer : ClientServerBase
     /// <summary>After the other player's foul, the shooter asks them to play again.</summary>
     public void ReqGiveShotHandler()
     {
-        if (Finished || lastFouler.Length == 0 || lastFouler == currentID) return;
+        if (Finished || lastFouler == null || lastFouler == currentID) return;
         if (currentID == MyID) countReqGiveShot++;
         currentID = lastFouler;
-        lastFouler = string.Empty;
+        lastFouler = null;
         SendTurn(true);
     }
 

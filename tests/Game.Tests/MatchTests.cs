@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
@@ -30,7 +31,7 @@ namespace Game.Tests
             using (GameRun run = new GameRun())
             {
                 // The strongest computer, as chosen in the settings before.
-                UnityEngine.PlayerPrefs.SetInt("AILevel", 9);
+                PlayerPrefs.SetInt("AILevel", 9);
                 StartOffline8Ball(run);
                 NewGameManager game = NewGameManager.Instance;
                 Assert.NotNull(game.m_kTableController);
@@ -48,12 +49,149 @@ namespace Game.Tests
                         myShots++;
                     }
                     run.Do("wait 1");
-                    log.WriteLine(i + " mine " + DataManager.Instance.IsMyTurn + " target " + game.TargetBall + " down " + BallsDown(game.m_kTableController ?? new TableController()) + " over " + game.GameOver);
                 }
                 Assert.True(UIManager.Instance.ContainsUI("BattleEndUI"));
                 Assert.True(game.GameOver);
                 Assert.True(myShots > 0);
                 Assert.NotEqual(string.Empty, DataManager.Instance.winnerID);
+            }
+        }
+
+        /// <summary>Starts the offline game and waits for the player's break turn.</summary>
+        static TableController MyTurn(GameRun run)
+        {
+            StartOffline8Ball(run);
+            Assert.True(DataManager.Instance.IsMyTurn);
+            Assert.True(NewGameManager.Instance.CanControlCue);
+            return NewGameManager.Instance.m_kTableController;
+        }
+
+        /// <summary>Lays a ball at a point of the table.</summary>
+        static void Place(TableController table, int id, float x, float z)
+        {
+            table.AllBallsList[id].PutBack(new Vector3(x, table.AllBallsList[id].PhysicsPosition.y, z));
+            table.RefreshNotInHole();
+        }
+
+        /// <summary>Lays the cue ball behind the ball, straight in line with the pocket.</summary>
+        static void LineUp(TableController table, int id, int hole)
+        {
+            Vector3 ball = table.AllBallsList[id].PhysicsPosition;
+            Vector3 toPocket = PoolPhysics.Pockets[hole] - ball;
+            toPocket.y = 0f;
+            Vector3 cue = ball - toPocket.normalized * 0.3f;
+            Place(table, 0, cue.x, cue.z);
+            table.CueController.AimAt(ball);
+        }
+
+        /// <summary>The rest of the rack is cleared away, so only the balls the test lays are on the table.</summary>
+        static void ClearRack(TableController table, params int[] keep)
+        {
+            foreach (PoolBall b in table.AllBallsList)
+            {
+                if (b.ID == 0 || keep.Contains(b.ID)) continue;
+                b.PutBack(new Vector3(-1.2f + 0.07f * b.ID, b.PhysicsPosition.y, -0.6f));
+            }
+            table.RefreshNotInHole();
+        }
+
+        static void Shoot(GameRun run, float force)
+        {
+            DataManager.Instance.CueForceValue = force;
+            run.Do("press CueForceUI.ShotHandler", "wait 6");
+        }
+
+        [Fact]
+        public void AShotThatHitsNoBallIsAFoulAndTheTurnPasses()
+        {
+            using (GameRun run = new GameRun())
+            {
+                TableController table = MyTurn(run);
+                Place(table, 0, TableController.HeadSpot.x, 0f);
+                table.CueController.AimAt(new Vector3(-2f, 0f, 0f));
+                DataManager.Instance.CueForceValue = 0.3f;
+                run.Do("press CueForceUI.ShotHandler", "wait 3");
+                Assert.Equal(-1, NewGameManager.Instance.FirstHitBallID);
+                Assert.False(DataManager.Instance.IsMyTurn);
+                Assert.False(NewGameManager.Instance.IsObeyRules);
+                Assert.False(NewGameManager.Instance.GameOver);
+            }
+        }
+
+        [Fact]
+        public void PottingABallGivesItsGroupAndKeepsTheTurn()
+        {
+            using (GameRun run = new GameRun())
+            {
+                TableController table = MyTurn(run);
+                ClearRack(table, 3, 8);
+                Place(table, 3, 1.0f, 0.4f);
+                LineUp(table, 3, 2);
+                Shoot(run, 0.35f);
+                Assert.True(table.AllBallsList[3].ballIsOut);
+                Assert.False(table.CueBall.ballIsOut);
+                Assert.True(DataManager.Instance.IsMyTurn);
+                Assert.True(NewGameManager.Instance.IsObeyRules);
+                // -1: the player has the small balls.
+                Assert.Equal(-1, NewGameManager.Instance.TargetBall);
+            }
+        }
+
+        [Fact]
+        public void PottingTheEightBeforeTheGroupLosesTheGame()
+        {
+            using (GameRun run = new GameRun())
+            {
+                TableController table = MyTurn(run);
+                ClearRack(table, 8);
+                Place(table, 8, 1.0f, 0.4f);
+                LineUp(table, 8, 2);
+                // The break's first hit must not be the 8 on an open table: not a legal shot anyway.
+                Shoot(run, 0.35f);
+                Assert.True(table.AllBallsList[8].ballIsOut);
+                run.Do("wait 4");
+                Assert.True(NewGameManager.Instance.GameOver);
+                Assert.Equal(PlayerDataManager.Instance.netWorkRoledata.serverID, DataManager.Instance.winnerID);
+                Assert.True(UIManager.Instance.ContainsUI("BattleEndUI"));
+            }
+        }
+
+        [Fact]
+        public void PottingTheEightInTheCalledPocketAfterTheGroupWins()
+        {
+            using (GameRun run = new GameRun())
+            {
+                TableController table = MyTurn(run);
+                // Only ball 3 of the small ones is left: potting it clears the player's group.
+                ClearRack(table, 3, 8);
+                foreach (PoolBall b in table.AllBallsList)
+                {
+                    if (b.ID >= 1 && b.ID <= 7 && b.ID != 3)
+                    {
+                        b.ballIsOut = true;
+                    }
+                }
+                table.RefreshNotInHole();
+                Place(table, 3, 1.0f, 0.4f);
+                Place(table, 8, -0.3f, 0.35f);
+                LineUp(table, 3, 2);
+                Shoot(run, 0.35f);
+                Assert.True(DataManager.Instance.IsMyTurn);
+                // On the 8: the shot waits for the called pocket.
+                Assert.True(table.WaitingForHole);
+                Assert.NotNull(table.selectBags);
+                run.Do("press SelectBag.OnPressHandler", "wait 1");
+                Assert.False(table.WaitingForHole);
+                int hole = table.SelectedHole;
+                Assert.True(hole >= 0);
+                Place(table, 8, PoolPhysics.Pockets[hole].x * 0.75f, PoolPhysics.Pockets[hole].z * 0.6f);
+                LineUp(table, 8, hole);
+                Shoot(run, 0.35f);
+                Assert.True(table.AllBallsList[8].ballIsOut);
+                run.Do("wait 4");
+                Assert.True(NewGameManager.Instance.GameOver);
+                Assert.Equal(PlayerDataManager.Instance.currRoledata.serverID, DataManager.Instance.winnerID);
+                Assert.True(UIManager.Instance.ContainsUI("BattleEndUI"));
             }
         }
     }
