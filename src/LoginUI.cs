@@ -64,7 +64,7 @@ public class LoginUI : BaseUI
             }
             else if (PlayerIOServerSessionManager.Instance.State == ConnectState.CONNECTED)
             {
-                if (DataManager.Instance.LoginState == LoginType.Load)
+                if (DataManager.Instance.LoginState == LoginType.IN)
                 {
                     waitForConnecting = false;
                     EnterGame(email, psw);

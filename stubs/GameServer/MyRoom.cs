@@ -256,18 +256,18 @@ namespace GameServer
             SendCoins(player, data);
         }
 
-        /// <summary>A time-limited cue costs what the cue costs, and lasts a day.</summary>
+        /// <summary>The best offer: an expired time-limited cue for good, at half its price in cash.</summary>
         static void BuyLifeTimeLimitCue(Player player, MyRoomPlayer data, int cueID)
         {
             Dictionary<string, object> cue = MyRoomConfig.Cue(cueID);
-            if (cue == null || !data.Pay(Convert.ToInt64(cue["CostCoins"]), Convert.ToInt32(cue["CostCash"])))
+            if (cue == null || !data.Pay(0, Convert.ToInt32(cue["CostCash"]) / 2))
             {
                 player.Send(Reply(RltBuyLifeTimeLimitCue, -1, 0, string.Empty));
                 return;
             }
             DateTime now = Now();
-            data.AddCue(cueID, now, 24 * 60);
-            player.Send(Reply(RltBuyLifeTimeLimitCue, cueID, 24 * 60, now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)));
+            data.AddCue(cueID, now, 0);
+            player.Send(Reply(RltBuyLifeTimeLimitCue, cueID, 0, now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)));
             SendCoins(player, data);
         }
 
