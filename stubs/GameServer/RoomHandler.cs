@@ -14,6 +14,7 @@ namespace GameServer
         public static readonly Dictionary<string, Type> Types = new Dictionary<string, Type>
         {
             { "MyRoom", typeof(MyRoom) },
+            { "TwentyEight", typeof(TwentyEightRoom) },
         };
 
         internal static RoomHandler Create(string roomType)
