@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Protocol
 {
     /// <summary>
-    /// The result of a match search: its entry fee, and 'Faild' when no opponent was found.
+    /// The result of a match search: the room's entry fee (0: the fee of the room chosen), and 'Faild' when no player was found.
     /// </summary>
     public class RltSingleRoomMatchResult : RltProtocolBase
     {
@@ -46,15 +46,14 @@ namespace Protocol
             {
                 return;
             }
-            // "Faild" ends the search; otherwise the pot shows the fee of the matched room.
+            RoleMatchingUI ui = UIManager.Instance.GetUI("RoleMatchingUI") as RoleMatchingUI;
+            ui.SetEntryFee(entryFee);
+            // No player was found ("Faild", also what the client fakes on a long win streak or a
+            // network issue): the match is played against the computer, shown as the opponent.
             if (rlt == "Faild")
             {
-                UIManager.Instance.DestroyUI("RoleMatchingUI");
-                PlayerIORoomSessionManager.Instance.Disconnect();
-            }
-            else
-            {
-                (UIManager.Instance.GetUI("RoleMatchingUI") as RoleMatchingUI).SetEntryFee(entryFee);
+                NewGameManager.Instance.PlayWithAI = true;
+                ui.InitRole2Info(PlayerDataManager.Instance.netWorkRoledata.userbase.NickName, PlayerDataManager.Instance.netWorkRoledata.userbase.Level.ToString());
             }
         }
     }
