@@ -12,7 +12,8 @@ namespace Host
     {
         public static void Install()
         {
-            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOBlackJackRoomSessionManager) };
+            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOBlackJackRoomSessionManager),
+                typeof(PlayerIOServerSessionManager), typeof(PlayerIODataBaseServerSessionManager), typeof(PlayerIORoomSessionManager), typeof(PlayerIOMatchRoomSessionManager), typeof(FacebookHandler) };
             Engine.Configure = Configure;
         }
 
@@ -27,6 +28,15 @@ namespace Host
                 ui.RightTop.gameObject.AddComponent<RightTopNode>();
                 ui.RightBottom.gameObject.AddComponent<RightBottomNode>();
                 ui.Center3D.gameObject.AddComponent<Center3DNode>();
+            }
+            PlayerIOServerSessionManager server = root as PlayerIOServerSessionManager;
+            if (server != null)
+            {
+                // Nothing leaves the process: the PlayerIO service runs in it.
+                server.GameID = "pool";
+                server.ConnectionID = "public";
+                server.IP = "127.0.0.1";
+                server.Port = 8184;
             }
         }
 
