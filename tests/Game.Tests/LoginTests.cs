@@ -1,0 +1,74 @@
+using System;
+using System.Reflection;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LoginTests
+    {
+        [Fact]
+        public void AGuestLogsInAndReachesTheLobby()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
+                Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
+                Assert.False(UIManager.Instance.ContainsUI("LoginUI"));
+                string screen = Screen(run);
+                Assert.Contains("MainLeftTopUI", screen);
+                Assert.Contains("MainRightTopUI", screen);
+                Assert.Contains("\"Guest\"", screen);
+                Assert.Equal("Guest", PlayerDataManager.Instance.currRoledata.userbase.NickName);
+                Assert.Equal(1, PlayerDataManager.Instance.currRoledata.userbase.Level);
+                Assert.Equal(400, PlayerDataManager.Instance.currRoledata.userbase.UsingCue);
+                Assert.False(string.IsNullOrEmpty(PlayerDataManager.Instance.currRoledata.serverID));
+                Assert.Equal((int)LoginChannelType.GuestChannel, PlayerPrefs.GetInt("loginChannel"));
+            }
+        }
+
+        [Fact]
+        public void ASecondStartLogsTheGuestInByItself()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
+                Restart(run);
+                run.Do("wait 5");
+                Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
+                Assert.False(UIManager.Instance.ContainsUI("LoginUI"));
+                Assert.Contains("MainLeftTopUI", Screen(run));
+            }
+        }
+
+        [Fact]
+        public void AnUnknownAccountGetsTheLoginFailedScreen()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 1", "press LoginUI.OnPressValdazoHandler", "wait 1",
+                    "input PopUpLoginUI.EmailInput nobody@example.com",
+                    "input PopUpLoginUI.PasswordInput secret",
+                    "press PopUpLoginUI.OnPressLoginHandler", "wait 2");
+                Assert.True(UIManager.Instance.ContainsUI("LoginFailedUI"));
+                Assert.True(UIManager.Instance.ContainsUI("LoginUI"));
+                Assert.Equal(ConnectState.DISCONNECTED, PlayerIOServerSessionManager.Instance.State);
+                Assert.NotEqual(LoginType.IN, DataManager.Instance.LoginState);
+            }
+        }
+
+        /// <summary>A new start of the game on the same saved data.</summary>
+        static void Restart(GameRun run)
+        {
+            typeof(GameRun).GetMethod("ForgetSingletons", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            SceneTable.Start(run.DataPath);
+        }
+
+        static string Screen(GameRun run)
+        {
+            run.Do("screen");
+            return run.Output.ToString();
+        }
+    }
+}
