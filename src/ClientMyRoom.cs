@@ -26,7 +26,7 @@ public class ClientMyRoom
     /// </summary>
     public void ChangeExpInClient(long exp)
     {
-        PlayerDataManager.Instance.currRoledata.userbase.Exp += (int)exp;
+        PlayerDataManager.Instance.currRoledata.userbase.Exp += exp;
     }
 
     public void OpenBox()

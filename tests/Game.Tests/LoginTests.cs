@@ -58,6 +58,23 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void RetryAfterAFailedLoginLetsTheGuestIn()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 1", "press LoginUI.OnPressValdazoHandler", "wait 1",
+                    "input PopUpLoginUI.EmailInput nobody@example.com",
+                    "input PopUpLoginUI.PasswordInput secret",
+                    "press PopUpLoginUI.OnPressLoginHandler", "wait 2",
+                    "press LoginFailedUI.OnPressRetryHandler", "wait 1",
+                    "press LoginUI.OnPressGuestHandler", "wait 5");
+                Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
+                Assert.False(UIManager.Instance.ContainsUI("LoginUI"));
+                Assert.Contains("MainLeftTopUI", Screen(run));
+            }
+        }
+
         /// <summary>A new start of the game on the same saved data.</summary>
         static void Restart(GameRun run)
         {
