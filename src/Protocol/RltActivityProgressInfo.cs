@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Protocol
 {
     /// <summary>
-    /// The player's progress in the condition activities (ReqActivityProgressInfo).
+    /// The player's progress in the activities (ReqActivityProgressInfo), as "id|count#" entries.
     /// </summary>
     public class RltActivityProgressInfo : RltProtocolBase
     {
@@ -12,11 +12,6 @@ namespace Protocol
         public RltActivityProgressInfo()
         {
         }
-
-        /// <summary>
-        /// The last progress the server sent, "id|count#" for each condition activity.
-        /// </summary>
-        public static string Info = string.Empty;
 
         public string ProgressInfo
         {
@@ -33,8 +28,26 @@ namespace Protocol
 
         public override void handler()
         {
-            Info = progressInfo;
-            LogHelper.Instance.Log("activity progress: " + progressInfo);
+            // "id|count#" for each activity: the counts of the condition activities are brought
+            // up to date.
+            foreach (string entry in (progressInfo ?? string.Empty).Split('#'))
+            {
+                string[] parts = entry.Split('|');
+                int id;
+                long count;
+                if (parts.Length < 2 || !int.TryParse(parts[0], out id) || !long.TryParse(parts[1], out count) || !ActivityManager.Instance.map.ContainsKey(id))
+                {
+                    continue;
+                }
+                if (ActivityManager.Instance.map[id] is LTAchieveCondition1)
+                {
+                    (ActivityManager.Instance.map[id] as LTAchieveCondition1).Count = count;
+                }
+                else if (ActivityManager.Instance.map[id] is LTAchieveCondition2)
+                {
+                    (ActivityManager.Instance.map[id] as LTAchieveCondition2).Count = count;
+                }
+            }
         }
     }
 }

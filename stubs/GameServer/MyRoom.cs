@@ -18,7 +18,7 @@ namespace GameServer
             ReqActivityProgressInfo = 37, ReqSign = 38, ReqPurchaseProduct = 42, ReqDealOrder = 43,
             ReqBindProfile = 44, ReqBuy = 45, ReqGetTurntableReward = 48, ReqSetCountry = 50, ReqRankReward = 51,
             ReqGetLifeTimeLimitCue = 53, ReqBuyLifeTimeLimitCue = 54, ReqGetActivitySevenSignReward = 56,
-            ReqUseCash = 57, ReqUseCoins = 63, SyncAllIsSleeping = 9;
+            ReqUseCash = 57, ReqUseCoins = 63, SyncAllIsSleeping = 9, ReqGetConditionActivityReward = 40;
 
         const int RltAllIsSleeping = 10010, RltMyServerID = 10015, RltBuyCue = 10019, RltGetFreeCoins = 10025,
             RltChangeCue = 10026, RltReChargeCueSuccess = 10027, RltAddTechPointSuccess = 10028,
@@ -148,8 +148,11 @@ namespace GameServer
                 case ReqGetTurntableReward:
                     Grant(player, data, message.GetString(0));
                     break;
+                case ReqGetConditionActivityReward:
+                    ConditionActivityReward(player, data, message.GetInt(0), message.GetInt(1));
+                    break;
                 case ReqActivityProgressInfo:
-                    player.Send(Reply(RltActivityProgressInfo, string.Empty));
+                    player.Send(Reply(RltActivityProgressInfo, ActivityProgress(player.ConnectUserId)));
                     break;
                 case ReqPurchaseProduct:
                     player.Send(Reply(RltPurchaseProduct, ++nextOrder, message.GetInt(0), message.GetString(1)));
@@ -309,6 +312,56 @@ namespace GameServer
             DateTime now = Now();
             data.Coins.Set("SevenSignLasetTime", now);
             data.Coins.Set("SevenSignCount", now.DayOfWeek == DayOfWeek.Monday ? 1 : data.Coins.GetInt("SevenSignCount", 0) + 1);
+        }
+
+        /// <summary>The player's count in each activity on offer, "id|count#".</summary>
+        static string ActivityProgress(string serverID)
+        {
+            DatabaseObject current, progress;
+            if (!Service.Current.Table("Activities").TryGetValue("current", out current)) return string.Empty;
+            Service.Current.Table("ActivityProgress").TryGetValue(serverID, out progress);
+            DatabaseArray list = current.GetArray("List");
+            string info = string.Empty;
+            for (int i = 0; list != null && i < list.Count; i++)
+            {
+                if (list.GetObject(i) == null) continue;
+                string id = list.GetObject(i).GetInt("Id", 0).ToString(CultureInfo.InvariantCulture);
+                DatabaseObject mine = progress == null ? null : progress.GetObject(id);
+                info += id + "|" + (mine == null ? 0 : mine.GetLong("Count", 0)) + "#";
+            }
+            return info;
+        }
+
+        /// <summary>
+        /// The reward at index of a condition activity (BigDB "Activities"/"current"): once the
+        /// player's count there reaches the index's condition value, and once only (bit index of
+        /// the player's Mark in "ActivityProgress").
+        /// </summary>
+        static void ConditionActivityReward(Player player, MyRoomPlayer data, int id, int index)
+        {
+            DatabaseObject current;
+            if (!Service.Current.Table("Activities").TryGetValue("current", out current)) return;
+            DatabaseArray list = current.GetArray("List");
+            DatabaseObject activity = null;
+            for (int i = 0; list != null && i < list.Count; i++)
+                if (list.GetObject(i) != null && list.GetObject(i).GetInt("Id", -1) == id) activity = list.GetObject(i);
+            DatabaseArray values = activity == null ? null : activity.GetArray("ConditionValue");
+            DatabaseArray assets = activity == null ? null : activity.GetArray("Assets");
+            if (values == null || assets == null || index < 0 || index >= values.Count || index >= assets.Count) return;
+            Dictionary<string, DatabaseObject> rows = Service.Current.Table("ActivityProgress");
+            DatabaseObject progress;
+            if (!rows.TryGetValue(player.ConnectUserId, out progress))
+                rows[player.ConnectUserId] = progress = new DatabaseObject { Table = "ActivityProgress", Key = player.ConnectUserId };
+            DatabaseObject mine = progress.GetObject(id.ToString(CultureInfo.InvariantCulture));
+            if (mine == null)
+            {
+                mine = new DatabaseObject().Set("Count", 0L).Set("Mark", 0);
+                progress.Set(id.ToString(CultureInfo.InvariantCulture), mine);
+            }
+            int mark = mine.GetInt("Mark", 0);
+            if ((mark & (1 << index)) != 0 || mine.GetLong("Count", 0) < values.GetInt(index)) return;
+            mine.Set("Mark", mark | (1 << index));
+            Grant(player, data, assets.GetString(index));
         }
 
         /// <summary>A paid order: the product's coins, cash or gift pack, and its VIP points.</summary>
