@@ -12,7 +12,8 @@ namespace Host
     {
         public static void Install()
         {
-            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOServerSessionManager), typeof(PlayerIODataBaseServerSessionManager), typeof(PlayerIORoomSessionManager), typeof(PlayerIOMatchRoomSessionManager), typeof(PlayerIOBlackJackRoomSessionManager), typeof(FacebookHandler) };
+            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOBlackJackRoomSessionManager),
+                typeof(PlayerIOServerSessionManager), typeof(PlayerIODataBaseServerSessionManager), typeof(PlayerIORoomSessionManager), typeof(PlayerIOMatchRoomSessionManager), typeof(FacebookHandler) };
             // The match scenes: 8 ball and 9 ball on PhysicsTest, snooker, side pocket.
             Engine.Scenes["PhysicsTest"] = new Type[] { typeof(TableController) };
             Engine.Scenes["Snooker"] = new Type[] { typeof(TableController) };
@@ -31,6 +32,15 @@ namespace Host
                 ui.RightTop.gameObject.AddComponent<RightTopNode>();
                 ui.RightBottom.gameObject.AddComponent<RightBottomNode>();
                 ui.Center3D.gameObject.AddComponent<Center3DNode>();
+            }
+            PlayerIOServerSessionManager server = root as PlayerIOServerSessionManager;
+            if (server != null)
+            {
+                // Nothing leaves the process: the PlayerIO service runs in it.
+                server.GameID = "pool";
+                server.ConnectionID = "public";
+                server.IP = "127.0.0.1";
+                server.Port = 8184;
             }
         }
 
