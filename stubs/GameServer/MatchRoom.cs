@@ -51,7 +51,7 @@ namespace GameServer
                     // No one came: the computer is the opponent, and the room lets the player go.
                     RoomData["count"] = "2";
                     alone.Send(RltEnemyUserID.ToString(), "AI" + (++nextAI));
-                    alone.Disconnect();
+                    After(1f, alone.Disconnect);
                 });
                 return;
             }

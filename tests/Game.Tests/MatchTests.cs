@@ -194,5 +194,39 @@ namespace Game.Tests
                 Assert.True(UIManager.Instance.ContainsUI("BattleEndUI"));
             }
         }
+
+        [Fact]
+        public void AnOnlineSingle8BallMatchWithNoSecondPlayerIsPlayedAgainstTheComputer()
+        {
+            using (GameRun run = new GameRun())
+            {
+                PlayerPrefs.SetInt("AILevel", 9);
+                run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
+                Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
+                // A player past the tutorial enters the first 8 ball room of the single match list.
+                TutorialLogicHelper.Instance.IsTutorial = false;
+                DataManager.Instance.GameType = GameType.SingleOnline8Ball;
+                NewGameManager.Instance.SingleRoomIndex = 0;
+                ClientServer.Instance.RoomID = int.Parse(JsonManager.Instance.singleRoomConfigure8Ball[0].RoomType.Substring(7));
+                UIManager.Instance.CreateUI("RoleMatchingUI");
+                run.Do("wait 20");
+                NewGameManager game = NewGameManager.Instance;
+                Assert.Equal("PhysicsTest", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                Assert.True(ClientServer.Instance.IsAI());
+                Assert.True(game.PlayWithAI);
+                for (int i = 0; i < 900 && !UIManager.Instance.ContainsUI("BattleEndUI"); i++)
+                {
+                    if (DataManager.Instance.IsMyTurn && game.CanControlCue && !game.Shoted && game.AllIsSleeping)
+                    {
+                        DataManager.Instance.CueForceValue = 0.5f;
+                        run.Do("press CueForceUI.ShotHandler");
+                    }
+                    run.Do("wait 1");
+                }
+                Assert.True(UIManager.Instance.ContainsUI("BattleEndUI"));
+                Assert.True(game.GameOver);
+                Assert.NotEqual(string.Empty, DataManager.Instance.winnerID);
+            }
+        }
     }
 }
