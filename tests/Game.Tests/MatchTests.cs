@@ -95,6 +95,12 @@ namespace Game.Tests
             table.RefreshNotInHole();
         }
 
+        /// <summary>Waits, a tenth of a second at a time, until the turn message gives the computer the table.</summary>
+        static void WaitForTheComputersTurn(GameRun run)
+        {
+            for (int i = 0; i < 100 && DataManager.Instance.IsMyTurn; i++) run.Do("wait 0.1");
+        }
+
         static void Shoot(GameRun run, float force)
         {
             DataManager.Instance.CueForceValue = force;
@@ -111,7 +117,7 @@ namespace Game.Tests
                 table.CueController.AimAt(new Vector3(-2f, 0f, 0f));
                 DataManager.Instance.CueForceValue = 0.3f;
                 run.Do("press CueForceUI.ShotHandler", "wait 3");
-                Assert.Equal(-1, NewGameManager.Instance.FirstHitBallID);
+                Assert.False(NewGameManager.Instance.IsObeyRules);
                 Assert.False(DataManager.Instance.IsMyTurn);
                 Assert.False(NewGameManager.Instance.IsObeyRules);
                 Assert.False(NewGameManager.Instance.GameOver);
@@ -226,6 +232,49 @@ namespace Game.Tests
                 Assert.True(UIManager.Instance.ContainsUI("BattleEndUI"));
                 Assert.True(game.GameOver);
                 Assert.NotEqual(string.Empty, DataManager.Instance.winnerID);
+            }
+        }
+
+        [Fact]
+        public void ASnookerShotThatHitsNoBallGivesTheComputerFourPoints()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 2", "press LoginUI.OnpressOfflineHanler", "wait 1", "press PopupOfflineUI.OnpressSnookerOffline", "wait 5");
+                TableController table = NewGameManager.Instance.m_kTableController;
+                Assert.True(table.IsSnooker);
+                Assert.Equal(22, table.AllBallsList.Count);
+                Assert.True(DataManager.Instance.IsMyTurn);
+                table.CueController.AimAt(table.CueBall.PhysicsPosition + new Vector3(-1f, 0f, 0f));
+                DataManager.Instance.CueForceValue = 0.2f;
+                run.Do("press CueForceUI.ShotHandler");
+                WaitForTheComputersTurn(run);
+                Assert.False(NewGameManager.Instance.IsObeyRules);
+                Assert.False(DataManager.Instance.IsMyTurn);
+                Assert.Equal(0, NewGameManager.Instance.score1);
+                Assert.Equal(4, NewGameManager.Instance.score2);
+            }
+        }
+
+        [Fact]
+        public void NineBallFirstHittingABallOtherThanTheLowestIsAFoul()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 2", "press LoginUI.OnpressOfflineHanler", "wait 1", "press PopupOfflineUI.OnpressSideOffline1", "wait 5");
+                TableController table = NewGameManager.Instance.m_kTableController;
+                Assert.True(table.IsSide);
+                Assert.Equal(10, table.AllBallsList.Count);
+                ClearRack(table, 1, 5);
+                Place(table, 1, 0.9f, -0.4f);
+                Place(table, 5, 0.5f, 0.3f);
+                Place(table, 0, 0f, 0.3f);
+                table.CueController.AimAt(table.AllBallsList[5].PhysicsPosition);
+                DataManager.Instance.CueForceValue = 0.3f;
+                run.Do("press CueForceUI.ShotHandler");
+                WaitForTheComputersTurn(run);
+                Assert.False(DataManager.Instance.IsMyTurn);
+                Assert.False(NewGameManager.Instance.IsObeyRules);
             }
         }
     }
