@@ -2,7 +2,8 @@
 // Instantiate. Art is missing, so a texture, material, sprite or clip is a blank placeholder
 // named after its path; a TextAsset is read from the game's Resources folder; a prefab is a
 // placeholder carrying the MonoBehaviour named after the path's last part, or the classes
-// that Resources/<path>.prefab names one a line, with its serialized fields filled.
+// that Resources/<path>.prefab names one a line ("child/path: Class" puts one on a child of the
+// placeholder), with its serialized fields filled.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -142,19 +143,39 @@ namespace UnityEngine
             return found;
         }
 
-        internal static Type[] ComponentTypes(string path)
+        /// <summary>The lines of Resources/path.prefab: "Class" for the root, "child/path: Class" for a child.</summary>
+        static string[] PrefabLines(string path)
         {
             string list = Path.Combine(Engine.ResourcesPath, path + ".prefab");
-            IEnumerable<string> names = File.Exists(list)
-                ? File.ReadAllLines(list).Select(l => l.Trim()).Where(l => l.Length > 0)
+            return File.Exists(list)
+                ? File.ReadAllLines(list).Select(l => l.Trim()).Where(l => l.Length > 0).ToArray()
                 : new[] { Path.GetFileName(path) };
-            return names.Select(FindType).Where(t => t != null).ToArray();
+        }
+
+        internal static Type[] ComponentTypes(string path)
+        {
+            return PrefabLines(path).Where(l => !l.Contains(':')).Select(FindType).Where(t => t != null).ToArray();
         }
 
         internal static GameObject Asset(string path)
         {
-            GameObject go = Build(Path.GetFileName(path), ComponentTypes(path));
+            GameObject go = BuildPrefab(path);
             go.prefabPath = path;
+            return go;
+        }
+
+        static GameObject BuildPrefab(string path)
+        {
+            GameObject go = Build(Path.GetFileName(path), ComponentTypes(path));
+            foreach (string line in PrefabLines(path).Where(l => l.Contains(':')))
+            {
+                string[] parts = line.Split(':');
+                Transform child = go.transform.Find(parts[0].Trim());
+                Type type = FindType(parts[1].Trim());
+                if (child == null || type == null) continue;
+                Component c = child.gameObject.Attach(type);
+                Fill(c, c, new List<Component> { c }, 0);
+            }
             return go;
         }
 
@@ -247,7 +268,7 @@ namespace UnityEngine
             }
             GameObject made;
             if (source.prefabPath != null)
-                made = Build(source.name, ComponentTypes(source.prefabPath));
+                made = BuildPrefab(source.prefabPath);
             else
             {
                 Dictionary<Object, Object> map = new Dictionary<Object, Object>();
