@@ -136,8 +136,13 @@ namespace Protocol
             }
         }
 
+        /// <summary>
+        /// The table takes the place of the lobby's 28 screens.
+        /// </summary>
         public override void handler()
         {
+            UIManager.Instance.DestroyUI("PopUp28PointMatchUI");
+            UIManager.Instance.DestroyUI("PopUp28PointUI");
             TwentyEightClient.instance.RltGoRoomGaming(this);
         }
     }
