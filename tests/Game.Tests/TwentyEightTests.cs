@@ -9,10 +9,13 @@ namespace Game.Tests
     {
         const string Id = "guest28";
 
-        /// <summary>A player logged in with these coins, as the login leaves it.</summary>
+        /// <summary>A player logged in with these coins, as the login leaves it (the message
+        /// table made, the client connected, the player's data and the data session there).</summary>
         static void LogIn(GameRun run, long coins)
         {
             MsgType.Init();
+            if (PlayerIODataBaseServerSessionManager.Instance == null)
+                new GameObject("DataBaseSession").AddComponent<PlayerIODataBaseServerSessionManager>();
             PlayerIO.Connect(Id, "auth", client =>
             {
                 DataManager.Instance.Client = client;
