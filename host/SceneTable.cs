@@ -8,23 +8,18 @@ namespace Host
     /// The scenes of the game: each scene's root components, and the serialized settings that
     /// the scene would hold on them.
     /// </summary>
-    public static partial class SceneTable
+    public static class SceneTable
     {
         public static void Install()
         {
             Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOBlackJackRoomSessionManager) };
-            InstallTwentyEight();
+            Engine.Scenes["Test"] = TwentyEightScene.Roots;
             Engine.Configure = Configure;
         }
 
-        /// <summary>The 28 game's scene "Test" (TwentyEightScene.cs), once the 28 game's classes compile.</summary>
-        static partial void InstallTwentyEight();
-
-        static partial void ConfigureTwentyEight(Component root);
-
         static void Configure(Component root)
         {
-            ConfigureTwentyEight(root);
+            TwentyEightScene.Configure(root);
             UIManager ui = root as UIManager;
             if (ui != null)
             {

@@ -11,28 +11,14 @@ namespace Host
     /// the buttons' targets). The seats and the pot sit under a root of their own that comes
     /// first, so that, as in the scene, they are set up before GlobalUI starts the table.
     /// </summary>
-    public static partial class SceneTable
+    public static class TwentyEightScene
     {
-        static partial void InstallTwentyEight()
+        public static readonly Type[] Roots =
         {
-            Engine.Scenes["Test"] = new Type[]
-            {
-                typeof(PubBallArea), typeof(CutDownController), typeof(_28Buttons), typeof(HideBallArea),
-                typeof(JudgmentController), typeof(ShowScoreDialog), typeof(GlobalUI),
-            };
-        }
+            typeof(PubBallArea), typeof(CutDownController), typeof(_28Buttons), typeof(HideBallArea),
+            typeof(JudgmentController), typeof(ShowScoreDialog), typeof(GlobalUI),
+        };
 
-        static partial void ConfigureTwentyEight(Component root)
-        {
-            TwentyEightScene.Configure(root);
-        }
-    }
-
-    /// <summary>
-    /// What the scene "Test" holds under its roots and between them.
-    /// </summary>
-    static class TwentyEightScene
-    {
         const int PublicPlaces = 10;
 
         static PubBallArea pubBalls;
