@@ -32,6 +32,11 @@ public class NewTimeLimitCue
     /// </summary>
     private readonly List<int> claiming = new List<int>();
 
+    /// <summary>
+    /// Cues bought this session.
+    /// </summary>
+    private readonly List<int> bought = new List<int>();
+
     private static List<CueAsset> PlayerCues
     {
         get { return PlayerDataManager.Instance.currRoledata.playerCuesAssets.CuesList; }
@@ -125,14 +130,15 @@ public class NewTimeLimitCue
     public void ClearAlllist()
     {
         claiming.Clear();
+        bought.Clear();
     }
 
     /// <summary>
-    /// Whether the player owns the cue for good.
+    /// Whether the player has bought the cue: owns it for good, or bought it this session.
     /// </summary>
     public bool CheckCueIsBuy(int cueId)
     {
-        return PlayerCues.Exists(c => c.Id == cueId && c.LifeTime <= 0);
+        return bought.Contains(cueId) || PlayerCues.Exists(c => c.Id == cueId && c.LifeTime <= 0);
     }
 
     /// <summary>
@@ -187,15 +193,19 @@ public class NewTimeLimitCue
     }
 
     /// <summary>
-    /// The player got a cue for good: the time-limited copies of it are dropped.
+    /// The player bought a cue or got it as a reward: its offer ends, and when it is for good
+    /// its expired time-limited copies are dropped.
     /// </summary>
     public void WhenBuyCue(CueAsset cue)
     {
-        if (cue.LifeTime > 0)
+        if (!bought.Contains(cue.Id))
         {
-            return;
+            bought.Add(cue.Id);
         }
-        PlayerCues.RemoveAll(c => c.Id == cue.Id && c.LifeTime > 0);
+        if (cue.LifeTime <= 0)
+        {
+            PlayerCues.RemoveAll(c => c.Id == cue.Id && c.LifeTime > 0 && EndOf(c) <= TimeManager.Instance.ServerTime);
+        }
     }
 
     /// <summary>
