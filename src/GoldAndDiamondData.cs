@@ -13,11 +13,11 @@ public class GoldAndDiamondData
     public bool IsActivity;
     public int ActivityId;
 
-    public GoldAndDiamondData(string uiName, long coins, int cash, Transform trans, bool isActivity = false, int activityId = 0)
+    public GoldAndDiamondData(string uiName, long coins, long cash, Transform trans, bool isActivity = false, int activityId = 0)
     {
         UIName = uiName;
         Coins = coins;
-        Cash = cash;
+        Cash = (int)cash;
         Trans = trans;
         IsActivity = isActivity;
         ActivityId = activityId;

@@ -27,7 +27,7 @@ public class RoleData
     /// Hands the player's picture to done: downloaded for a web address, trying up to tries
     /// times, else the built-in one.
     /// </summary>
-    public void LoadIcon(string iconUrl, Action<Texture2D> done, int tries = 1)
+    public void LoadIcon(string iconUrl, Action<Texture2D> done, float tries = 1)
     {
         if (!string.IsNullOrEmpty(iconUrl) && iconUrl.StartsWith("http"))
         {
@@ -39,7 +39,7 @@ public class RoleData
         }
     }
 
-    private IEnumerator Download(string url, Action<Texture2D> done, int tries)
+    private IEnumerator Download(string url, Action<Texture2D> done, float tries)
     {
         for (int i = 0; i < tries; i++)
         {

@@ -137,11 +137,12 @@ public class UIManager : MonoBehaviour
         uis.Remove(name);
     }
 
-    public void CreateComponentUI(string name, Transform parent, int index)
+    public BaseUI CreateComponentUI(string name, Transform parent, int index)
     {
         BaseUI ui = Instantiate(Resources.Load<GameObject>("UI/" + name), parent).GetComponent<BaseUI>();
         ui.name = name + index;
         componentUIs[name + index] = ui;
+        return ui;
     }
 
     public BaseUI GetComponentUI(string name, int index)

@@ -14,7 +14,7 @@ public class UserBase : PlayerAssets
     public Texture2D countryIcon;
     public int Level = 1;
     public int Exp;
-    public int Vip;
+    public uint Vip;
     public int UsingCue = 400;
 
     /// <summary>
@@ -52,7 +52,7 @@ public class UserBase : PlayerAssets
         Country = data.GetString("Country", string.Empty);
         Level = data.GetInt("Level", 1);
         Exp = data.GetInt("Exp", 0);
-        Vip = data.GetInt("Vip", 0);
+        Vip = data.GetUInt("Vip", 0);
         UsingCue = data.GetInt("UsingCue", 400);
         LevelGiftMask = data.GetInt("LevelGiftMask", 0);
         Fb = data.GetBool("Fb", false);
