@@ -21,7 +21,7 @@ public class AnalyticsManager
     {
     }
 
-    public void CustomEvent(string category, string action, string label, long value)
+    public void CustomEvent(string category, string action, string label, long value = 1)
     {
     }
 

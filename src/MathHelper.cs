@@ -33,9 +33,9 @@ public class MathHelper
     /// </summary>
     private System.Random random = new System.Random(0);
 
-    public void setSeed(int seed)
+    public void setSeed(long seed)
     {
-        random = new System.Random(seed);
+        random = new System.Random((int)seed);
     }
 
     /// <summary>
@@ -61,7 +61,7 @@ public class MathHelper
     /// <summary>
     /// The VIP level from 1 up for the VIP points.
     /// </summary>
-    public int GetVipLevel(int points)
+    public int GetVipLevel(long points)
     {
         int level = 0;
         foreach (VIPConfigure configure in JsonManager.Instance.vipConfigure)

@@ -10,7 +10,7 @@ public abstract class PlayerAssets
     /// <summary>
     /// Loads the player's object; a player who has none keeps the values as they are.
     /// </summary>
-    public void Load(string serverID, Action success, Callback<PlayerIOError> error)
+    public void Load(string serverID, Action success, Callback<PlayerIOError> error = null)
     {
         DataManager.Instance.Client.BigDB.Load(GetType().Name, serverID, delegate (DatabaseObject result)
         {

@@ -15,6 +15,11 @@ public class RoleData
     public PlayerTechAssets playerTechAssets = new PlayerTechAssets();
 
     /// <summary>
+    /// The player's picture, once loaded.
+    /// </summary>
+    public Texture2D userIcon;
+
+    /// <summary>
     /// The built-in picture, under Resources/Texture, for a player who has no picture of their
     /// own; the picture names "M1" and "M2" are built in too.
     /// </summary>

@@ -11,7 +11,7 @@ public class UseCashData
 
     public ReqProtocolBase Req;
 
-    public UseCashData(long coins,int cash, string uiname, ReqProtocolBase req)
+    public UseCashData(long coins,int cash, string uiname, ReqProtocolBase req = null)
     {
         Coins = coins;
         Cash = cash;
