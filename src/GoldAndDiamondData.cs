@@ -8,7 +8,7 @@ public class GoldAndDiamondData
 {
     public string UIName;
     public long Coins;
-    public int Cash;
+    public long Cash;
     public Transform Trans;
     public bool IsActivity;
     public int ActivityId;
@@ -17,7 +17,7 @@ public class GoldAndDiamondData
     {
         UIName = uiName;
         Coins = coins;
-        Cash = (int)cash;
+        Cash = cash;
         Trans = trans;
         IsActivity = isActivity;
         ActivityId = activityId;

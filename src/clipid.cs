@@ -1,8 +1,7 @@
 /// <summary>
-/// Event states of a lobby click made in the player's first session: the click's state with
-/// bit 1, the first session's state.
+/// Event states that mark a player's first visit: analytics sends a "firstin" event while it is set.
 /// </summary>
 public static class clipid
 {
-    public const long firstin = ClickType.shop | 1L;
+    public const long firstin = 1;
 }
