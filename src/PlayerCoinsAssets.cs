@@ -3,16 +3,38 @@ using PlayerIOClient;
 
 /// <summary>
 /// A player's coins, cash, chests and score, the seven-day sign-in count, and the last time free
-/// coins were taken.
+/// coins were taken. The logged-in player's coins and cash show on the top-right counters as they
+/// change.
 /// </summary>
 public class PlayerCoinsAssets : PlayerAssets
 {
-    public long Coins;
-    public int Cash;
+    private long coins;
+    private int cash;
+
     public int Box;
     public int Score;
     public int SevenSignCount;
     public DateTime SevenSignLasetTime;
+
+    public long Coins
+    {
+        get { return coins; }
+        set { coins = value; Changed(); }
+    }
+
+    public int Cash
+    {
+        get { return cash; }
+        set { cash = value; Changed(); }
+    }
+
+    private void Changed()
+    {
+        if (this == PlayerDataManager.Instance.currRoledata.playerCoinsAssets && UIManager.Instance != null && UIManager.Instance.ContainsUI("MainRightTopUI"))
+        {
+            (UIManager.Instance.GetUI("MainRightTopUI") as MainRightTopUI).Refresh(coins, cash);
+        }
+    }
 
     protected override void Read(DatabaseObject data)
     {
