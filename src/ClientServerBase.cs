@@ -79,6 +79,8 @@ public abstract class ClientServerBase
         if (Finished) return;
         if (start)
         {
+            // The game server hears of a match against the computer (offline games keep it local).
+            PlayerIODataBaseServerSessionManager.Instance.SendMsg(new Protocol.ReqPlayWithAIStart(RoomID, DataManager.Instance.GameType));
             SendTurn(true);
             return;
         }
@@ -133,6 +135,8 @@ public abstract class ClientServerBase
     protected void GameOver(string winnerID)
     {
         Finished = true;
+        // The game server records the result (offline games keep it local).
+        PlayerIODataBaseServerSessionManager.Instance.MyRoom.PlayWithAIResult(winnerID);
         Deliver("RltSingleGameResult", "WinnerID", winnerID);
     }
 

@@ -11,6 +11,12 @@ public class NewGameManager : MonoBehaviour
 {
     static NewGameManager instance;
 
+    /// <summary>The live instance, or null (made by no one: for callers on their way out).</summary>
+    public static NewGameManager Current
+    {
+        get { return instance; }
+    }
+
     public static NewGameManager Instance
     {
         get
@@ -158,6 +164,11 @@ public class NewGameManager : MonoBehaviour
         if (m_kTableController == null || m_kTableController.ShotRunning) return;
         if (Shoted && !m_kTableController.WaitingForHole) return;
         DataManager.Instance.LeftTime -= Time.deltaTime;
+        if (DataManager.Instance.IsMyTurn && !PlayWithAI)
+        {
+            // The other player's client shows the shooter's time left (sent once a second at most).
+            m_kTableController.Send(new Protocol.SyncShotCurrTime(Mathf.Max(0f, DataManager.Instance.LeftTime)));
+        }
         if (DataManager.Instance.LeftTime > 0f) return;
         DataManager.Instance.LeftTime = 0f;
         ShotTimeRunning = false;

@@ -42,6 +42,7 @@ public partial class TableController : MonoBehaviour
     bool reportShot;
     float stepClock;
     int seenTurn = -1;
+    float aiStarted;
     long randNow;
     readonly System.Random aiRandom = new System.Random(20170101);
 
@@ -110,7 +111,8 @@ public partial class TableController : MonoBehaviour
 
     void OnDestroy()
     {
-        if (NewGameManager.Instance.m_kTableController == this) NewGameManager.Instance.m_kTableController = null;
+        NewGameManager game = NewGameManager.Current;
+        if (game != null && game.m_kTableController == this) game.m_kTableController = null;
     }
 
     public bool IsSnooker
@@ -256,9 +258,16 @@ public partial class TableController : MonoBehaviour
         if (game.PlayWithAI && game.GameStarted && !game.GameOver && !game.GamePause && !DataManager.Instance.IsMyTurn && game.AllIsSleeping)
         {
             AI.AIBase ai = CurrentAI;
+            if (ai.Running && Time.time - aiStarted > 20f)
+            {
+                // A turn routine that broke off never ends by itself: the AI thinks again.
+                ai.Running = false;
+                ai.Caluculating = false;
+            }
             if (!ai.Caluculating && (!game.Shoted || WaitingForHole) && !ai.Running)
             {
                 ai.Caluculating = true;
+                aiStarted = Time.time;
                 StartCoroutine(ai.Play());
             }
         }
