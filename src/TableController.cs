@@ -102,6 +102,7 @@ public partial class TableController : MonoBehaviour
         }
         if (NewGameManager.Instance.PlayWithAI)
         {
+            SnookerClientServer.Instance.countReqGiveShot = 0;
             if (IsSnooker) SnookerClientServer.Instance.NewGame();
             else if (IsSide) SideClientServer.Instance.NewGame();
             else ClientServer.Instance.NewGame();
@@ -451,13 +452,15 @@ public partial class TableController : MonoBehaviour
         RefreshNotInHole();
     }
 
-    /// <summary>Places the cue ball by hand (ball in hand), if the point is free.</summary>
+    /// <summary>Places the cue ball by hand (ball in hand), if the point is free, and tells the other side.</summary>
     public bool MoveWhiteBall(Vector3 position)
     {
         Vector3 p = new Vector3(position.x, CueBall.PhysicsPosition.y, position.z);
         if (!PoolPhysics.IsFree(AllBallsList, p, CueBall)) return false;
+        IsMoveWhiteBall = true;
         CueBall.PutBack(p);
         RefreshNotInHole();
+        Send(new SyncWhiteBallPosition(p, true));
         return true;
     }
 
