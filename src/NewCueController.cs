@@ -6,7 +6,7 @@ using UnityEngine;
 /// speed comes from the force bar (DataManager.CueForceValue), its spin from the pivot point on
 /// the ball (BallPivotTrans within BallPivotRadius) and its bend from the cue's slope.
 /// </summary>
-public partial class NewCueController : MonoBehaviour
+public class NewCueController : MonoBehaviour
 {
     public const float MinSpeed = 0.4f;
     public const float MaxSpeed = 5.4f;
@@ -81,12 +81,18 @@ public partial class NewCueController : MonoBehaviour
         Table.StartShot(Velocity(force, direction, slope), Spin(force, pivot), Masse(slope), false);
     }
 
+    /// <summary>The shot of the other player's client, as the room relays it.</summary>
+    public void ShotFromServer(RltShotBall shot)
+    {
+        Replay(shot.I, new Vector3(shot.X, 0f, shot.Z), shot.Phi, new Vector2(shot.Cuex, shot.Cuey));
+    }
+
     void Fire(float force, Vector3 direction, float slope, Vector2 pivot)
     {
         force = Mathf.Clamp01(force);
         if (pivot.magnitude > 1f) pivot = pivot.normalized;
         Vector3 white = Table.CueBall.PhysicsPosition;
-        Table.Send("SyncShotBall", force, direction.x, direction.z, slope, pivot, white);
+        Table.Send(new SyncShotBall(force, direction.x, direction.z, slope, pivot, white));
         Table.StartShot(Velocity(force, direction, slope), Spin(force, pivot), Masse(slope), true);
     }
 

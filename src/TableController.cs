@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Protocol;
 using UnityEngine;
@@ -9,7 +8,7 @@ using UnityEngine;
 /// server in a game against the AI) what each shot did, starts the match and lets the AI play
 /// its turns.
 /// </summary>
-public partial class TableController : MonoBehaviour
+public class TableController : MonoBehaviour
 {
     /// <summary>Every ball by id; ball 0 is the cue ball.</summary>
     public List<PoolBall> AllBallsList = new List<PoolBall>();
@@ -28,6 +27,9 @@ public partial class TableController : MonoBehaviour
     public AI.NineBallsAI _9ballAI;
 
     public readonly PoolPhysics Physics = new PoolPhysics();
+
+    /// <summary>The six pockets as the player picks them (the 8 ball's called pocket), by hole id.</summary>
+    public SelectBag[] selectBags;
 
     /// <summary>True while the shooter must still call the 8 ball's pocket (the time runs meanwhile).</summary>
     public bool WaitingForHole;
@@ -194,20 +196,8 @@ public partial class TableController : MonoBehaviour
     /// <summary>Sends a request to the match room, or to the client's own server in a game against the AI.</summary>
     public void Send(ReqProtocolBase req)
     {
-        bool sent = false;
-        SendToRoom(req, ref sent);
-        if (!sent) req.SendMsg(null);
-    }
-
-    /// <summary>Goes through the room session when it is in the build (TableControllerRoom.cs).</summary>
-    partial void SendToRoom(ReqProtocolBase req, ref bool sent);
-
-    /// <summary>Sends a request by its class name, when that class is in the build.</summary>
-    public void Send(string requestName, params object[] args)
-    {
-        Type type = Type.GetType("Protocol." + requestName) ?? Type.GetType(requestName);
-        if (type == null) return;
-        Send((ReqProtocolBase)Activator.CreateInstance(type, args));
+        if (PlayerIORoomSessionManager.Instance != null) PlayerIORoomSessionManager.Instance.SendMsg(req);
+        else req.SendMsg(null);
     }
 
     /// <summary>
@@ -234,7 +224,7 @@ public partial class TableController : MonoBehaviour
     {
         if (IsSnooker && ball.ID >= 16) TurnColorBallsInHoleList.Add(ball);
         RefreshNotInHole();
-        if (reportShot) Send("SyncInHole", ball.HoleID, ball.ID);
+        if (reportShot) Send(new SyncInHole(ball.HoleID, ball.ID));
     }
 
     void Update()
@@ -296,7 +286,7 @@ public partial class TableController : MonoBehaviour
         Vector3[] positions = new Vector3[AllBallsList.Count];
         for (int i = 0; i < positions.Length; i++) positions[i] = AllBallsList[i].PhysicsPosition;
         randNow++;
-        Send("SyncAllIsSleeping");
+        Send(new SyncAllIsSleeping());
         Send(new SyncBallPos(positions, game.FirstHitBallID, game.HitWallsCount, randNow));
     }
 
@@ -416,10 +406,54 @@ public partial class TableController : MonoBehaviour
         WaitingForHole = false;
     }
 
-    // The pockets' look, in TableControllerSelectBags.cs once SelectBag is in the build.
-    partial void ShowBags();
-    partial void HideBags();
-    partial void PickedBag(ref int picked);
+    void ShowBags()
+    {
+        if (selectBags == null || selectBags.Length == 0)
+        {
+            selectBags = new SelectBag[PoolPhysics.Pockets.Length];
+            for (int i = 0; i < selectBags.Length; i++)
+            {
+                GameObject go = new GameObject("SelectBag" + i);
+                go.transform.SetParent(transform, false);
+                go.transform.localPosition = PoolPhysics.Pockets[i];
+                selectBags[i] = go.AddComponent<SelectBag>();
+                selectBags[i].Id = i;
+                selectBags[i].Icon = go.AddComponent<UISprite>();
+            }
+        }
+        for (int i = 0; i < selectBags.Length; i++)
+        {
+            selectBags[i].gameObject.SetActive(true);
+            selectBags[i].ISelected = false;
+            selectBags[i].Icon.spriteName = "white-circle";
+        }
+    }
+
+    void HideBags()
+    {
+        if (selectBags == null) return;
+        for (int i = 0; i < selectBags.Length; i++)
+        {
+            selectBags[i].ISelected = false;
+            selectBags[i].gameObject.SetActive(false);
+        }
+    }
+
+    void PickedBag(ref int picked)
+    {
+        if (selectBags == null) return;
+        int was = picked;
+        for (int i = 0; i < selectBags.Length; i++)
+        {
+            if (selectBags[i].ISelected && selectBags[i].Id != was) picked = selectBags[i].Id;
+        }
+        for (int i = 0; i < selectBags.Length; i++)
+        {
+            if (selectBags[i].Id == picked) continue;
+            selectBags[i].ISelected = false;
+            selectBags[i].Icon.spriteName = "white-circle";
+        }
+    }
 
     /// <summary>Snooker: the colours potted this turn go back to their spots (or the nearest free point).</summary>
     public void PutColorBallsBackToTheDefaultPosition()
