@@ -45,6 +45,7 @@ public class TableController : MonoBehaviour
     float stepClock;
     int seenTurn = -1;
     float aiStarted;
+    bool bagsShown;
     long randNow;
     readonly System.Random aiRandom = new System.Random(20170101);
 
@@ -241,6 +242,11 @@ public class TableController : MonoBehaviour
             }
             return;
         }
+        if (game.GameOver && bagsShown)
+        {
+            // The game ended while a pocket was still to be called.
+            ResetSelectBallBag();
+        }
         if (game.TurnCount != seenTurn && game.GameStarted)
         {
             seenTurn = game.TurnCount;
@@ -408,6 +414,7 @@ public class TableController : MonoBehaviour
 
     void ShowBags()
     {
+        bagsShown = true;
         if (selectBags == null || selectBags.Length == 0)
         {
             selectBags = new SelectBag[PoolPhysics.Pockets.Length];
@@ -431,6 +438,7 @@ public class TableController : MonoBehaviour
 
     void HideBags()
     {
+        bagsShown = false;
         if (selectBags == null) return;
         for (int i = 0; i < selectBags.Length; i++)
         {
