@@ -1,7 +1,8 @@
 // Stand-in for the game server's single-match rooms (room types ESingleN for 8 ball, SSingleN for
 // snooker, NSingleN for side pocket): it pairs the two players who join, relays each player's
 // Sync messages to the other, answers the room requests, and runs the turns of 8 ball from what
-// the shooter's client reports (snooker and side pocket rooms only pair and relay). A player left alone for a while is given the computer as the
+// the shooter's client reports: 8 ball, side pocket (9 ball) and snooker, as the client's own
+// servers for a game against the computer run them. A player left alone for a while is given the computer as the
 // opponent (an "AI" id) and let go, so the client plays the AI on its own.
 using System;
 using System.Collections.Generic;
@@ -18,6 +19,7 @@ namespace GameServer
             ReqSelectHole = 41, ReqChat = 47, ReqReMatch = 49, ReqReConnectData = 27, ReqPlayWithAIStart = 26,
             ReqReconnectPlayWithAI = 46;
 
+        const int RltCurrentPlayerAndTimeSnooker = 10035, RltSnookerScore = 10036, RltCurrentPlayerAndTimeSide = 10057;
         const int RltEnemyUserID = 10002, RltCurrentPlayerAndTime = 10009, RltBallPos = 10016,
             RltSingleGameResult = 10017, RltShotCurrTime = 10018, RltTargetBall = 10020,
             RltSelectHole = 10039, RltChat = 10048, RltReMatchingState = 10052;
@@ -112,14 +114,14 @@ namespace GameServer
                     break;
                 case ReqStartGame:
                     ready.Add(player.ConnectUserId);
-                    // Only 8 ball's turns are run here; the other rooms pair and relay.
-                    if (ready.Count == 2 && current.Length == 0 && Players.Count == 2 && RoomType.StartsWith("E"))
+                    if (ready.Count == 2 && current.Length == 0 && Players.Count == 2)
                     {
                         current = Players[0].ConnectUserId;
                         SendTurn(true);
                     }
                     break;
                 case SyncInHole:
+                    if (finished) break;
                     potted.Add(message.GetInt(1));
                     pottedHoles.Add(message.GetInt(0));
                     down.Add(message.GetInt(1));
@@ -149,6 +151,15 @@ namespace GameServer
                 case ReqExitGame:
                     if (!finished && other != null) End(other.ConnectUserId);
                     break;
+                case ReqGiveShot:
+                    // After the other player's foul, the shooter asks them to play again.
+                    if (!finished && lastFouler != null && lastFouler != current && player.ConnectUserId == current)
+                    {
+                        current = lastFouler;
+                        lastFouler = null;
+                        SendTurn(true);
+                    }
+                    break;
                 case ReqChat:
                     if (other != null) other.Send(RltChat.ToString(), values);
                     break;
@@ -165,8 +176,28 @@ namespace GameServer
             return values;
         }
 
+        bool Snooker
+        {
+            get { return RoomType.StartsWith("S"); }
+        }
+
+        bool Side
+        {
+            get { return RoomType.StartsWith("N"); }
+        }
+
         void SendTurn(bool obeyRules)
         {
+            if (Snooker)
+            {
+                SendSnookerTurn(obeyRules);
+                return;
+            }
+            if (Side)
+            {
+                Broadcast(RltCurrentPlayerAndTimeSide.ToString(), current, ShotTime, obeyRules, firstShot, false, rand, Lowest(false));
+                return;
+            }
             bool selectHole = Cleared(GroupOf(current), true) && !down.Contains(8);
             calledHole = -1;
             Broadcast(RltCurrentPlayerAndTime.ToString(), current, ShotTime, obeyRules, firstShot, selectHole, rand);
@@ -183,6 +214,7 @@ namespace GameServer
                 return;
             }
             current = OtherID(current);
+            if (Snooker) target = RedsLeft() > 0 ? 1 : LowestColour();
             SendTurn(false);
         }
 
@@ -213,6 +245,16 @@ namespace GameServer
         /// <summary>The 8 ball rules of the client's own server (ClientServer), applied to the shooter's report.</summary>
         void ShotOver(int firstHit, int walls)
         {
+            if (Snooker)
+            {
+                SnookerShotOver(firstHit);
+                return;
+            }
+            if (Side)
+            {
+                SideShotOver(firstHit, walls);
+                return;
+            }
             string shooter = current;
             int group = GroupOf(shooter);
             bool onEight = Cleared(group, false);
@@ -251,6 +293,170 @@ namespace GameServer
             }
             if (!again) current = OtherID(shooter);
             SendTurn(!foul);
+        }
+
+        // Side pocket (9 ball): the lowest ball first; a pot without a foul keeps the turn; the
+        // 9 without a foul wins, on a foul it goes back to the table.
+
+        /// <summary>The lowest ball on the table (counting the balls of the running shot when asked).</summary>
+        int Lowest(bool beforeShot)
+        {
+            for (int id = 1; id <= 9; id++)
+            {
+                if (!down.Contains(id) || (beforeShot && potted.Contains(id))) return id;
+            }
+            return 9;
+        }
+
+        void SideShotOver(int firstHit, int walls)
+        {
+            string shooter = current;
+            bool foul = firstHit != Lowest(true) || potted.Contains(0);
+            if (!foul && potted.Count == 0 && walls == 0 && !firstShot) foul = true;
+            down.Remove(0);
+            if (potted.Contains(9))
+            {
+                if (!foul)
+                {
+                    End(shooter);
+                    return;
+                }
+                down.Remove(9);
+            }
+            if (foul || potted.Count == 0) current = OtherID(shooter);
+            SendTurn(!foul);
+        }
+
+        // Snooker: reds 1-15 (1 point), colours 16-21 (2-7 points); the ball on is a red, after a
+        // red any colour, once the reds are gone the colours in order. A foul gives the other
+        // player at least 4. Colours potted while reds are left, or on a foul, go back.
+
+        int target = 1;
+        int deltaScore;
+        string lastFouler;
+        bool resetWhite;
+        readonly Dictionary<string, int> scores = new Dictionary<string, int>();
+
+        int RedsLeft()
+        {
+            int n = 0;
+            for (int id = 1; id <= 15; id++)
+            {
+                if (!down.Contains(id)) n++;
+            }
+            return n;
+        }
+
+        int LowestColour()
+        {
+            for (int id = 16; id <= 21; id++)
+            {
+                if (!down.Contains(id)) return id - 14;
+            }
+            return 8;
+        }
+
+        static int Value(int id)
+        {
+            return id <= 15 ? 1 : id - 14;
+        }
+
+        static bool IsOn(int id, int on)
+        {
+            if (on == 1) return id >= 1 && id <= 15;
+            if (on == 0) return id >= 16;
+            return id == on + 14;
+        }
+
+        int Score(string id)
+        {
+            int score;
+            scores.TryGetValue(id, out score);
+            return score;
+        }
+
+        void SendSnookerTurn(bool obeyRules)
+        {
+            // The client puts back the colours that are down from the ball on (or all, after a
+            // foul or while the ball on is at most the yellow); the room's table follows.
+            if (!obeyRules || target <= 2)
+            {
+                for (int id = System.Math.Max(16, target + 14); id <= 21; id++) down.Remove(id);
+            }
+            string first = Players[0].ConnectUserId;
+            Broadcast(RltSnookerScore.ToString(), first, Score(first), Score(OtherID(first)));
+            Broadcast(RltCurrentPlayerAndTimeSnooker.ToString(), current, ShotTime, obeyRules, resetWhite, firstShot, rand, target, deltaScore);
+            resetWhite = false;
+            deltaScore = 0;
+        }
+
+        void SnookerShotOver(int firstHit)
+        {
+            string shooter = current;
+            int on = target;
+            bool foul = firstHit < 0 || potted.Contains(0) || !IsOn(firstHit, on);
+            int penalty = 4;
+            if (firstHit > 0) penalty = System.Math.Max(penalty, Value(firstHit));
+            int points = 0;
+            bool pottedRed = false;
+            foreach (int id in potted)
+            {
+                if (id == 0) continue;
+                if (IsOn(id, on) && (on != 0 || id == firstHit))
+                {
+                    points += Value(id);
+                    if (id <= 15) pottedRed = true;
+                }
+                else
+                {
+                    foul = true;
+                    penalty = System.Math.Max(penalty, Value(id));
+                }
+            }
+            down.Remove(0);
+            if (foul)
+            {
+                scores[OtherID(shooter)] = Score(OtherID(shooter)) + penalty;
+                lastFouler = shooter;
+                resetWhite = potted.Contains(0);
+                current = OtherID(shooter);
+                target = RedsLeft() > 0 ? 1 : LowestColour();
+                if (target > 7)
+                {
+                    EndByScore(shooter);
+                    return;
+                }
+                SendTurn(false);
+                return;
+            }
+            lastFouler = null;
+            scores[shooter] = Score(shooter) + points;
+            deltaScore = points;
+            if (points > 0)
+            {
+                if (pottedRed) target = 0;
+                else if (on == 0 || on == 1) target = RedsLeft() > 0 ? 1 : 2;
+                else target = on + 1;
+                if (target > 7)
+                {
+                    EndByScore(shooter);
+                    return;
+                }
+            }
+            else
+            {
+                current = OtherID(shooter);
+                target = RedsLeft() > 0 ? 1 : (on >= 2 ? on : 2);
+            }
+            SendTurn(true);
+        }
+
+        void EndByScore(string lastShooter)
+        {
+            string other = OtherID(lastShooter);
+            string first = Players[0].ConnectUserId;
+            Broadcast(RltSnookerScore.ToString(), first, Score(first), Score(OtherID(first)));
+            End(Score(lastShooter) >= Score(other) ? lastShooter : other);
         }
 
         /// <summary>Runs the action on the main thread once the game time has gone on by the seconds.</summary>
