@@ -23,6 +23,13 @@ namespace Host
 
         static void Configure(Component root)
         {
+            // The session managers and the Facebook handler sit on objects the scene keeps across
+            // loads: the first of each stays, and the copies a later GameStart builds step aside.
+            if (root is PlayerIOServerSessionManager || root is PlayerIODataBaseServerSessionManager || root is PlayerIORoomSessionManager
+                || root is PlayerIOMatchRoomSessionManager || root is FacebookHandler)
+            {
+                UnityEngine.Object.DontDestroyOnLoad(root.gameObject);
+            }
             TwentyEightScene.Configure(root);
             UIManager ui = root as UIManager;
             if (ui != null)
