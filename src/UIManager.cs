@@ -142,6 +142,7 @@ public class UIManager : MonoBehaviour
         BaseUI ui = Instantiate(Resources.Load<GameObject>("UI/" + name), parent).GetComponent<BaseUI>();
         ui.name = name + index;
         componentUIs[name + index] = ui;
+        ui.Show();
         return ui;
     }
 
