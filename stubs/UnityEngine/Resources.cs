@@ -2,7 +2,8 @@
 // Instantiate. Art is missing, so a texture, material, sprite or clip is a blank placeholder
 // named after its path; a TextAsset is read from the game's Resources folder; a prefab is a
 // placeholder carrying the MonoBehaviour named after the path's last part, or the classes
-// that Resources/<path>.prefab names one a line, with its serialized fields filled.
+// that Resources/<path>.prefab names one a line, with its serialized fields filled; a line
+// "field.path N" there gives that list of the prefab N blank elements.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -142,18 +143,60 @@ namespace UnityEngine
             return found;
         }
 
-        internal static Type[] ComponentTypes(string path)
+        static string[] Lines(string path)
         {
             string list = Path.Combine(Engine.ResourcesPath, path + ".prefab");
-            IEnumerable<string> names = File.Exists(list)
-                ? File.ReadAllLines(list).Select(l => l.Trim()).Where(l => l.Length > 0)
-                : new[] { Path.GetFileName(path) };
+            return File.Exists(list) ? File.ReadAllLines(list).Select(l => l.Trim()).Where(l => l.Length > 0).ToArray() : null;
+        }
+
+        internal static Type[] ComponentTypes(string path)
+        {
+            string[] lines = Lines(path);
+            IEnumerable<string> names = lines != null ? lines.Where(l => !l.Contains(' ')) : new[] { Path.GetFileName(path) };
             return names.Select(FindType).Where(t => t != null).ToArray();
+        }
+
+        /// <summary>
+        /// Builds the placeholder of a prefab path: its components, then each list that its
+        /// prefab file gives a length ("SignInUIObj.ListScript 7": that many blank elements).
+        /// </summary>
+        static GameObject BuildPrefab(string name, string path)
+        {
+            GameObject go = Build(name, ComponentTypes(path));
+            foreach (string line in Lines(path) ?? new string[0])
+            {
+                string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length != 2 || !int.TryParse(parts[1], out int count)) continue;
+                string[] fields = parts[0].Split('.');
+                object owner = null;
+                FieldInfo field = null;
+                object target = go.components.FirstOrDefault(c => SerializedFields(c.GetType()).Any(f => f.Name == fields[0]));
+                for (int i = 0; target != null && i < fields.Length; i++)
+                {
+                    owner = target;
+                    field = SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == fields[i]);
+                    target = field == null ? null : field.GetValue(owner);
+                }
+                if (field == null || !(owner is Component host)) continue;
+                Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments().FirstOrDefault();
+                if (element == null) continue;
+                System.Collections.IList items = field.FieldType.IsArray
+                    ? (System.Collections.IList)Array.CreateInstance(element, count)
+                    : (System.Collections.IList)Activator.CreateInstance(field.FieldType);
+                for (int i = 0; i < count; i++)
+                {
+                    object item = Blank(element, field.Name + i, host, new List<Component> { host }, 1);
+                    if (field.FieldType.IsArray) items[i] = item;
+                    else items.Add(item);
+                }
+                field.SetValue(owner, items);
+            }
+            return go;
         }
 
         internal static GameObject Asset(string path)
         {
-            GameObject go = Build(Path.GetFileName(path), ComponentTypes(path));
+            GameObject go = BuildPrefab(Path.GetFileName(path), path);
             go.prefabPath = path;
             return go;
         }
@@ -247,7 +290,7 @@ namespace UnityEngine
             }
             GameObject made;
             if (source.prefabPath != null)
-                made = Build(source.name, ComponentTypes(source.prefabPath));
+                made = BuildPrefab(source.name, source.prefabPath);
             else
             {
                 Dictionary<Object, Object> map = new Dictionary<Object, Object>();

@@ -1,0 +1,160 @@
+using System;
+using PlayerIOClient;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LobbyTests
+    {
+        /// <summary>
+        /// The server's tables that no player writes (the activities on offer, the rankings, the
+        /// videos), stored before the player logs in as the service would hold them.
+        /// </summary>
+        static void ServerKeeps(GameRun run, string table, string key, DatabaseObject data)
+        {
+            PlayerIO.Connect("server", "server", delegate (Client server)
+            {
+                server.BigDB.CreateObject(table, key, data, null);
+            }, null);
+            run.Do("wait 0.2");
+        }
+
+        static void LogIn(GameRun run)
+        {
+            run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
+            Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
+        }
+
+        static string Me
+        {
+            get { return PlayerDataManager.Instance.currRoledata.serverID; }
+        }
+
+        static string Screen(GameRun run)
+        {
+            run.Do("screen");
+            return run.Output.ToString();
+        }
+
+        static DatabaseArray Array(params object[] values)
+        {
+            DatabaseArray array = new DatabaseArray();
+            foreach (object value in values) array.Add(value);
+            return array;
+        }
+
+        /// <summary>The sign-in and a count activity: 100 coins at 1, 5 cash at 3.</summary>
+        static DatabaseObject Activities()
+        {
+            DateTime now = DateTime.UtcNow;
+            return new DatabaseObject().Set("List", Array(
+                new DatabaseObject().Set("Id", 0).Set("Type", 0).Set("Name", 1040),
+                new DatabaseObject().Set("Id", 7).Set("Type", 4).Set("Name", 1041).Set("Des", 1042).Set("Des2", 1043)
+                    .Set("StartTime", now.AddDays(-1)).Set("CloseTime", now.AddDays(1)).Set("ConditionType", 2)
+                    .Set("ConditionValue", Array(1, 3)).Set("Assets", Array("1|100#", "2|5#"))));
+        }
+
+        [Fact]
+        public void TheActivitiesScreenListsTheActivitiesOnOffer()
+        {
+            using (GameRun run = new GameRun())
+            {
+                ServerKeeps(run, "Activities", "current", Activities());
+                LogIn(run);
+                run.Do("press MainLeftBottomUI.OnPressActivityPanel", "wait 2");
+
+                PopUpActivityUI ui = UIManager.Instance.GetUI("PopUpActivityUI") as PopUpActivityUI;
+                Assert.NotNull(ui);
+                Assert.Equal(2, ui.ListScript.Count);
+                Assert.Equal(new[] { 0, 7 }, ui.ListScript.ConvertAll(item => item.id).ToArray());
+                Assert.True(ui.SignInUIObj.gameObject.activeSelf);
+                Assert.False(UIManager.Instance.GetUI("Loading").gameObject.activeSelf);
+                Assert.Contains("\"9 Ball\"", Screen(run));
+            }
+        }
+
+        [Fact]
+        public void ClaimingAReachedRewardOfAnActivityGivesItsCoins()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // The guest's server id is its device's; the player's count there is 2.
+                string guest = "s" + UnityEngine.SystemInfo.deviceUniqueIdentifier;
+                ServerKeeps(run, "Activities", "current", Activities());
+                ServerKeeps(run, "ActivityProgress", guest, new DatabaseObject().Set("7", new DatabaseObject().Set("Count", 2L).Set("Mark", 0)));
+                LogIn(run);
+                Assert.Equal(guest, Me);
+                run.Do("press MainLeftBottomUI.OnPressActivityPanel", "wait 2");
+                PopUpActivityUI ui = UIManager.Instance.GetUI("PopUpActivityUI") as PopUpActivityUI;
+                ui.ListScript[1].onPressHandler();
+                run.Do("wait 1");
+
+                // Rows come claimable first: 100 coins at 1 is reached, 5 cash at 3 is not.
+                ActivityAccumulateComponentUI first = UIManager.Instance.GetComponentUI("ActivityAccumulateComponentUI", 0) as ActivityAccumulateComponentUI;
+                ActivityAccumulateComponentUI second = UIManager.Instance.GetComponentUI("ActivityAccumulateComponentUI", 1) as ActivityAccumulateComponentUI;
+                Assert.Equal(0, first.index);
+                Assert.True(first.RewardBtn.isEnabled);
+                Assert.False(second.RewardBtn.isEnabled);
+                long coins = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins;
+
+                first.ReceiveReward();
+                run.Do("wait 10");
+                Assert.Equal(coins + 100, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+
+                // The claim is kept: when the activities load again the reward shows as claimed.
+                ActivityManager.Instance.Init();
+                run.Do("wait 1");
+                LTAchieveCondition1 activity = ActivityManager.Instance.map[7] as LTAchieveCondition1;
+                Assert.True(ActivityManager.Instance.IsGotReward(0, activity.Mark));
+                Assert.False(ActivityManager.Instance.IsGotReward(1, activity.Mark));
+            }
+        }
+
+        [Fact]
+        public void TheRankingShowsThisWeeksPlayersAndTheirPlaces()
+        {
+            using (GameRun run = new GameRun())
+            {
+                LogIn(run);
+                int week = WorldRankManager.Instance.GetThisWeekNumber();
+                ServerKeeps(run, "UserBase", "ann", new DatabaseObject().Set("NickName", "Ann").Set("IconUrl", "").Set("Country", "")
+                    .Set("Level", 3).Set("Week1", week).Set("Winnings1", 5000L));
+                ServerKeeps(run, "WorldRank", week.ToString(), new DatabaseObject().Set("List", Array("ann", Me)));
+                run.Do("press MainRightBottomUI.OnPressRankPanel", "wait 2");
+
+                PopUpRankingListUI ui = UIManager.Instance.GetUI("PopUpRankingListUI") as PopUpRankingListUI;
+                Assert.Equal(PopUpRankingListUI.WorldPage, ui.currentPage);
+                Assert.Equal(1, ui.ThisWorldRank);
+                RankComponentUI top = UIManager.Instance.GetComponentUI("RankComponentUI", 0) as RankComponentUI;
+                RankComponentUI mine = UIManager.Instance.GetComponentUI("RankComponentUI", 1) as RankComponentUI;
+                Assert.Equal("Ann", top.RoleName.text);
+                Assert.Equal("3", top.RoleLevel.text);
+                Assert.Equal("Guest", mine.RoleName.text);
+                Assert.True(mine.LightBG.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void ClaimingLastWeeksRankRewardMarksTheWeekClaimed()
+        {
+            using (GameRun run = new GameRun())
+            {
+                LogIn(run);
+                int week = WorldRankManager.Instance.GetThisWeekNumber();
+                ServerKeeps(run, "WorldRank", (week - 1).ToString(), new DatabaseObject().Set("List", Array(Me)));
+                // The player won 300 coins last week.
+                PlayerDataManager.Instance.currRoledata.userbase.Week1 = week - 1;
+                PlayerDataManager.Instance.currRoledata.userbase.Winnings1 = 300;
+                run.Do("press MainRightBottomUI.OnPressRankPanel", "wait 2", "press PopUpRankingListUI.OnpressSeeMyRewardHandler", "wait 1");
+
+                RankGetRewardUI reward = UIManager.Instance.GetUI("RankGetRewardUI") as RankGetRewardUI;
+                Assert.Equal("1th", reward.Rank.text);
+                Assert.True(reward.btn.enabled);
+                run.Do("press RankGetRewardUI.OnPressGetReWardBtn", "wait 2");
+
+                Assert.Equal(week, PlayerDataManager.Instance.currRoledata.userbase.GotWeek);
+                Assert.False(reward.btn.enabled);
+            }
+        }
+    }
+}
