@@ -17,11 +17,13 @@ namespace Host
             Engine.Scenes["PhysicsTest"] = new Type[] { typeof(TableController) };
             Engine.Scenes["Snooker"] = new Type[] { typeof(TableController) };
             Engine.Scenes["SideScene"] = new Type[] { typeof(TableController) };
+            Engine.Scenes["Test"] = TwentyEightScene.Roots;
             Engine.Configure = Configure;
         }
 
         static void Configure(Component root)
         {
+            TwentyEightScene.Configure(root);
             UIManager ui = root as UIManager;
             if (ui != null)
             {

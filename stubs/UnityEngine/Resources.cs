@@ -2,8 +2,9 @@
 // Instantiate. Art is missing, so a texture, material, sprite or clip is a blank placeholder
 // named after its path; a TextAsset is read from the game's Resources folder; a prefab is a
 // placeholder carrying the MonoBehaviour named after the path's last part, or the classes
-// that Resources/<path>.prefab names one a line, with its serialized fields filled; a line
-// "field.path N" there gives that list of the prefab N blank elements.
+// that Resources/<path>.prefab names one a line ("child/path: Class" puts one on a child of the
+// placeholder; "field.path N" gives that list N blank elements), with its serialized fields
+// filled.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -143,62 +144,73 @@ namespace UnityEngine
             return found;
         }
 
-        static string[] Lines(string path)
+        /// <summary>The lines of Resources/path.prefab: "Class" for the root, "child/path: Class" for a child.</summary>
+        static string[] PrefabLines(string path)
         {
             string list = Path.Combine(Engine.ResourcesPath, path + ".prefab");
-            return File.Exists(list) ? File.ReadAllLines(list).Select(l => l.Trim()).Where(l => l.Length > 0).ToArray() : null;
+            return File.Exists(list)
+                ? File.ReadAllLines(list).Select(l => l.Trim()).Where(l => l.Length > 0).ToArray()
+                : new[] { Path.GetFileName(path) };
         }
 
         internal static Type[] ComponentTypes(string path)
         {
-            string[] lines = Lines(path);
-            IEnumerable<string> names = lines != null ? lines.Where(l => !l.Contains(' ')) : new[] { Path.GetFileName(path) };
-            return names.Select(FindType).Where(t => t != null).ToArray();
-        }
-
-        /// <summary>
-        /// Builds the placeholder of a prefab path: its components, then each list that its
-        /// prefab file gives a length ("SignInUIObj.ListScript 7": that many blank elements).
-        /// </summary>
-        static GameObject BuildPrefab(string name, string path)
-        {
-            GameObject go = Build(name, ComponentTypes(path));
-            foreach (string line in Lines(path) ?? new string[0])
-            {
-                string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                if (parts.Length != 2 || !int.TryParse(parts[1], out int count)) continue;
-                string[] fields = parts[0].Split('.');
-                object owner = null;
-                FieldInfo field = null;
-                object target = go.components.FirstOrDefault(c => SerializedFields(c.GetType()).Any(f => f.Name == fields[0]));
-                for (int i = 0; target != null && i < fields.Length; i++)
-                {
-                    owner = target;
-                    field = SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == fields[i]);
-                    target = field == null ? null : field.GetValue(owner);
-                }
-                if (field == null || !(owner is Component host)) continue;
-                Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments().FirstOrDefault();
-                if (element == null) continue;
-                System.Collections.IList items = field.FieldType.IsArray
-                    ? (System.Collections.IList)Array.CreateInstance(element, count)
-                    : (System.Collections.IList)Activator.CreateInstance(field.FieldType);
-                for (int i = 0; i < count; i++)
-                {
-                    object item = Blank(element, field.Name + i, host, new List<Component> { host }, 1);
-                    if (field.FieldType.IsArray) items[i] = item;
-                    else items.Add(item);
-                }
-                field.SetValue(owner, items);
-            }
-            return go;
+            return PrefabLines(path).Where(l => !l.Contains(':')).Select(FindType).Where(t => t != null).ToArray();
         }
 
         internal static GameObject Asset(string path)
         {
-            GameObject go = BuildPrefab(Path.GetFileName(path), path);
+            GameObject go = BuildPrefab(path);
             go.prefabPath = path;
             return go;
+        }
+
+        static GameObject BuildPrefab(string path)
+        {
+            GameObject go = Build(Path.GetFileName(path), ComponentTypes(path));
+            foreach (string line in PrefabLines(path).Where(l => l.Contains(':')))
+            {
+                string[] parts = line.Split(':');
+                Transform child = go.transform.Find(parts[0].Trim());
+                Type type = FindType(parts[1].Trim());
+                if (child == null || type == null) continue;
+                Component c = child.gameObject.Attach(type);
+                Fill(c, c, new List<Component> { c }, 0);
+            }
+            foreach (string line in PrefabLines(path).Where(l => !l.Contains(':') && l.Contains(' ')))
+                Lengthen(go, line);
+            return go;
+        }
+
+        /// <summary>
+        /// "field.path N": the list at that field path of the placeholder's components gets N blank
+        /// elements (a prefab's list of its own child items).
+        /// </summary>
+        static void Lengthen(GameObject go, string line)
+        {
+            string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length != 2 || !int.TryParse(parts[1], out int count)) return;
+            string[] fields = parts[0].Split('.');
+            object owner = null;
+            FieldInfo field = null;
+            object target = go.components.FirstOrDefault(c => SerializedFields(c.GetType()).Any(f => f.Name == fields[0]));
+            for (int i = 0; target != null && i < fields.Length; i++)
+            {
+                owner = target;
+                field = SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == fields[i]);
+                target = field == null ? null : field.GetValue(owner);
+            }
+            if (field == null || !(owner is Component host)) return;
+            Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments().FirstOrDefault();
+            if (element == null) return;
+            IList items = field.FieldType.IsArray ? (IList)Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(field.FieldType);
+            for (int i = 0; i < count; i++)
+            {
+                object item = Blank(element, field.Name + i, host, new List<Component> { host }, 1);
+                if (field.FieldType.IsArray) items[i] = item;
+                else items.Add(item);
+            }
+            field.SetValue(owner, items);
         }
 
         /// <summary>Builds a placeholder outside the world: its components with their serialized fields filled.</summary>
@@ -290,7 +302,7 @@ namespace UnityEngine
             }
             GameObject made;
             if (source.prefabPath != null)
-                made = BuildPrefab(source.name, source.prefabPath);
+                made = BuildPrefab(source.prefabPath);
             else
             {
                 Dictionary<Object, Object> map = new Dictionary<Object, Object>();
