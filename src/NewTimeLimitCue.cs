@@ -1,11 +1,14 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using PlayerIOClient;
 using UnityEngine;
 
 /// <summary>
 /// The time-limited cues: cues given for a number of minutes (LifeTime above 0), the free ones
 /// the player may claim once, and the half-price offer of an expired one, which runs for a day
-/// after the cue's time is over. The lists are read from the player's cues as they are now.
+/// after the cue's time is over. The lists are read from the player's cues; a cue leaves the
+/// usable ones once a screen sees its time is over.
 /// </summary>
 public class NewTimeLimitCue
 {
@@ -37,6 +40,11 @@ public class NewTimeLimitCue
     /// </summary>
     private readonly List<int> bought = new List<int>();
 
+    /// <summary>
+    /// The time-limited cues seen to be over this session.
+    /// </summary>
+    private readonly HashSet<CueAsset> over = new HashSet<CueAsset>();
+
     private static List<CueAsset> PlayerCues
     {
         get { return PlayerDataManager.Instance.currRoledata.playerCuesAssets.CuesList; }
@@ -67,7 +75,8 @@ public class NewTimeLimitCue
     }
 
     /// <summary>
-    /// The time-limited cues still running.
+    /// The time-limited cues not yet seen to be over: the screens that count a cue's time down
+    /// call WhenCueLiftTimeIsOver when it reaches nothing.
     /// </summary>
     public List<CueAsset> TimeLimitCueListCanUse
     {
@@ -76,7 +85,7 @@ public class NewTimeLimitCue
             List<CueAsset> list = new List<CueAsset>();
             foreach (CueAsset cue in PlayerCues)
             {
-                if (cue.LifeTime > 0 && EndOf(cue) > TimeManager.Instance.ServerTime)
+                if (cue.LifeTime > 0 && !over.Contains(cue))
                 {
                     list.Add(cue);
                 }
@@ -86,22 +95,11 @@ public class NewTimeLimitCue
     }
 
     /// <summary>
-    /// The time-limited cues whose time is over.
+    /// The time-limited cues seen to be over.
     /// </summary>
     public List<CueAsset> ExpiredCue
     {
-        get
-        {
-            List<CueAsset> list = new List<CueAsset>();
-            foreach (CueAsset cue in PlayerCues)
-            {
-                if (cue.LifeTime > 0 && EndOf(cue) <= TimeManager.Instance.ServerTime)
-                {
-                    list.Add(cue);
-                }
-            }
-            return list;
-        }
+        get { return PlayerCues.FindAll(c => over.Contains(c)); }
     }
 
     /// <summary>
@@ -125,12 +123,40 @@ public class NewTimeLimitCue
     }
 
     /// <summary>
-    /// A new session starts: no claim is waiting.
+    /// A new session starts: no claim is waiting and no cue is seen over yet. Once the player's
+    /// cues have arrived the top bar may show the time-limited offers.
     /// </summary>
     public void ClearAlllist()
     {
         claiming.Clear();
         bought.Clear();
+        over.Clear();
+        MainRightTopUI.IsCuesDataLoadFinish = false;
+        UIManager.Instance.StartCoroutine(WaitCuesLoaded());
+    }
+
+    private IEnumerator WaitCuesLoaded()
+    {
+        bool loaded = false;
+        DataManager.Instance.Client.BigDB.Load("PlayerCuesAssets", PlayerDataManager.Instance.currRoledata.serverID, delegate (DatabaseObject result)
+        {
+            loaded = true;
+        }, delegate (PlayerIOError error)
+        {
+            loaded = true;
+        });
+        while (!loaded)
+        {
+            yield return null;
+        }
+        // The login's own load of the player's cues, asked for after this one, has answered by
+        // the next frame.
+        yield return null;
+        MainRightTopUI.IsCuesDataLoadFinish = true;
+        if (UIManager.Instance.ContainsUI("MainRightTopUI"))
+        {
+            (UIManager.Instance.GetUI("MainRightTopUI") as MainRightTopUI).RefreshUI();
+        }
     }
 
     /// <summary>
@@ -209,16 +235,12 @@ public class NewTimeLimitCue
     }
 
     /// <summary>
-    /// A time-limited cue's time is over: if it is the cue in use, the player goes back to the
-    /// default cue, as the top bar does.
+    /// A time-limited cue's time is over: it goes to the expired cues, and its half-price offer
+    /// starts.
     /// </summary>
     public void WhenCueLiftTimeIsOver(CueAsset cue)
     {
-        if (PlayerDataManager.Instance.currRoledata.userbase.UsingCue == cue.Id && !CheckCueIsBuy(cue.Id))
-        {
-            PlayerDataManager.Instance.currRoledata.userbase.UsingCue = 400;
-            PlayerIODataBaseServerSessionManager.Instance.MyRoom.ReqChangeCue(400);
-        }
+        over.Add(cue);
     }
 
     /// <summary>

@@ -25,6 +25,12 @@ namespace Game.Tests
             Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
         }
 
+        /// <summary>The guest's server id: its device's id.</summary>
+        static string Guest
+        {
+            get { return "s" + UnityEngine.SystemInfo.deviceUniqueIdentifier; }
+        }
+
         static string Me
         {
             get { return PlayerDataManager.Instance.currRoledata.serverID; }
@@ -78,12 +84,11 @@ namespace Game.Tests
         {
             using (GameRun run = new GameRun())
             {
-                // The guest's server id is its device's; the player's count there is 2.
-                string guest = "s" + UnityEngine.SystemInfo.deviceUniqueIdentifier;
+                // The player's count there is 2.
                 ServerKeeps(run, "Activities", "current", Activities());
-                ServerKeeps(run, "ActivityProgress", guest, new DatabaseObject().Set("7", new DatabaseObject().Set("Count", 2L).Set("Mark", 0)));
+                ServerKeeps(run, "ActivityProgress", Guest, new DatabaseObject().Set("7", new DatabaseObject().Set("Count", 2L).Set("Mark", 0)));
                 LogIn(run);
-                Assert.Equal(guest, Me);
+                Assert.Equal(Guest, Me);
                 run.Do("press MainLeftBottomUI.OnPressActivityPanel", "wait 2");
                 PopUpActivityUI ui = UIManager.Instance.GetUI("PopUpActivityUI") as PopUpActivityUI;
                 ui.ListScript[1].onPressHandler();
@@ -154,6 +159,87 @@ namespace Game.Tests
 
                 Assert.Equal(week, PlayerDataManager.Instance.currRoledata.userbase.GotWeek);
                 Assert.False(reward.btn.enabled);
+            }
+        }
+
+        [Fact]
+        public void AnExpiredFreeCueIsOfferedAtHalfPriceForADay()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // The free cue (36, two days) ran out an hour ago.
+                DatabaseObject cue = new DatabaseObject().Set("Id", 36).Set("GotTime", DateTime.Now.AddMinutes(-2880 - 60))
+                    .Set("LifeTime", 2880).Set("UsedTimes", 0);
+                ServerKeeps(run, "PlayerCuesAssets", Guest, new DatabaseObject().Set("CuesList", Array(cue)));
+                LogIn(run);
+
+                MainRightTopUI top = UIManager.Instance.GetUI("MainRightTopUI") as MainRightTopUI;
+                Assert.Equal(36, PopupBestOfferUI.HalfPriceCueId);
+                Assert.True(top.BuyCueTweenPos.gameObject.activeSelf);
+                Assert.Empty(NewTimeLimitCue.Instance.TimeLimitCueListCanUse);
+                Assert.Equal(36, Assert.Single(NewTimeLimitCue.Instance.ExpiredCue).Id);
+                TimeSpan left = NewTimeLimitCue.Instance.BuyTimeLimitCueCounterDown(36);
+                Assert.InRange(left.TotalMinutes, 22 * 60, 23 * 60);
+
+                run.Do("press MainRightTopUI.OnPressBuyCueHandler", "wait 1");
+                PopupBestOfferUI offer = UIManager.Instance.GetUI("PopupBestOfferUI") as PopupBestOfferUI;
+                Assert.Equal("500", offer.CurrCuePrice.text);
+                Assert.Equal("250", offer.CueHalfPrice.text);
+                Assert.StartsWith("Golden Cue", offer.CueName.text);
+            }
+        }
+
+        [Fact]
+        public void AChestGivesACueFragmentThatAddsToTheCuesCount()
+        {
+            using (GameRun run = new GameRun())
+            {
+                ServerKeeps(run, "PlayerCoinsAssets", Guest, new DatabaseObject().Set("Coins", 0L).Set("Cash", 0).Set("Box", 1)
+                    .Set("Score", 0).Set("SevenSignCount", 0));
+                int[] treasures = JsonManager.Instance.cuesShopConfigure.TreasureTabID.ToArray();
+                DatabaseObject frags = new DatabaseObject();
+                foreach (int id in treasures) frags.Set(id.ToString(), 2);
+                ServerKeeps(run, "PlayerCueFrags", Guest, frags);
+                LogIn(run);
+                Assert.True(CueFragsManager.Instance.InitFinished);
+                Assert.Equal(2, CueFragsManager.Instance.GetFragsNumber(treasures[0]));
+                Assert.Equal(3, CueFragsManager.Instance.GetFragsMask(treasures[0]));
+
+                run.Do("press MainLeftBottomUI.OnPressTreasurehandler", "wait 1", "press OpenBoxUI.OnPressOpenBoxHandler", "wait 5");
+                int total = 0;
+                foreach (int id in treasures) total += CueFragsManager.Instance.GetFragsNumber(id);
+                Assert.Equal(2 * treasures.Length + 1, total);
+                Assert.Equal(0, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Box);
+            }
+        }
+
+        [Fact]
+        public void TheVideosScreenListsTheVideosAndPlaysOne()
+        {
+            using (GameRun run = new GameRun())
+            {
+                ServerKeeps(run, "Videos", "current", new DatabaseObject().Set("List", Array(
+                    new DatabaseObject().Set("Id", "v1").Set("Url", "https://video.example/v1")
+                        .Set("ImageUrl", "https://video.example/v1.png").Set("ViewCount", 42L))));
+                LogIn(run);
+                run.Do("press MainLeftTopUI.OnPressVideoHandler", "wait 2");
+
+                VideoComponentUI video = UIManager.Instance.GetComponentUI("VideoComponentUI", 0) as VideoComponentUI;
+                Assert.Equal("#1   42 views", video.Title.text);
+                run.Do("press VideoComponentUI.OnPressOpenVideoHandler");
+                Assert.Equal("https://video.example/v1", Device.WebView.Url);
+            }
+        }
+
+        [Fact]
+        public void TheFriendsScreenOffersTheInviteReward()
+        {
+            using (GameRun run = new GameRun())
+            {
+                LogIn(run);
+                run.Do("press MainLeftBottomUI.OnPressFriendHandler", "wait 2");
+                Assert.True(UIManager.Instance.ContainsUI("PopupFriendUI"));
+                Assert.Contains("\"Golden Cue\"", Screen(run));
             }
         }
     }
