@@ -63,7 +63,8 @@ public class AchievementManager
     }
 
     /// <summary>
-    /// Adds to the player's progress on an achievement.
+    /// Adds to the player's progress on an achievement: the server counts it (and tells when the
+    /// achievement is reached), then the player's list of achievements is read again.
     /// </summary>
     public void AddAchievementsProgress(string id, int value)
     {
@@ -71,7 +72,11 @@ public class AchievementManager
         {
             return;
         }
-        DataManager.Instance.Client.Achievements.ProgressAdd(id, value, null, delegate (PlayerIOError error)
+        PlayerIODataBaseServerSessionManager.Instance.SendMsg(new Protocol.ReqAddAchievementsProgress(id, value));
+        DataManager.Instance.Client.Achievements.Refresh(delegate ()
+        {
+            PopUpAchievementUI.GetVipPoint();
+        }, delegate (PlayerIOError error)
         {
             LogHelper.Instance.Log("Achievement " + id + ": " + error.Message);
         });
