@@ -242,5 +242,22 @@ namespace Game.Tests
                 Assert.Contains("\"Golden Cue\"", Screen(run));
             }
         }
+
+        [Fact]
+        public void TheFreeCoinsScreenShowsTheCoinsEarnedSinceTheLastClaim()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // A build of a channel that shows native ads (on the plain channel the ads
+                // manager has no ad object for the free coins screen).
+                DataManager.Instance.VersionConf.ChannelID = ChannelType.Android8ball;
+                LogIn(run);
+                run.Do("press MainLeftTopUI.OnPressFreeCoinsHandler", "wait 2");
+                PopUpFreeCoinsUI ui = UIManager.Instance.GetUI("PopUpFreeCoinsUI") as PopUpFreeCoinsUI;
+                Assert.NotNull(ui);
+                int minutes = (int)Math.Min(480, TimeManager.Instance.GetFreeCoinsDeltaTime().TotalMinutes);
+                Assert.Equal((minutes / 10).ToString(), ui.DesLable.text);
+            }
+        }
     }
 }
