@@ -3,7 +3,7 @@
 /// </summary>
 public class VersionConfigure
 {
-    public ChannelType ChannelID = ChannelType.Android;
+    public ChannelType ChannelID = ChannelType.Android8ball;
 
     /// <summary>
     /// Feature switches as bits, sent by the server at login.
