@@ -3,9 +3,11 @@
 // Sync messages to the other, answers the room requests, and runs the turns of 8 ball from what
 // the shooter's client reports: 8 ball, side pocket (9 ball) and snooker, as the client's own
 // servers for a game against the computer run them. A player left alone for a while is given the computer as the
-// opponent (an "AI" id) and let go, so the client plays the AI on its own.
+// opponent (an "AI" id) and let go, so the client plays the AI on its own. When a match ends, the
+// winner's weekly winnings and this week's ranks are brought up to date.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using PlayerIOClient;
 using UnityEngine;
 
@@ -223,6 +225,64 @@ namespace GameServer
             if (finished) return;
             finished = true;
             Broadcast(RltSingleGameResult.ToString(), winner);
+            CountWinnings(winner);
+        }
+
+        // The weekly ranks: weeks start on Monday, numbered from the week of 1 January 2001 (week 1),
+        // as the client numbers them. A player's UserBase keeps this week's winnings in Week1 and
+        // Winnings1, the week before in Week2 and Winnings2.
+
+        static int ThisWeek()
+        {
+            return (int)((DateTime.Now - new DateTime(2001, 1, 1)).TotalDays / 7) + 1;
+        }
+
+        /// <summary>
+        /// The winner takes both entry fees of the room (less the game fee's cut when a special
+        /// activity changes it, as the client's end screen counts them); this week's world ranking
+        /// and the winner's country ranking are ordered again by the players' winnings.
+        /// </summary>
+        void CountWinnings(string winner)
+        {
+            DatabaseObject user;
+            if (!Service.Current.Table("UserBase").TryGetValue(winner, out user)) return;
+            long prize = 0;
+            string config = Snooker ? "SingleRoomConfigureSnooker" : Side ? "SingleRoomConfigure9Ball" : "SingleRoomConfigure8Ball";
+            foreach (Dictionary<string, object> room in MyRoomConfig.Table(config))
+            {
+                if ((string)room["RoomType"] == RoomType) prize = 2 * Convert.ToInt64(room["Entryfee"]);
+            }
+            DatabaseObject special;
+            float fee = Service.Current.Table("SpecialActivity").TryGetValue("current", out special) ? special.GetFloat("GameFee", 1f) : 1f;
+            if (fee != 1f) prize -= (int)(0.05f * fee * prize);
+            int week = ThisWeek();
+            if (user.GetInt("Week1", 0) == week)
+            {
+                user.Set("Winnings1", user.GetLong("Winnings1", 0) + prize);
+            }
+            else
+            {
+                user.Set("Week2", user.GetInt("Week1", 0)).Set("Winnings2", user.GetLong("Winnings1", 0));
+                user.Set("Week1", week).Set("Winnings1", prize);
+            }
+            Rank("WorldRank", week.ToString(), null, week);
+            string country = user.GetString("Country", string.Empty);
+            if (country.Length > 0) Rank("CountryRank", country + "_" + week, country, week);
+        }
+
+        /// <summary>The players with winnings this week (of the country, when given), the most first.</summary>
+        static void Rank(string table, string key, string country, int week)
+        {
+            List<DatabaseObject> ranked = new List<DatabaseObject>();
+            foreach (DatabaseObject user in Service.Current.Table("UserBase").Values)
+            {
+                if (user.GetInt("Week1", 0) != week || user.GetLong("Winnings1", 0) <= 0) continue;
+                if (country != null && user.GetString("Country", string.Empty) != country) continue;
+                ranked.Add(user);
+            }
+            DatabaseArray list = new DatabaseArray();
+            foreach (DatabaseObject user in ranked.OrderByDescending(u => u.GetLong("Winnings1", 0))) list.Add(user.Key);
+            Service.Current.Table(table)[key] = new DatabaseObject { Table = table, Key = key }.Set("List", list);
         }
 
         int GroupOf(string id)

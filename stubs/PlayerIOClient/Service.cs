@@ -33,7 +33,7 @@ namespace PlayerIOClient
         {
             get
             {
-                if (current == null) current = new Service();
+                if (current == null) ServerSetup.Start(current = new Service());
                 return current;
             }
         }

@@ -14,7 +14,7 @@ namespace Game.Tests
         {
             PlayerIO.Connect("server", "server", delegate (Client server)
             {
-                server.BigDB.CreateObject(table, key, data, null);
+                server.BigDB.DeleteKeys(table, new[] { key }, delegate { server.BigDB.CreateObject(table, key, data, null); });
             }, null);
             run.Do("wait 0.2");
         }
