@@ -291,14 +291,14 @@ namespace GameServer
             SendCoins(player, data);
         }
 
-        /// <summary>Spends unspent technology points on a track, up to the track's last step.</summary>
+        /// <summary>Spends unspent technology points on a track, up to the points of its last step.</summary>
         static void AddTechPoint(Player player, MyRoomPlayer data, int index, int value)
         {
             if (index < 0 || index >= Tracks.Length || value <= 0 || data.Tech.GetInt("Last", 0) < value) return;
             string track = Tracks[index];
-            int steps = MyRoomConfig.Ints(MyRoomConfig.Table("TechnologyConfigure")[index]["NeedPoints"]).Length;
+            int full = MyRoomConfig.Ints(MyRoomConfig.Table("TechnologyConfigure")[index]["NeedPoints"]).Last();
             int now = data.Tech.GetInt(track, 0);
-            value = Math.Min(value, steps - 1 - now);
+            value = Math.Min(value, full - now);
             if (value <= 0) return;
             data.Tech.Set(track, now + value);
             data.Tech.Set("Max" + track, Math.Max(data.Tech.GetInt("Max" + track, 0), now + value));
