@@ -18,7 +18,8 @@ namespace GameServer
             ReqActivityProgressInfo = 37, ReqSign = 38, ReqPurchaseProduct = 42, ReqDealOrder = 43,
             ReqBindProfile = 44, ReqBuy = 45, ReqGetTurntableReward = 48, ReqSetCountry = 50, ReqRankReward = 51,
             ReqGetLifeTimeLimitCue = 53, ReqBuyLifeTimeLimitCue = 54, ReqGetActivitySevenSignReward = 56,
-            ReqUseCash = 57, ReqUseCoins = 63, SyncAllIsSleeping = 9, ReqGetConditionActivityReward = 40;
+            ReqUseCash = 57, ReqUseCoins = 63, SyncAllIsSleeping = 9, ReqGetConditionActivityReward = 40,
+            ReqPlayWithAIStart = 26;
 
         const int RltAllIsSleeping = 10010, RltMyServerID = 10015, RltBuyCue = 10019, RltGetFreeCoins = 10025,
             RltChangeCue = 10026, RltReChargeCueSuccess = 10027, RltAddTechPointSuccess = 10028,
@@ -194,14 +195,11 @@ namespace GameServer
                         if (now != null) Service.Current.SetProgress(id, now.Id, now.Progress + message.GetInt(1));
                     }
                     break;
+                case ReqPlayWithAIStart:
+                    PlayWithAIStart(player, data, message.GetInt(0), message.GetBoolean(1));
+                    break;
                 case SyncPlayWithAIResult:
-                    {
-                        // A game against the AI counts like any other in the player's record.
-                        data.Contest.Set("TotalGames", data.Contest.GetInt("TotalGames", 0) + 1);
-                        bool won = message.GetString(0) == id;
-                        data.Contest.Set("WinGames", data.Contest.GetInt("WinGames", 0) + (won ? 1 : 0));
-                        data.Contest.Set("WinStreak", won ? data.Contest.GetInt("WinStreak", 0) + 1 : 0);
-                    }
+                    PlayWithAIResult(player, data, message.GetString(0));
                     break;
                 case SyncAllIsSleeping:
                     // The player's table is the only one in a game against the AI.
@@ -304,6 +302,43 @@ namespace GameServer
             data.Tech.Set("Max" + track, Math.Max(data.Tech.GetInt("Max" + track, 0), now + value));
             data.Tech.Set("Last", data.Tech.GetInt("Last", 0) - value);
             player.Send(Reply(RltAddTechPointSuccess, index, value));
+        }
+
+        /// <summary>
+        /// A match against the computer in a room of the 8 ball or snooker table: its entry fee is
+        /// taken once (a reconnect announces the same match again).
+        /// </summary>
+        static void PlayWithAIStart(Player player, MyRoomPlayer data, int roomID, bool isSnooker)
+        {
+            Dictionary<string, DatabaseObject> games = Service.Current.Table("MyRoomAIGame");
+            if (games.ContainsKey(player.ConnectUserId)) return;
+            Dictionary<string, object> room = MyRoomConfig.Table(isSnooker ? "SingleRoomConfigureSnooker" : "SingleRoomConfigure8Ball")
+                .FirstOrDefault(r => ((string)r["RoomType"]).Substring(7) == roomID.ToString(CultureInfo.InvariantCulture));
+            if (room == null) return;
+            int fee = Convert.ToInt32(room["Entryfee"]);
+            if (!data.Pay(fee, 0)) return;
+            games[player.ConnectUserId] = new DatabaseObject().Set("Entryfee", fee);
+            SendCoins(player, data);
+        }
+
+        /// <summary>
+        /// The end of a match against the computer: it counts in the player's record, and a win
+        /// pays 19/10 of the entry fee, as a match against a player does.
+        /// </summary>
+        static void PlayWithAIResult(Player player, MyRoomPlayer data, string winnerID)
+        {
+            bool won = winnerID == player.ConnectUserId;
+            data.Contest.Set("TotalGames", data.Contest.GetInt("TotalGames", 0) + 1);
+            data.Contest.Set("WinGames", data.Contest.GetInt("WinGames", 0) + (won ? 1 : 0));
+            data.Contest.Set("WinStreak", won ? data.Contest.GetInt("WinStreak", 0) + 1 : 0);
+            Dictionary<string, DatabaseObject> games = Service.Current.Table("MyRoomAIGame");
+            DatabaseObject game;
+            if (!games.TryGetValue(player.ConnectUserId, out game)) return;
+            games.Remove(player.ConnectUserId);
+            if (!won) return;
+            long prize = (long)game.GetInt("Entryfee") * 19 / 10;
+            data.Coins.Set("Coins", data.Coins.GetLong("Coins") + prize);
+            SendCoins(player, data);
         }
 
         /// <summary>A sign-in: the count of the week goes on, and starts again on a Monday.</summary>
