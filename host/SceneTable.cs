@@ -12,13 +12,18 @@ namespace Host
     {
         public static void Install()
         {
-            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOBlackJackRoomSessionManager),
-                typeof(PlayerIOServerSessionManager), typeof(PlayerIODataBaseServerSessionManager), typeof(PlayerIORoomSessionManager), typeof(PlayerIOMatchRoomSessionManager), typeof(FacebookHandler) };
+            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOServerSessionManager), typeof(PlayerIODataBaseServerSessionManager), typeof(PlayerIORoomSessionManager), typeof(PlayerIOMatchRoomSessionManager), typeof(PlayerIOBlackJackRoomSessionManager), typeof(FacebookHandler) };
+            // The match scenes: 8 ball and 9 ball on PhysicsTest, snooker, side pocket.
+            Engine.Scenes["PhysicsTest"] = new Type[] { typeof(TableController) };
+            Engine.Scenes["Snooker"] = new Type[] { typeof(TableController) };
+            Engine.Scenes["SideScene"] = new Type[] { typeof(TableController) };
+            Engine.Scenes["Test"] = TwentyEightScene.Roots;
             Engine.Configure = Configure;
         }
 
         static void Configure(Component root)
         {
+            TwentyEightScene.Configure(root);
             UIManager ui = root as UIManager;
             if (ui != null)
             {
