@@ -11,6 +11,7 @@ public class PlayerIOConnector
 {
     string ip;
     int port;
+    bool registering;
 
     public PlayerIOConnector()
     {
@@ -37,6 +38,7 @@ public class PlayerIOConnector
     public void Register(string uid, string psw, string email, string gameID, string connectionID, string ip, int port)
     {
         Begin(ip, port);
+        registering = true;
         PlayerIO.SimpleRegister(uid, psw, email, LoggedIn, LoginFailed);
     }
 
@@ -59,12 +61,14 @@ public class PlayerIOConnector
     {
         this.ip = ip;
         this.port = port;
+        registering = false;
         State = ConnectState.CONNECTING;
     }
 
     /// <summary>
     /// Keeps the client and opens MyRoom; there the player's id and data are asked for, and the
-    /// player counts as logged in once RltMyServerID has loaded the profile.
+    /// player counts as logged in once RltMyServerID has loaded the profile. A new registration
+    /// first saves the name and picture given on the register screen.
     /// </summary>
     void LoggedIn(Client client)
     {
@@ -74,8 +78,14 @@ public class PlayerIOConnector
             client.Multiplayer.DevelopmentServer = new ServerEndpoint(ip, port);
         }
         DataManager.Instance.LoginState = LoginType.Load;
+        bool registered = registering;
         PlayerIODataBaseServerSessionManager.Instance.CreateDataBaseConnection(delegate
         {
+            if (registered)
+            {
+                UserBase userbase = PlayerDataManager.Instance.currRoledata.userbase;
+                PlayerIODataBaseServerSessionManager.Instance.MyRoom.SavePlayerNickName(userbase.NickName, userbase.IconUrl);
+            }
             PlayerIODataBaseServerSessionManager.Instance.SendMsg(new ReqMyServerID());
             PlayerIODataBaseServerSessionManager.Instance.SendMsg(new ReqInitialPlayerInfos());
             State = ConnectState.CONNECTED;

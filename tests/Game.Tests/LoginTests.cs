@@ -43,6 +43,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARegisteredPlayerReachesTheLobbyUnderTheNameGiven()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 1", "press LoginUI.OnPressValdazoHandler", "wait 1",
+                    "press PopUpLoginUI.OnPressGoRegisterHandler", "wait 1", "press PopUpLoginUI.PlayHideOutFinished", "wait 1",
+                    "input PopUpRegisterUI.NickNameInput Shark",
+                    "input PopUpRegisterUI.UserNameInput shark01",
+                    "input PopUpRegisterUI.PasswordInput secret",
+                    "input PopUpRegisterUI.EmailInput shark@example.com",
+                    "press PopUpRegisterUI.OnPressRegisterHandler", "wait 5");
+                Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
+                Assert.Equal("Shark", PlayerDataManager.Instance.currRoledata.userbase.NickName);
+                Assert.Contains("\"Shark\"", Screen(run));
+                // Channel 0: the email and password login.
+                Assert.Equal(0, PlayerPrefs.GetInt("loginChannel"));
+            }
+        }
+
+        [Fact]
         public void AnUnknownAccountGetsTheLoginFailedScreen()
         {
             using (GameRun run = new GameRun())
