@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using Host;
 using UnityEngine;
@@ -92,6 +95,41 @@ namespace Game.Tests
                 Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
                 Assert.False(UIManager.Instance.ContainsUI("LoginUI"));
                 Assert.Contains("MainLeftTopUI", Screen(run));
+            }
+        }
+
+        [Fact]
+        public void TheGameServerSocketCarriesOneMessageALine()
+        {
+            using (GameRun run = new GameRun())
+            {
+                TcpListener listener = new TcpListener(IPAddress.Loopback, 1234);
+                listener.Start();
+                try
+                {
+                    // The session manager connects to its ip and port as it wakes.
+                    GameServerSessionManager manager = new GameObject("GameServer").AddComponent<GameServerSessionManager>();
+                    using (TcpClient server = listener.AcceptTcpClient())
+                    {
+                        Assert.Equal(ConnectState.CONNECTED, manager.State);
+                        StreamWriter writer = new StreamWriter(server.GetStream()) { AutoFlush = true };
+                        writer.WriteLine(MsgType.RltCueSlopeValue + "|{\"CueSlopeValue\":0.25}");
+                        for (int i = 0; i < 50 && DataManager.Instance.CueSlopeValue != 0.25f; i++)
+                        {
+                            System.Threading.Thread.Sleep(20);
+                            run.Do("wait 0.05");
+                        }
+                        Assert.Equal(0.25f, DataManager.Instance.CueSlopeValue);
+
+                        manager.SendMessage(MsgType.SyncCueSlopeValue, new STv3(1, 2, 3));
+                        StreamReader reader = new StreamReader(server.GetStream());
+                        Assert.Equal(MsgType.SyncCueSlopeValue + "|{\"x\":1,\"y\":2,\"z\":3}", reader.ReadLine());
+                    }
+                }
+                finally
+                {
+                    listener.Stop();
+                }
             }
         }
 
