@@ -171,11 +171,17 @@ public class PlayerIODataBaseServerSessionManager : MonoBehaviour
 		while (msgQueue.Count > 0)
 		{
 			tmpMsg = msgQueue.Dequeue();
-			tmpType = MsgType.map[int.Parse(tmpMsg.Type)];
-			tmpObj = Activator.CreateInstance(tmpType);
-			tmpPropertys = tmpType.GetProperties();
-			for (tmpI = 0; tmpI < tmpPropertys.Length; tmpI++)
-				tmpType.InvokeMember(tmpPropertys[tmpI].Name, BindingFlags.SetProperty, null, tmpObj, new object[] { tmpMsg[tmpI] });
+			tmpMsgType = int.Parse(tmpMsg.Type);
+			tmpType = MsgType.map[tmpMsgType];
+			if (tmpMsgType == MsgType.RltOthersAchievements)
+				tmpObj = new RltOthersAchievements(tmpMsg);
+			else
+			{
+				tmpObj = Activator.CreateInstance(tmpType);
+				tmpPropertys = tmpType.GetProperties();
+				for (tmpI = 0; tmpI < tmpPropertys.Length; tmpI++)
+					tmpType.InvokeMember(tmpPropertys[tmpI].Name, BindingFlags.SetProperty, null, tmpObj, new object[] { tmpMsg[tmpI] });
+			}
 			(tmpObj as RltProtocolBase).handler();
 		}
 	}

@@ -187,7 +187,9 @@ namespace GameServer
                     BuyLifeTimeLimitCue(player, data, message.GetInt(0));
                     break;
                 case ReqOthersAchievements:
-                    player.Send(Reply(RltOthersAchievements));
+                    // The ids of the achievements the other player has completed.
+                    player.Send(Reply(RltOthersAchievements, Service.Current.AchievementsOf(message.GetString(0))
+                        .Where(a => a.Completed).Select(a => (object)a.Id).ToArray()));
                     break;
                 case ReqAddAchievementsProgress:
                     {
