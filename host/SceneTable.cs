@@ -12,7 +12,7 @@ namespace Host
     {
         public static void Install()
         {
-            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOServerSessionManager), typeof(PlayerIODataBaseServerSessionManager), typeof(PlayerIORoomSessionManager), typeof(PlayerIOMatchRoomSessionManager), typeof(PlayerIOBlackJackRoomSessionManager), typeof(FacebookHandler) };
+            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOBlackJackRoomSessionManager), typeof(FacebookHandler) };
             // The match scenes: 8 ball and 9 ball on PhysicsTest, snooker, side pocket.
             Engine.Scenes["PhysicsTest"] = new Type[] { typeof(TableController) };
             Engine.Scenes["Snooker"] = new Type[] { typeof(TableController) };
@@ -33,15 +33,17 @@ namespace Host
                 ui.RightTop.gameObject.AddComponent<RightTopNode>();
                 ui.RightBottom.gameObject.AddComponent<RightBottomNode>();
                 ui.Center3D.gameObject.AddComponent<Center3DNode>();
-            }
-            PlayerIOServerSessionManager server = root as PlayerIOServerSessionManager;
-            if (server != null)
-            {
+                // The PlayerIO session managers sit on the UIManager's object, so they live across
+                // scenes as it does; a copy from GameStart loaded again leaves the first in place.
+                PlayerIOServerSessionManager server = ui.gameObject.AddComponent<PlayerIOServerSessionManager>();
                 // Nothing leaves the process: the PlayerIO service runs in it.
                 server.GameID = "pool";
                 server.ConnectionID = "public";
                 server.IP = "127.0.0.1";
                 server.Port = 8184;
+                ui.gameObject.AddComponent<PlayerIODataBaseServerSessionManager>();
+                ui.gameObject.AddComponent<PlayerIORoomSessionManager>();
+                ui.gameObject.AddComponent<PlayerIOMatchRoomSessionManager>();
             }
         }
 
