@@ -41,7 +41,7 @@ namespace GameServer
         {
             int type;
             if (!int.TryParse(message.Type, out type)) return;
-            string id = player.ConnectUserId;
+            string id = MyRoomPlayer.ServerIDOf(player.ConnectUserId);
             MyRoomPlayer data = MyRoomPlayer.Of(id);
             switch (type)
             {
@@ -162,8 +162,7 @@ namespace GameServer
                     DealOrder(player, data, message.GetString(2));
                     break;
                 case ReqBindProfile:
-                    data.User.Set("Fb", true);
-                    player.Send(Reply(RltBindProfile, true));
+                    BindProfile(player, data, id, message.GetString(0));
                     break;
                 case ReqRankReward:
                     {
@@ -399,6 +398,32 @@ namespace GameServer
             if ((mark & (1 << index)) != 0 || mine.GetLong("Count", 0) < values.GetInt(index)) return;
             mine.Set("Mark", mark | (1 << index));
             Grant(player, data, assets.GetString(index));
+        }
+
+        /// <summary>
+        /// Binds the profile to the Facebook account the player logged in with: that account then
+        /// logs in to this profile, which earns the 5 cash the client shows for it. An account
+        /// that has a profile of its own already is not bound.
+        /// </summary>
+        static void BindProfile(Player player, MyRoomPlayer data, string serverID, string uid)
+        {
+            // The client names the account as a simple user, "simple" and the user id.
+            string account = uid != null && uid.StartsWith("simple", StringComparison.Ordinal) ? uid.Substring(6) : uid;
+            if (string.IsNullOrEmpty(account) || MyRoomPlayer.ServerIDOf(account) == serverID)
+            {
+                player.Send(Reply(RltBindProfile, !string.IsNullOrEmpty(account)));
+                return;
+            }
+            if (Service.Current.Table("UserBase").ContainsKey(account) || MyRoomPlayer.ServerIDOf(account) != account)
+            {
+                player.Send(Reply(RltBindProfile, false));
+                return;
+            }
+            MyRoomPlayer.Bind(account, serverID);
+            data.User.Set("Fb", true);
+            data.Coins.Set("Cash", data.Coins.GetInt("Cash") + 5);
+            player.Send(Reply(RltBindProfile, true));
+            SendCoins(player, data);
         }
 
         /// <summary>A paid order: the product's coins, cash or gift pack, and its VIP points.</summary>

@@ -10,6 +10,18 @@ namespace GameServer
     {
         public DatabaseObject User, Coins, Contest, Cues, Tech;
 
+        /// <summary>The server id of the profile the account logs in to: its own, or the one it was bound to.</summary>
+        public static string ServerIDOf(string account)
+        {
+            DatabaseObject bound;
+            return Service.Current.Table("MyRoomProfile").TryGetValue(account, out bound) ? bound.GetString("ServerID") : account;
+        }
+
+        public static void Bind(string account, string serverID)
+        {
+            Service.Current.Table("MyRoomProfile")[account] = new DatabaseObject { Table = "MyRoomProfile", Key = account }.Set("ServerID", serverID);
+        }
+
         /// <summary>The stored objects of the player with this server id, made when there are none.</summary>
         public static MyRoomPlayer Of(string serverID)
         {

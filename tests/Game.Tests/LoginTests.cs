@@ -66,6 +66,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGuestWhoLinksFacebookKeepsTheProfileAndGetsFiveDiamonds()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5",
+                    "press MainLeftBottomUI.OnOPressFaceBookHanlder", "wait 5");
+                Assert.True(PlayerDataManager.Instance.currRoledata.userbase.Fb);
+                Assert.Equal(5, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Cash);
+                Assert.Equal((int)LoginChannelType.FaceBookChannel, PlayerPrefs.GetInt("loginChannel"));
+                Assert.Equal("Guest", PlayerDataManager.Instance.currRoledata.userbase.NickName);
+            }
+        }
+
+        [Fact]
         public void AnUnknownAccountGetsTheLoginFailedScreen()
         {
             using (GameRun run = new GameRun())
