@@ -1,5 +1,4 @@
 using Protocol;
-using UnityEngine;
 
 /// <summary>
 /// The player's requests to the server's "MyRoom": each call sends its request through the MyRoom

@@ -1,6 +1,5 @@
 using PlayerIOClient;
 using Protocol;
-using UnityEngine;
 
 /// <summary>
 /// Logs the player in to PlayerIO. Once logged in it keeps the client, opens the player's MyRoom
