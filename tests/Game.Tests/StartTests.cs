@@ -5,13 +5,14 @@ namespace Game.Tests
     public class StartTests
     {
         [Fact]
-        public void GameStartShowsTheBackground()
+        public void GameStartShowsTheBackgroundAndTheLoginScreen()
         {
             using (GameRun run = new GameRun())
             {
                 run.Do("wait 1");
-                Assert.True(UIManager.Instance.ContainsUI("MainBG"));
-                Assert.Contains("UIManager/Center/MainBG [MainBG]", Screen(run));
+                string screen = Screen(run);
+                Assert.Contains("UIManager/Center/MainBG [MainBG]", screen);
+                Assert.Contains("UIManager/Center/LoginUI [LoginUI]", screen);
             }
         }
 
