@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Protocol;
 using UnityEngine;
@@ -9,7 +8,7 @@ using UnityEngine;
 /// server in a game against the AI) what each shot did, starts the match and lets the AI play
 /// its turns.
 /// </summary>
-public partial class TableController : MonoBehaviour
+public class TableController : MonoBehaviour
 {
     /// <summary>Every ball by id; ball 0 is the cue ball.</summary>
     public List<PoolBall> AllBallsList = new List<PoolBall>();
@@ -29,6 +28,9 @@ public partial class TableController : MonoBehaviour
 
     public readonly PoolPhysics Physics = new PoolPhysics();
 
+    /// <summary>The six pockets as the player picks them (the 8 ball's called pocket), by hole id.</summary>
+    public SelectBag[] selectBags;
+
     /// <summary>True while the shooter must still call the 8 ball's pocket (the time runs meanwhile).</summary>
     public bool WaitingForHole;
 
@@ -42,6 +44,8 @@ public partial class TableController : MonoBehaviour
     bool reportShot;
     float stepClock;
     int seenTurn = -1;
+    float aiStarted;
+    bool bagsShown;
     long randNow;
     readonly System.Random aiRandom = new System.Random(20170101);
 
@@ -101,6 +105,7 @@ public partial class TableController : MonoBehaviour
         }
         if (NewGameManager.Instance.PlayWithAI)
         {
+            SnookerClientServer.Instance.countReqGiveShot = 0;
             if (IsSnooker) SnookerClientServer.Instance.NewGame();
             else if (IsSide) SideClientServer.Instance.NewGame();
             else ClientServer.Instance.NewGame();
@@ -110,7 +115,8 @@ public partial class TableController : MonoBehaviour
 
     void OnDestroy()
     {
-        if (NewGameManager.Instance.m_kTableController == this) NewGameManager.Instance.m_kTableController = null;
+        NewGameManager game = NewGameManager.Current;
+        if (game != null && game.m_kTableController == this) game.m_kTableController = null;
     }
 
     public bool IsSnooker
@@ -191,20 +197,8 @@ public partial class TableController : MonoBehaviour
     /// <summary>Sends a request to the match room, or to the client's own server in a game against the AI.</summary>
     public void Send(ReqProtocolBase req)
     {
-        bool sent = false;
-        SendToRoom(req, ref sent);
-        if (!sent) req.SendMsg(null);
-    }
-
-    /// <summary>Goes through the room session when it is in the build (TableControllerRoom.cs).</summary>
-    partial void SendToRoom(ReqProtocolBase req, ref bool sent);
-
-    /// <summary>Sends a request by its class name, when that class is in the build.</summary>
-    public void Send(string requestName, params object[] args)
-    {
-        Type type = Type.GetType("Protocol." + requestName) ?? Type.GetType(requestName);
-        if (type == null) return;
-        Send((ReqProtocolBase)Activator.CreateInstance(type, args));
+        if (PlayerIORoomSessionManager.Instance != null) PlayerIORoomSessionManager.Instance.SendMsg(req);
+        else req.SendMsg(null);
     }
 
     /// <summary>
@@ -231,7 +225,7 @@ public partial class TableController : MonoBehaviour
     {
         if (IsSnooker && ball.ID >= 16) TurnColorBallsInHoleList.Add(ball);
         RefreshNotInHole();
-        if (reportShot) Send("SyncInHole", ball.HoleID, ball.ID);
+        if (reportShot) Send(new SyncInHole(ball.HoleID, ball.ID));
     }
 
     void Update()
@@ -248,6 +242,11 @@ public partial class TableController : MonoBehaviour
             }
             return;
         }
+        if (game.GameOver && bagsShown)
+        {
+            // The game ended while a pocket was still to be called.
+            ResetSelectBallBag();
+        }
         if (game.TurnCount != seenTurn && game.GameStarted)
         {
             seenTurn = game.TurnCount;
@@ -256,9 +255,16 @@ public partial class TableController : MonoBehaviour
         if (game.PlayWithAI && game.GameStarted && !game.GameOver && !game.GamePause && !DataManager.Instance.IsMyTurn && game.AllIsSleeping)
         {
             AI.AIBase ai = CurrentAI;
+            if (ai.Running && Time.time - aiStarted > 20f)
+            {
+                // A turn routine that broke off never ends by itself: the AI thinks again.
+                ai.Running = false;
+                ai.Caluculating = false;
+            }
             if (!ai.Caluculating && (!game.Shoted || WaitingForHole) && !ai.Running)
             {
                 ai.Caluculating = true;
+                aiStarted = Time.time;
                 StartCoroutine(ai.Play());
             }
         }
@@ -286,7 +292,7 @@ public partial class TableController : MonoBehaviour
         Vector3[] positions = new Vector3[AllBallsList.Count];
         for (int i = 0; i < positions.Length; i++) positions[i] = AllBallsList[i].PhysicsPosition;
         randNow++;
-        Send("SyncAllIsSleeping");
+        Send(new SyncAllIsSleeping());
         Send(new SyncBallPos(positions, game.FirstHitBallID, game.HitWallsCount, randNow));
     }
 
@@ -406,10 +412,56 @@ public partial class TableController : MonoBehaviour
         WaitingForHole = false;
     }
 
-    // The pockets' look, in TableControllerSelectBags.cs once SelectBag is in the build.
-    partial void ShowBags();
-    partial void HideBags();
-    partial void PickedBag(ref int picked);
+    void ShowBags()
+    {
+        bagsShown = true;
+        if (selectBags == null || selectBags.Length == 0)
+        {
+            selectBags = new SelectBag[PoolPhysics.Pockets.Length];
+            for (int i = 0; i < selectBags.Length; i++)
+            {
+                GameObject go = new GameObject("SelectBag" + i);
+                go.transform.SetParent(transform, false);
+                go.transform.localPosition = PoolPhysics.Pockets[i];
+                selectBags[i] = go.AddComponent<SelectBag>();
+                selectBags[i].Id = i;
+                selectBags[i].Icon = go.AddComponent<UISprite>();
+            }
+        }
+        for (int i = 0; i < selectBags.Length; i++)
+        {
+            selectBags[i].gameObject.SetActive(true);
+            selectBags[i].ISelected = false;
+            selectBags[i].Icon.spriteName = "white-circle";
+        }
+    }
+
+    void HideBags()
+    {
+        bagsShown = false;
+        if (selectBags == null) return;
+        for (int i = 0; i < selectBags.Length; i++)
+        {
+            selectBags[i].ISelected = false;
+            selectBags[i].gameObject.SetActive(false);
+        }
+    }
+
+    void PickedBag(ref int picked)
+    {
+        if (selectBags == null) return;
+        int was = picked;
+        for (int i = 0; i < selectBags.Length; i++)
+        {
+            if (selectBags[i].ISelected && selectBags[i].Id != was) picked = selectBags[i].Id;
+        }
+        for (int i = 0; i < selectBags.Length; i++)
+        {
+            if (selectBags[i].Id == picked) continue;
+            selectBags[i].ISelected = false;
+            selectBags[i].Icon.spriteName = "white-circle";
+        }
+    }
 
     /// <summary>Snooker: the colours potted this turn go back to their spots (or the nearest free point).</summary>
     public void PutColorBallsBackToTheDefaultPosition()
@@ -442,13 +494,15 @@ public partial class TableController : MonoBehaviour
         RefreshNotInHole();
     }
 
-    /// <summary>Places the cue ball by hand (ball in hand), if the point is free.</summary>
+    /// <summary>Places the cue ball by hand (ball in hand), if the point is free, and tells the other side.</summary>
     public bool MoveWhiteBall(Vector3 position)
     {
         Vector3 p = new Vector3(position.x, CueBall.PhysicsPosition.y, position.z);
         if (!PoolPhysics.IsFree(AllBallsList, p, CueBall)) return false;
+        IsMoveWhiteBall = true;
         CueBall.PutBack(p);
         RefreshNotInHole();
+        Send(new SyncWhiteBallPosition(p, true));
         return true;
     }
 
