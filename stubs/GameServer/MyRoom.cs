@@ -18,7 +18,8 @@ namespace GameServer
             ReqActivityProgressInfo = 37, ReqSign = 38, ReqPurchaseProduct = 42, ReqDealOrder = 43,
             ReqBindProfile = 44, ReqBuy = 45, ReqGetTurntableReward = 48, ReqSetCountry = 50, ReqRankReward = 51,
             ReqGetLifeTimeLimitCue = 53, ReqBuyLifeTimeLimitCue = 54, ReqGetActivitySevenSignReward = 56,
-            ReqUseCash = 57, ReqUseCoins = 63, SyncAllIsSleeping = 9, ReqGetConditionActivityReward = 40;
+            ReqUseCash = 57, ReqUseCoins = 63, SyncAllIsSleeping = 9, ReqGetConditionActivityReward = 40,
+            ReqPlayWithAIStart = 26;
 
         const int RltAllIsSleeping = 10010, RltMyServerID = 10015, RltBuyCue = 10019, RltGetFreeCoins = 10025,
             RltChangeCue = 10026, RltReChargeCueSuccess = 10027, RltAddTechPointSuccess = 10028,
@@ -40,7 +41,7 @@ namespace GameServer
         {
             int type;
             if (!int.TryParse(message.Type, out type)) return;
-            string id = player.ConnectUserId;
+            string id = MyRoomPlayer.ServerIDOf(player.ConnectUserId);
             MyRoomPlayer data = MyRoomPlayer.Of(id);
             switch (type)
             {
@@ -161,8 +162,7 @@ namespace GameServer
                     DealOrder(player, data, message.GetString(2));
                     break;
                 case ReqBindProfile:
-                    data.User.Set("Fb", true);
-                    player.Send(Reply(RltBindProfile, true));
+                    BindProfile(player, data, id, message.GetString(0));
                     break;
                 case ReqRankReward:
                     {
@@ -186,7 +186,9 @@ namespace GameServer
                     BuyLifeTimeLimitCue(player, data, message.GetInt(0));
                     break;
                 case ReqOthersAchievements:
-                    player.Send(Reply(RltOthersAchievements));
+                    // The ids of the achievements the other player has completed.
+                    player.Send(Reply(RltOthersAchievements, Service.Current.AchievementsOf(message.GetString(0))
+                        .Where(a => a.Completed).Select(a => (object)a.Id).ToArray()));
                     break;
                 case ReqAddAchievementsProgress:
                     {
@@ -194,14 +196,11 @@ namespace GameServer
                         if (now != null) Service.Current.SetProgress(id, now.Id, now.Progress + message.GetInt(1));
                     }
                     break;
+                case ReqPlayWithAIStart:
+                    PlayWithAIStart(player, data, message.GetInt(0), message.GetBoolean(1));
+                    break;
                 case SyncPlayWithAIResult:
-                    {
-                        // A game against the AI counts like any other in the player's record.
-                        data.Contest.Set("TotalGames", data.Contest.GetInt("TotalGames", 0) + 1);
-                        bool won = message.GetString(0) == id;
-                        data.Contest.Set("WinGames", data.Contest.GetInt("WinGames", 0) + (won ? 1 : 0));
-                        data.Contest.Set("WinStreak", won ? data.Contest.GetInt("WinStreak", 0) + 1 : 0);
-                    }
+                    PlayWithAIResult(player, data, message.GetString(0));
                     break;
                 case SyncAllIsSleeping:
                     // The player's table is the only one in a game against the AI.
@@ -291,19 +290,56 @@ namespace GameServer
             SendCoins(player, data);
         }
 
-        /// <summary>Spends unspent technology points on a track, up to the track's last step.</summary>
+        /// <summary>Spends unspent technology points on a track, up to the points of its last step.</summary>
         static void AddTechPoint(Player player, MyRoomPlayer data, int index, int value)
         {
             if (index < 0 || index >= Tracks.Length || value <= 0 || data.Tech.GetInt("Last", 0) < value) return;
             string track = Tracks[index];
-            int steps = MyRoomConfig.Ints(MyRoomConfig.Table("TechnologyConfigure")[index]["NeedPoints"]).Length;
+            int full = MyRoomConfig.Ints(MyRoomConfig.Table("TechnologyConfigure")[index]["NeedPoints"]).Last();
             int now = data.Tech.GetInt(track, 0);
-            value = Math.Min(value, steps - 1 - now);
+            value = Math.Min(value, full - now);
             if (value <= 0) return;
             data.Tech.Set(track, now + value);
             data.Tech.Set("Max" + track, Math.Max(data.Tech.GetInt("Max" + track, 0), now + value));
             data.Tech.Set("Last", data.Tech.GetInt("Last", 0) - value);
             player.Send(Reply(RltAddTechPointSuccess, index, value));
+        }
+
+        /// <summary>
+        /// A match against the computer in a room of the 8 ball or snooker table: its entry fee is
+        /// taken once (a reconnect announces the same match again).
+        /// </summary>
+        static void PlayWithAIStart(Player player, MyRoomPlayer data, int roomID, bool isSnooker)
+        {
+            Dictionary<string, DatabaseObject> games = Service.Current.Table("MyRoomAIGame");
+            if (games.ContainsKey(player.ConnectUserId)) return;
+            Dictionary<string, object> room = MyRoomConfig.Table(isSnooker ? "SingleRoomConfigureSnooker" : "SingleRoomConfigure8Ball")
+                .FirstOrDefault(r => ((string)r["RoomType"]).Substring(7) == roomID.ToString(CultureInfo.InvariantCulture));
+            if (room == null) return;
+            int fee = Convert.ToInt32(room["Entryfee"]);
+            if (!data.Pay(fee, 0)) return;
+            games[player.ConnectUserId] = new DatabaseObject().Set("Entryfee", fee);
+            SendCoins(player, data);
+        }
+
+        /// <summary>
+        /// The end of a match against the computer: it counts in the player's record, and a win
+        /// pays 19/10 of the entry fee, as a match against a player does.
+        /// </summary>
+        static void PlayWithAIResult(Player player, MyRoomPlayer data, string winnerID)
+        {
+            bool won = winnerID == player.ConnectUserId;
+            data.Contest.Set("TotalGames", data.Contest.GetInt("TotalGames", 0) + 1);
+            data.Contest.Set("WinGames", data.Contest.GetInt("WinGames", 0) + (won ? 1 : 0));
+            data.Contest.Set("WinStreak", won ? data.Contest.GetInt("WinStreak", 0) + 1 : 0);
+            Dictionary<string, DatabaseObject> games = Service.Current.Table("MyRoomAIGame");
+            DatabaseObject game;
+            if (!games.TryGetValue(player.ConnectUserId, out game)) return;
+            games.Remove(player.ConnectUserId);
+            if (!won) return;
+            long prize = (long)game.GetInt("Entryfee") * 19 / 10;
+            data.Coins.Set("Coins", data.Coins.GetLong("Coins") + prize);
+            SendCoins(player, data);
         }
 
         /// <summary>A sign-in: the count of the week goes on, and starts again on a Monday.</summary>
@@ -362,6 +398,32 @@ namespace GameServer
             if ((mark & (1 << index)) != 0 || mine.GetLong("Count", 0) < values.GetInt(index)) return;
             mine.Set("Mark", mark | (1 << index));
             Grant(player, data, assets.GetString(index));
+        }
+
+        /// <summary>
+        /// Binds the profile to the Facebook account the player logged in with: that account then
+        /// logs in to this profile, which earns the 5 cash the client shows for it. An account
+        /// that has a profile of its own already is not bound.
+        /// </summary>
+        static void BindProfile(Player player, MyRoomPlayer data, string serverID, string uid)
+        {
+            // The client names the account as a simple user, "simple" and the user id.
+            string account = uid != null && uid.StartsWith("simple", StringComparison.Ordinal) ? uid.Substring(6) : uid;
+            if (string.IsNullOrEmpty(account) || MyRoomPlayer.ServerIDOf(account) == serverID)
+            {
+                player.Send(Reply(RltBindProfile, !string.IsNullOrEmpty(account)));
+                return;
+            }
+            if (Service.Current.Table("UserBase").ContainsKey(account) || MyRoomPlayer.ServerIDOf(account) != account)
+            {
+                player.Send(Reply(RltBindProfile, false));
+                return;
+            }
+            MyRoomPlayer.Bind(account, serverID);
+            data.User.Set("Fb", true);
+            data.Coins.Set("Cash", data.Coins.GetInt("Cash") + 5);
+            player.Send(Reply(RltBindProfile, true));
+            SendCoins(player, data);
         }
 
         /// <summary>A paid order: the product's coins, cash or gift pack, and its VIP points.</summary>

@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using Host;
 using UnityEngine;
@@ -43,6 +46,56 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARegisteredPlayerReachesTheLobbyUnderTheNameGiven()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 1", "press LoginUI.OnPressValdazoHandler", "wait 1",
+                    "press PopUpLoginUI.OnPressGoRegisterHandler", "wait 1", "press PopUpLoginUI.PlayHideOutFinished", "wait 1",
+                    "input PopUpRegisterUI.NickNameInput Shark",
+                    "input PopUpRegisterUI.UserNameInput shark01",
+                    "input PopUpRegisterUI.PasswordInput secret",
+                    "input PopUpRegisterUI.EmailInput shark@example.com",
+                    "press PopUpRegisterUI.OnPressRegisterHandler", "wait 5");
+                Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
+                Assert.Equal("Shark", PlayerDataManager.Instance.currRoledata.userbase.NickName);
+                Assert.Contains("\"Shark\"", Screen(run));
+                // Channel 0: the email and password login.
+                Assert.Equal(0, PlayerPrefs.GetInt("loginChannel"));
+            }
+        }
+
+        [Fact]
+        public void AGuestWhoLinksFacebookKeepsTheProfileAndGetsFiveDiamonds()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5",
+                    "press MainLeftBottomUI.OnOPressFaceBookHanlder", "wait 5");
+                Assert.True(PlayerDataManager.Instance.currRoledata.userbase.Fb);
+                Assert.Equal(5, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Cash);
+                Assert.Equal((int)LoginChannelType.FaceBookChannel, PlayerPrefs.GetInt("loginChannel"));
+                Assert.Equal("Guest", PlayerDataManager.Instance.currRoledata.userbase.NickName);
+            }
+        }
+
+        [Fact]
+        public void ANewPlayerTakesFreeCoinsOnceAndWaitsForTheNext()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5",
+                    "press MainLeftTopUI.OnPressFreeCoinsHandler", "wait 1",
+                    "press PopUpFreeCoinsUI.OnPressReceiveHandler", "wait 5");
+                // Never taken before: the most there is, 48 coins (480 minutes at one coin for 10).
+                Assert.Equal(48, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+                Assert.True(TimeManager.Instance.GetFreeCoinsDeltaTime().TotalMinutes < 1);
+                run.Do("press PopUpFreeCoinsUI.OnPressReceiveHandler", "wait 5");
+                Assert.Equal(48, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+            }
+        }
+
+        [Fact]
         public void AnUnknownAccountGetsTheLoginFailedScreen()
         {
             using (GameRun run = new GameRun())
@@ -72,6 +125,41 @@ namespace Game.Tests
                 Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
                 Assert.False(UIManager.Instance.ContainsUI("LoginUI"));
                 Assert.Contains("MainLeftTopUI", Screen(run));
+            }
+        }
+
+        [Fact]
+        public void TheGameServerSocketCarriesOneMessageALine()
+        {
+            using (GameRun run = new GameRun())
+            {
+                TcpListener listener = new TcpListener(IPAddress.Loopback, 1234);
+                listener.Start();
+                try
+                {
+                    // The session manager connects to its ip and port as it wakes.
+                    GameServerSessionManager manager = new GameObject("GameServer").AddComponent<GameServerSessionManager>();
+                    using (TcpClient server = listener.AcceptTcpClient())
+                    {
+                        Assert.Equal(ConnectState.CONNECTED, manager.State);
+                        StreamWriter writer = new StreamWriter(server.GetStream()) { AutoFlush = true };
+                        writer.WriteLine(MsgType.RltCueSlopeValue + "|{\"CueSlopeValue\":0.25}");
+                        for (int i = 0; i < 50 && DataManager.Instance.CueSlopeValue != 0.25f; i++)
+                        {
+                            System.Threading.Thread.Sleep(20);
+                            run.Do("wait 0.05");
+                        }
+                        Assert.Equal(0.25f, DataManager.Instance.CueSlopeValue);
+
+                        manager.SendMessage(MsgType.SyncCueSlopeValue, new STv3(1, 2, 3));
+                        StreamReader reader = new StreamReader(server.GetStream());
+                        Assert.Equal(MsgType.SyncCueSlopeValue + "|{\"x\":1,\"y\":2,\"z\":3}", reader.ReadLine());
+                    }
+                }
+                finally
+                {
+                    listener.Stop();
+                }
             }
         }
 
