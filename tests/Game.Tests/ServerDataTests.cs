@@ -74,6 +74,77 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The service's copy of a stored object, as another client of the service loads it.</summary>
+        static DatabaseObject Stored(GameRun run, string table, string key)
+        {
+            DatabaseObject found = null;
+            PlayerIO.Connect("server", "server", delegate (Client server)
+            {
+                server.BigDB.Load(table, key, delegate (DatabaseObject o) { found = o; }, null);
+            }, null);
+            run.Do("wait 0.2");
+            return found;
+        }
+
+        /// <summary>Stores a player's profile as the service keeps it.</summary>
+        static void Profile(GameRun run, string key, DatabaseObject user)
+        {
+            PlayerIO.Connect("server", "server", delegate (Client server)
+            {
+                server.BigDB.DeleteKeys("UserBase", new[] { key }, delegate { server.BigDB.CreateObject("UserBase", key, user, null); });
+            }, null);
+            run.Do("wait 0.2");
+        }
+
+        static DatabaseObject User(string name, string country, int level, int week, long winnings)
+        {
+            return new DatabaseObject().Set("NickName", name).Set("IconUrl", "").Set("Country", country).Set("Level", level)
+                .Set("Week1", week).Set("Winnings1", winnings);
+        }
+
+        /// <summary>
+        /// The player enters the first 8 ball room of the single match list; Ann, another player,
+        /// finds the room and joins, starts the game, then gives up: the player wins.
+        /// </summary>
+        static void WinAnOnlineMatchAgainstAnn(GameRun run)
+        {
+            Client ann = null;
+            PlayerIO.Connect("ann", "ann", delegate (Client c) { ann = c; }, null);
+            TutorialLogicHelper.Instance.IsTutorial = false;
+            DataManager.Instance.GameType = GameType.SingleOnline8Ball;
+            NewGameManager.Instance.SingleRoomIndex = 0;
+            ClientServer.Instance.RoomID = 0;
+            UIManager.Instance.CreateUI("RoleMatchingUI");
+            run.Do("wait 2");
+            Connection annRoom = null;
+            ann.Multiplayer.ListRooms("ESingle0", null, 0, 0, delegate (RoomInfo[] rooms)
+            {
+                ann.Multiplayer.JoinRoom(rooms.Single().Id, null, delegate (Connection c) { annRoom = c; }, null);
+            }, null);
+            run.Do("wait 1");
+            Assert.NotNull(annRoom);
+            // ReqStartGame.
+            annRoom.Send("23");
+            run.Do("wait 10");
+            Assert.Equal("PhysicsTest", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Assert.False(NewGameManager.Instance.PlayWithAI);
+            // ReqExitGame.
+            annRoom.Send("19");
+            run.Do("wait 5");
+            Assert.Equal(PlayerDataManager.Instance.currRoledata.serverID, DataManager.Instance.winnerID);
+            Assert.True(UIManager.Instance.ContainsUI("BattleEndUI"));
+        }
+
+        /// <summary>Back in the lobby scene, the ranking opens as its button opens it.</summary>
+        static PopUpRankingListUI OpenTheRanking(GameRun run)
+        {
+            run.Do("press BattleEndUI.OnPressBackHandler", "wait 8");
+            Assert.Equal("GameStart", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            UIManager.Instance.CreateUI("PopUpRankingListUI");
+            run.Do("wait 2");
+            return UIManager.Instance.GetUI("PopUpRankingListUI") as PopUpRankingListUI;
+        }
+
         [Fact]
         public void AnOnlineMatchWonPutsTheWinnerOnThisWeeksRanking()
         {
@@ -81,53 +152,48 @@ namespace Game.Tests
             {
                 LogIn(run);
                 string me = PlayerDataManager.Instance.currRoledata.serverID;
+                Profile(run, "ann", User("Ann", "", 3, 0, 0));
+                WinAnOnlineMatchAgainstAnn(run);
 
-                // Another player, Ann, who has a profile.
-                Client ann = null;
-                PlayerIO.Connect("ann", "ann", delegate (Client c)
-                {
-                    ann = c;
-                    ann.BigDB.CreateObject("UserBase", "ann", new DatabaseObject().Set("NickName", "Ann").Set("IconUrl", "")
-                        .Set("Country", "").Set("Level", 3), null);
-                }, null);
-                run.Do("wait 0.2");
-
-                // The player enters the first 8 ball room; Ann finds the room and joins.
-                TutorialLogicHelper.Instance.IsTutorial = false;
-                DataManager.Instance.GameType = GameType.SingleOnline8Ball;
-                NewGameManager.Instance.SingleRoomIndex = 0;
-                ClientServer.Instance.RoomID = 0;
-                UIManager.Instance.CreateUI("RoleMatchingUI");
-                run.Do("wait 2");
-                Connection annRoom = null;
-                ann.Multiplayer.ListRooms("ESingle0", null, 0, 0, delegate (RoomInfo[] rooms)
-                {
-                    ann.Multiplayer.JoinRoom(rooms.Single().Id, null, delegate (Connection c) { annRoom = c; }, null);
-                }, null);
-                run.Do("wait 1");
-                Assert.NotNull(annRoom);
-                annRoom.Send("23");
-                run.Do("wait 10");
-                Assert.Equal("PhysicsTest", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-                Assert.False(NewGameManager.Instance.PlayWithAI);
-
-                // Ann gives up: the player wins both entry fees.
-                annRoom.Send("19");
-                run.Do("wait 5");
-                Assert.Equal(me, DataManager.Instance.winnerID);
-                Assert.True(UIManager.Instance.ContainsUI("BattleEndUI"));
-
-                // Back in the lobby scene, the ranking opens as its button opens it.
-                run.Do("press BattleEndUI.OnPressBackHandler", "wait 8");
-                Assert.Equal("GameStart", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-                UIManager.Instance.CreateUI("PopUpRankingListUI");
-                run.Do("wait 2");
-                PopUpRankingListUI ui = UIManager.Instance.GetUI("PopUpRankingListUI") as PopUpRankingListUI;
+                PopUpRankingListUI ui = OpenTheRanking(run);
                 Assert.Equal(0, ui.ThisWorldRank);
                 RankComponentUI top = UIManager.Instance.GetComponentUI("RankComponentUI", 0) as RankComponentUI;
                 Assert.Equal("Guest", top.RoleName.text);
                 Assert.Equal(MathHelper.Instance.SetCoinsShow(2 * JsonManager.Instance.singleRoomConfigure8Ball[0].Entryfee), top.WinningsLabel.text);
                 Assert.Equal(me, Assert.Single(WorldRankManager.Instance.GetThisWeekWorldRankData).Key);
+            }
+        }
+
+        [Fact]
+        public void AWinAddsToThisWeeksWinningsAndRanksThePlayerInTheWorldAndTheCountry()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // The guest's server id is its device's id. The player, of France, won 300 last
+                // week; this week Ann, of France too, won 5000 and Cy, of Germany, 100.
+                string me = "s" + UnityEngine.SystemInfo.deviceUniqueIdentifier;
+                int week = (int)((System.DateTime.Now - new System.DateTime(2001, 1, 1)).TotalDays / 7) + 1;
+                Profile(run, me, User("Guest", "FR", 1, week - 1, 300));
+                LogIn(run);
+                Assert.Equal(me, PlayerDataManager.Instance.currRoledata.serverID);
+                Assert.Equal(week, WorldRankManager.Instance.GetThisWeekNumber());
+                Profile(run, "ann", User("Ann", "FR", 3, week, 5000));
+                Profile(run, "cy", User("Cy", "DE", 2, week, 100));
+                WinAnOnlineMatchAgainstAnn(run);
+
+                long prize = 2 * JsonManager.Instance.singleRoomConfigure8Ball[0].Entryfee;
+                DatabaseObject mine = Stored(run, "UserBase", me);
+                Assert.Equal(week, mine.GetInt("Week1"));
+                Assert.Equal(prize, mine.GetLong("Winnings1"));
+                Assert.Equal(week - 1, mine.GetInt("Week2"));
+                Assert.Equal(300, mine.GetLong("Winnings2"));
+
+                PopUpRankingListUI ui = OpenTheRanking(run);
+                Assert.Equal(new[] { "ann", me, "cy" }, WorldRankManager.Instance.GetThisWeekWorldRankData.ConvertAll(u => u.Key).ToArray());
+                Assert.Equal(1, ui.ThisWorldRank);
+                run.Do("press PopUpRankingListUI.OnPressCountryHandler", "wait 2");
+                Assert.Equal(new[] { "ann", me }, WorldRankManager.Instance.GetThisWeekCountryRankData.ConvertAll(u => u.Key).ToArray());
+                Assert.Equal(1, ui.ThisCountryRank);
             }
         }
     }
