@@ -23,10 +23,9 @@ namespace Host
 
         static void Configure(Component root)
         {
-            // The session managers and the Facebook handler sit on objects the scene keeps across
-            // loads: the first of each stays, and the copies a later GameStart builds step aside.
-            if (root is PlayerIOServerSessionManager || root is PlayerIODataBaseServerSessionManager || root is PlayerIORoomSessionManager
-                || root is PlayerIOMatchRoomSessionManager || root is FacebookHandler)
+            // The Facebook handler sits on an object the scene keeps across loads: the first stays,
+            // and a copy a later GameStart builds leaves Instance to it.
+            if (root is FacebookHandler)
             {
                 UnityEngine.Object.DontDestroyOnLoad(root.gameObject);
             }
@@ -54,12 +53,16 @@ namespace Host
             }
         }
 
-        /// <summary>Starts an empty world whose saved data lives under dataPath, and loads GameStart.</summary>
+        /// <summary>
+        /// Starts an empty world whose saved data lives under dataPath, loads GameStart and runs
+        /// its first frames, as a player's screen shows before any touch.
+        /// </summary>
         public static void Start(string dataPath)
         {
             Engine.Reset(dataPath);
             Install();
             Engine.LoadNow("GameStart");
+            Engine.Run(0.1f);
         }
     }
 }

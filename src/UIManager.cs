@@ -47,7 +47,9 @@ public class UIManager : MonoBehaviour
     {
         if (Instance != null)
         {
+            // GameStart loaded again: the first manager stays and opens the scene's screens.
             Destroy(gameObject);
+            Instance.ShowStart();
             return;
         }
         Instance = this;
@@ -59,8 +61,35 @@ public class UIManager : MonoBehaviour
 
     void Start()
     {
+        ShowStart();
+    }
+
+    /// <summary>
+    /// The screens GameStart opens with, in place of the last scene's: the background and the
+    /// login screen, through which a player still logged in, or playing offline, goes straight
+    /// back to the lobby.
+    /// </summary>
+    private void ShowStart()
+    {
+        foreach (BaseUI ui in uis.Values)
+        {
+            if (ui != null)
+            {
+                Destroy(ui.gameObject);
+            }
+        }
+        uis.Clear();
         CreateUI("MainBG");
         CreateUI("LoginUI");
+        LoginUI login = GetUI("LoginUI") as LoginUI;
+        if (DataManager.Instance.LoginState == LoginType.IN)
+        {
+            login.EnterGame(string.Empty, string.Empty);
+        }
+        else if (DataManager.Instance.LoginState == LoginType.Offline)
+        {
+            login.OnpressOfflineHanler();
+        }
     }
 
     /// <summary>
