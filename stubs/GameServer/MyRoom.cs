@@ -34,6 +34,9 @@ namespace GameServer
         /// <summary>The technology tracks in the order of the technology table.</summary>
         static readonly string[] Tracks = { "Force", "Aim", "Spin", "Trace", "Time", "Exp", "Coins" };
 
+        /// <summary>The coins a new player starts with: enough for a few games in the first room.</summary>
+        const long NewPlayerCoins = 1000;
+
         static readonly Random random = new Random(0);
         static int nextOrder;
 
@@ -49,6 +52,11 @@ namespace GameServer
                     player.Send(Reply(RltMyServerID, id, Now().ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), 0L));
                     break;
                 case ReqInitialPlayerInfos:
+                    // A new player's starting coins come once, with the first login's player infos.
+                    if (!data.Coins.Contains("Initial"))
+                    {
+                        data.Coins.Set("Coins", data.Coins.GetLong("Coins") + NewPlayerCoins).Set("Initial", true);
+                    }
                     player.Send(Reply(RltInitialCoinsSuccess));
                     break;
                 case ReqSaveUserInfo:

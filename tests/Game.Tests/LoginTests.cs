@@ -84,14 +84,15 @@ namespace Game.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5",
-                    "press MainLeftTopUI.OnPressFreeCoinsHandler", "wait 1",
+                run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
+                long start = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins;
+                run.Do("press MainLeftTopUI.OnPressFreeCoinsHandler", "wait 1",
                     "press PopUpFreeCoinsUI.OnPressReceiveHandler", "wait 5");
                 // Never taken before: the most there is, 48 coins (480 minutes at one coin for 10).
-                Assert.Equal(48, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+                Assert.Equal(start + 48, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
                 Assert.True(TimeManager.Instance.GetFreeCoinsDeltaTime().TotalMinutes < 1);
                 run.Do("press PopUpFreeCoinsUI.OnPressReceiveHandler", "wait 5");
-                Assert.Equal(48, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+                Assert.Equal(start + 48, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
             }
         }
 
