@@ -1,4 +1,3 @@
-using PlayerIOClient;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -7,33 +6,23 @@ namespace Game.Tests
 {
     public class TwentyEightTests
     {
-        const string Id = "guest28";
+        static string Id { get { return PlayerDataManager.Instance.currRoledata.serverID; } }
 
-        /// <summary>A player logged in with these coins, as the login leaves it (the message
-        /// table made, the client connected, the player's data and the data session there).</summary>
+        /// <summary>A guest logs in; the guest's stored coins are set to these, and the game
+        /// loads them as it does the player's data.</summary>
         static void LogIn(GameRun run, long coins)
         {
-            MsgType.Init();
-            if (PlayerIODataBaseServerSessionManager.Instance == null)
-                new GameObject("DataBaseSession").AddComponent<PlayerIODataBaseServerSessionManager>();
-            PlayerIO.Connect(Id, "auth", client =>
-            {
-                DataManager.Instance.Client = client;
-                DatabaseObject stored = new DatabaseObject();
-                stored.Set("Coins", coins);
-                client.BigDB.CreateObject("PlayerCoinsAssets", Id, stored, o => { });
-            }, null);
-            run.Do("wait 0.2");
-            PlayerDataManager.Instance.currRoledata.serverID = Id;
-            PlayerDataManager.Instance.currRoledata.userbase.NickName = "Guest";
-            PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins = coins;
+            run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
+            DataManager.Instance.Client.BigDB.Load("PlayerCoinsAssets", Id, o => o.Set("Coins", coins).Save());
+            run.Do("wait 0.1");
+            PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Load(Id, null, null);
+            run.Do("wait 0.1");
         }
 
         /// <summary>The lobby's 28 button, then the first table.</summary>
         static void EnterTable(GameRun run)
         {
-            UIManager.Instance.CreateUI("PopUp28PointUI");
-            run.Do("press PopUp28PointUI.OnPress28Point1Handler", "wait 1");
+            run.Do("press MainLeftTopUI.OnPress28PointHandler", "press PopUp28PointUI.OnPress28Point1Handler", "wait 1");
         }
 
         static bool MyTurn() { return Object.FindObjectOfType<_28Buttons>() != null; }
@@ -86,6 +75,7 @@ namespace Game.Tests
 
                 run.Do("wait 3", "click Table/back", "wait 1");
                 Assert.Equal("GameStart", SceneManager.GetActiveScene().name);
+                Assert.True(UIManager.Instance.ContainsUI("MainLeftTopUI"));
                 Assert.Equal(table, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
             }
         }
