@@ -14,7 +14,7 @@ public class PlayerIOBlackJackRoomSessionManager : MonoBehaviour
     /// <summary>
     /// The room type of the 28 game on the server.
     /// </summary>
-    public const string RoomType = "TwentyEight";
+    const string RoomType = "TwentyEight";
 
     public static PlayerIOBlackJackRoomSessionManager Instance = null;
 
