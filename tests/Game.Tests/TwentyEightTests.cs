@@ -68,9 +68,17 @@ namespace Game.Tests
                 Assert.Equal(1000, Me.coins);
                 Assert.All(TwentyEightClient.instance.clientMaps, seat => Assert.True(seat.gameObject.activeSelf));
 
-                PlayGame(run, "press _28Buttons.Call1Button");
+                // A call taking a ball, a raise to 15 without one, then a fold.
+                string[][] turns =
+                {
+                    new[] { "press _28Buttons.Call1Button" },
+                    new[] { "press _28Buttons.RaiseButton", "click raise_2", "press _28Buttons.Call2Button" },
+                    new[] { "press _28Buttons.FoldButton" },
+                };
+                int turn = 0;
+                PlayGame(run, () => turns[turn++]);
                 long table = Me.coins;
-                Assert.NotEqual(1000, table);
+                Assert.Equal(1000 - 3 * 5 - 5 - 15, table);
                 Assert.Equal(table, StoredCoins(run));
 
                 run.Do("wait 3", "click Table/back", "wait 1");
