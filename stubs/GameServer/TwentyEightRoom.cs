@@ -114,9 +114,10 @@ namespace GameServer
             After(StartDelay, StartGame);
         }
 
+        /// <summary>The room's games end with its player; a player it refused leaves it as it was.</summary>
         public override void UserLeft(Player player)
         {
-            closed = true;
+            if (seats[humanSeat] != null && seats[humanSeat].player == player) closed = true;
         }
 
         public override void GotMessage(Player player, Message message)
