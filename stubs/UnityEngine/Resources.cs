@@ -3,7 +3,8 @@
 // named after its path; a TextAsset is read from the game's Resources folder; a prefab is a
 // placeholder carrying the MonoBehaviour named after the path's last part, or the classes
 // that Resources/<path>.prefab names one a line ("child/path: Class" puts one on a child of the
-// placeholder), with its serialized fields filled.
+// placeholder; "field.path N" gives that list N blank elements), with its serialized fields
+// filled.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -176,7 +177,40 @@ namespace UnityEngine
                 Component c = child.gameObject.Attach(type);
                 Fill(c, c, new List<Component> { c }, 0);
             }
+            foreach (string line in PrefabLines(path).Where(l => !l.Contains(':') && l.Contains(' ')))
+                Lengthen(go, line);
             return go;
+        }
+
+        /// <summary>
+        /// "field.path N": the list at that field path of the placeholder's components gets N blank
+        /// elements (a prefab's list of its own child items).
+        /// </summary>
+        static void Lengthen(GameObject go, string line)
+        {
+            string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length != 2 || !int.TryParse(parts[1], out int count)) return;
+            string[] fields = parts[0].Split('.');
+            object owner = null;
+            FieldInfo field = null;
+            object target = go.components.FirstOrDefault(c => SerializedFields(c.GetType()).Any(f => f.Name == fields[0]));
+            for (int i = 0; target != null && i < fields.Length; i++)
+            {
+                owner = target;
+                field = SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == fields[i]);
+                target = field == null ? null : field.GetValue(owner);
+            }
+            if (field == null || !(owner is Component host)) return;
+            Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments().FirstOrDefault();
+            if (element == null) return;
+            IList items = field.FieldType.IsArray ? (IList)Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(field.FieldType);
+            for (int i = 0; i < count; i++)
+            {
+                object item = Blank(element, field.Name + i, host, new List<Component> { host }, 1);
+                if (field.FieldType.IsArray) items[i] = item;
+                else items.Add(item);
+            }
+            field.SetValue(owner, items);
         }
 
         /// <summary>Builds a placeholder outside the world: its components with their serialized fields filled.</summary>
