@@ -121,6 +121,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSecondTablePlaysForHigherStakes()
+        {
+            using (GameRun run = new GameRun())
+            {
+                LogIn(run, 5000);
+                run.Do("press MainLeftTopUI.OnPress28PointHandler", "press PopUp28PointUI.OnPress28Point2Handler", "wait 1");
+                for (int i = 0; i < 40 && !MyTurn(); i++) run.Do("wait 0.5");
+                Assert.Equal(100, TwentyEightClient.instance.stake);
+                Assert.Equal(5000 - 3 * 100, Me.coins);
+                Assert.Equal(5000 - 3 * 100, StoredCoins(run));
+                run.Do("press _28Buttons.Call1Button", "wait 0.5");
+                Assert.Equal(5000 - 4 * 100, Me.coins);
+            }
+        }
+
+        [Fact]
         public void ATurnLeftToRunOutFoldsThePlayer()
         {
             using (GameRun run = new GameRun())
