@@ -12,7 +12,7 @@ namespace Host
     {
         public static void Install()
         {
-            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOServerSessionManager), typeof(PlayerIODataBaseServerSessionManager), typeof(PlayerIORoomSessionManager), typeof(PlayerIOMatchRoomSessionManager), typeof(PlayerIOBlackJackRoomSessionManager), typeof(FacebookHandler) };
+            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOBlackJackRoomSessionManager), typeof(FacebookHandler) };
             // The match scenes: 8 ball and 9 ball on PhysicsTest, snooker, side pocket.
             Engine.Scenes["PhysicsTest"] = new Type[] { typeof(TableController) };
             Engine.Scenes["Snooker"] = new Type[] { typeof(TableController) };
@@ -23,10 +23,9 @@ namespace Host
 
         static void Configure(Component root)
         {
-            // The session managers and the Facebook handler sit on objects the scene keeps across
-            // loads: the first of each stays, and the copies a later GameStart builds step aside.
-            if (root is PlayerIOServerSessionManager || root is PlayerIODataBaseServerSessionManager || root is PlayerIORoomSessionManager
-                || root is PlayerIOMatchRoomSessionManager || root is FacebookHandler)
+            // The Facebook handler sits on an object the scene keeps across loads: the first stays,
+            // and a copy a later GameStart builds leaves Instance to it.
+            if (root is FacebookHandler)
             {
                 UnityEngine.Object.DontDestroyOnLoad(root.gameObject);
             }
@@ -40,24 +39,30 @@ namespace Host
                 ui.RightTop.gameObject.AddComponent<RightTopNode>();
                 ui.RightBottom.gameObject.AddComponent<RightBottomNode>();
                 ui.Center3D.gameObject.AddComponent<Center3DNode>();
-            }
-            PlayerIOServerSessionManager server = root as PlayerIOServerSessionManager;
-            if (server != null)
-            {
+                // The PlayerIO session managers sit on the UIManager's object, so they live across
+                // scenes as it does; a copy from GameStart loaded again leaves the first in place.
+                PlayerIOServerSessionManager server = ui.gameObject.AddComponent<PlayerIOServerSessionManager>();
                 // Nothing leaves the process: the PlayerIO service runs in it.
                 server.GameID = "pool";
                 server.ConnectionID = "public";
                 server.IP = "127.0.0.1";
                 server.Port = 8184;
+                ui.gameObject.AddComponent<PlayerIODataBaseServerSessionManager>();
+                ui.gameObject.AddComponent<PlayerIORoomSessionManager>();
+                ui.gameObject.AddComponent<PlayerIOMatchRoomSessionManager>();
             }
         }
 
-        /// <summary>Starts an empty world whose saved data lives under dataPath, and loads GameStart.</summary>
+        /// <summary>
+        /// Starts an empty world whose saved data lives under dataPath, loads GameStart and runs
+        /// its first frames, as a player's screen shows before any touch.
+        /// </summary>
         public static void Start(string dataPath)
         {
             Engine.Reset(dataPath);
             Install();
             Engine.LoadNow("GameStart");
+            Engine.Run(0.1f);
         }
     }
 }
