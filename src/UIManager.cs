@@ -65,9 +65,9 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The screens GameStart opens with, in place of the last scene's: the background and the
-    /// login screen, through which a player still logged in, or playing offline, goes straight
-    /// back to the lobby.
+    /// The screens GameStart opens with, in place of the last scene's: the background, and the
+    /// login screen, or for a player still logged in the lobby (as LoginUI opens it), or for one
+    /// playing offline the offline menu (as LoginUI opens it).
     /// </summary>
     private void ShowStart()
     {
@@ -80,15 +80,26 @@ public class UIManager : MonoBehaviour
         }
         uis.Clear();
         CreateUI("MainBG");
-        CreateUI("LoginUI");
-        LoginUI login = GetUI("LoginUI") as LoginUI;
         if (DataManager.Instance.LoginState == LoginType.IN)
         {
-            login.EnterGame(string.Empty, string.Empty);
+            (GetUI("MainBG") as MainBG).ShowDefalutBG();
+            CreateUI("MainLeftTopUI", LeftTop, true);
+            CreateUI("MainLeftBottomUI", LeftBottom, true);
+            CreateUI("MainRightTopUI", RightTop, true);
+            CreateUI("MainRightBottomUI", RightBottom, true);
+            CreateUI("MainCenter2DUI", LeftTop, true);
         }
         else if (DataManager.Instance.LoginState == LoginType.Offline)
         {
-            login.OnpressOfflineHanler();
+            (GetUI("MainBG") as MainBG).ShowDefalutBG();
+            CreateUI("PopupOfflineUI");
+            CreateUI("MainBackLoginUI", LeftTop, true);
+            CreateUI("MainRightBottomUI", RightBottom, true);
+            (GetUI("MainRightBottomUI") as MainRightBottomUI).Offline();
+        }
+        else
+        {
+            CreateUI("LoginUI");
         }
     }
 
