@@ -81,11 +81,13 @@ namespace Game.Tests
                 Assert.Equal(1000 - 3 * 5 - 5 - 15, table);
                 Assert.Equal(table, StoredCoins(run));
 
-                // Leaving brings the player's own copy of the coins to the table's. The load of
-                // GameStart that follows is not run here: loading it again while logged in opens
-                // the lobby twice for now (UIManager.ShowStart and LoginUI.Start both enter it).
+                // Leaving brings the player's own copy of the coins to the table's, and the
+                // player back to the lobby.
                 run.Do("wait 3", "click Table/back");
                 Assert.Equal(table, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+                run.Do("wait 3");
+                Assert.Equal("GameStart", SceneManager.GetActiveScene().name);
+                Assert.True(UIManager.Instance.ContainsUI("MainLeftTopUI"));
             }
         }
 
