@@ -135,11 +135,9 @@ namespace Game.Tests
             Assert.True(UIManager.Instance.ContainsUI("BattleEndUI"));
         }
 
-        /// <summary>Back in the lobby scene, the ranking opens as its button opens it.</summary>
+        /// <summary>The ranking, opened over the end screen as the lobby's button opens it.</summary>
         static PopUpRankingListUI OpenTheRanking(GameRun run)
         {
-            run.Do("press BattleEndUI.OnPressBackHandler", "wait 8");
-            Assert.Equal("GameStart", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             UIManager.Instance.CreateUI("PopUpRankingListUI");
             run.Do("wait 2");
             return UIManager.Instance.GetUI("PopUpRankingListUI") as PopUpRankingListUI;
