@@ -1,5 +1,6 @@
 // Stand-in for the PlayerIO service itself, in process: accounts, BigDB tables, achievements and
-// rooms. Its state belongs to the engine's world: a world reset starts an empty service.
+// rooms. Its state belongs to the engine's world: a world reset starts a fresh service, holding the
+// game's server-side setup (GameServer.ServerSetup).
 // Requests are answered on the main thread at the start of a later frame (Engine.Post), never
 // inside the call that made them.
 using System;
