@@ -29,13 +29,14 @@ public class MathHelper
     public bool ForceAIlevelMax;
 
     /// <summary>
-    /// The random numbers of a shot, seeded alike on both clients.
+    /// The seed of a shot's random numbers, set alike on both clients. Nothing on this client
+    /// draws from it: the table's physics is deterministic.
     /// </summary>
-    private System.Random random = new System.Random(0);
+    private long seed;
 
     public void setSeed(long seed)
     {
-        random = new System.Random((int)seed);
+        this.seed = seed;
     }
 
     /// <summary>
