@@ -51,6 +51,16 @@ public abstract class ClientServerBase
         get { return NewGameManager.Instance.m_kTableController; }
     }
 
+    /// <summary>The computer as the opponent, with the local player's cue.</summary>
+    public static RoleData NewAIRole()
+    {
+        RoleData ai = new RoleData();
+        ai.serverID = AIServerID;
+        ai.userbase.NickName = "AI";
+        ai.userbase.UsingCue = PlayerDataManager.Instance.currRoledata.userbase.UsingCue;
+        return ai;
+    }
+
     /// <summary>Whether the opponent is the computer.</summary>
     public bool IsAI()
     {

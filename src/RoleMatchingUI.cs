@@ -367,6 +367,10 @@ public class RoleMatchingUI : BaseUI
 		if (TutorialLogicHelper.Instance.IsTutorial) {
 			TutorialLogicHelper.Instance.IsTutorial = false;
 			MathHelper.Instance.ForceAIlevelMax = true;
+			// The tutorial's match is played against the computer.
+			Protocol.RltSingleRoomMatchResult tutorial = new Protocol.RltSingleRoomMatchResult ();
+			tutorial.Rlt = "Faild";
+			tutorial.handler ();
 		} else {
 			MathHelper.Instance.ForceAIlevelMax = false;
 			// On a win streak of 3 or more, one in five searches fails at once through a faked

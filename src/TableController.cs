@@ -83,15 +83,11 @@ public class TableController : MonoBehaviour
         if (offline)
         {
             // The computer is the opponent of an offline game.
-            RoleData ai = new RoleData();
-            ai.serverID = ClientServer.AIServerID;
-            ai.userbase.NickName = "AI";
-            ai.userbase.UsingCue = PlayerDataManager.Instance.currRoledata.userbase.UsingCue;
-            PlayerDataManager.Instance.netWorkRoledata = ai;
+            PlayerDataManager.Instance.netWorkRoledata = ClientServer.NewAIRole();
         }
         NewGameManager.Instance.NewMatch(offline || ClientServer.Instance.IsAI());
         // The lobby's screens make way for the match's.
-        foreach (string name in new string[] { "PopupOfflineUI", "MainLeftBottomUI", "MainRightTopUI", "MainLeftTopUI", "MainSingleMatch3DUI", "MainCenter2DUI", "MainRightBottomUI", "MainBackLoginUI", "MainBG" })
+        foreach (string name in new string[] { "PopupOfflineUI", "RoleMatchingUI", "MainLeftBottomUI", "MainRightTopUI", "MainLeftTopUI", "MainSingleMatch3DUI", "MainCenter2DUI", "MainRightBottomUI", "MainBackLoginUI", "MainBG" })
         {
             UIManager.Instance.DestroyUI(name);
         }

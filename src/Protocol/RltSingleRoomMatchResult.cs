@@ -54,6 +54,7 @@ namespace Protocol
             if (rlt == "Faild")
             {
                 NewGameManager.Instance.PlayWithAI = true;
+                PlayerDataManager.Instance.netWorkRoledata = ClientServer.NewAIRole();
                 if (PlayerIODataBaseServerSessionManager.Instance.Connected)
                 {
                     PlayerIODataBaseServerSessionManager.Instance.SendMsg(new ReqPlayWithAIStart(NewGameManager.Instance.SingleRoomIndex, DataManager.Instance.GameType));

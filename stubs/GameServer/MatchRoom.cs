@@ -22,7 +22,7 @@ namespace GameServer
             ReqReconnectPlayWithAI = 46;
 
         const int RltCurrentPlayerAndTimeSnooker = 10035, RltSnookerScore = 10036, RltCurrentPlayerAndTimeSide = 10057;
-        const int RltEnemyUserID = 10002, RltCurrentPlayerAndTime = 10009, RltBallPos = 10016,
+        const int RltSingleRoomMatchResult = 10001, RltEnemyUserID = 10002, RltCurrentPlayerAndTime = 10009, RltBallPos = 10016,
             RltSingleGameResult = 10017, RltShotCurrTime = 10018, RltTargetBall = 10020,
             RltSelectHole = 10039, RltChat = 10048, RltReMatchingState = 10052;
 
@@ -54,6 +54,7 @@ namespace GameServer
                     if (Players.Count != 1 || Players[0] != alone) return;
                     // No one came: the computer is the opponent, and the room lets the player go.
                     RoomData["count"] = "2";
+                    alone.Send(RltSingleRoomMatchResult.ToString(), 0L, "Success");
                     alone.Send(RltEnemyUserID.ToString(), "AI" + (++nextAI));
                     After(1f, alone.Disconnect);
                 });
@@ -62,6 +63,7 @@ namespace GameServer
             if (Players.Count == 2)
             {
                 RoomData["count"] = "2";
+                foreach (Player each in Players) each.Send(RltSingleRoomMatchResult.ToString(), 0L, "Success");
                 Players[0].Send(RltEnemyUserID.ToString(), Players[1].ConnectUserId);
                 Players[1].Send(RltEnemyUserID.ToString(), Players[0].ConnectUserId);
             }

@@ -121,8 +121,11 @@ namespace UnityEngine
                 isEnabled = value;
                 if (this is MonoBehaviour mb && owner != null && owner.activeInHierarchy && mb.awoken)
                     Engine.Message(mb, value ? "OnEnable" : "OnDisable");
+                if (value) Enabled();
             }
         }
+
+        internal virtual void Enabled() { }
 
         public bool isActiveAndEnabled { get { return isEnabled && owner != null && owner.activeInHierarchy; } }
     }

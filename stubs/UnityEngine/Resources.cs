@@ -3,8 +3,8 @@
 // named after its path; a TextAsset is read from the game's Resources folder; a prefab is a
 // placeholder carrying the MonoBehaviour named after the path's last part, or the classes
 // that Resources/<path>.prefab names one a line ("child/path: Class" puts one on a child of the
-// placeholder; "field.path N" gives that list N blank elements), with its serialized fields
-// filled.
+// placeholder; "field.path N" gives that list N blank elements; "Method()" is an event of the
+// clip its Animator plays), with its serialized fields filled.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -179,6 +179,8 @@ namespace UnityEngine
             }
             foreach (string line in PrefabLines(path).Where(l => !l.Contains(':') && l.Contains(' ')))
                 Lengthen(go, line);
+            foreach (string line in PrefabLines(path).Where(l => l.EndsWith("()")))
+                go.GetComponent<Animator>()?.events.Add(line.Substring(0, line.Length - 2));
             return go;
         }
 

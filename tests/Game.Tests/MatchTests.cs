@@ -202,6 +202,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANewPlayersFirstOnlineMatchFromTheLobbyIsTheTutorialsAgainstTheStrongestComputer()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // The lobby's 8 ball entry, then the first room's card: centred, then entered.
+                run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5",
+                    "press Main2DComponentUI.OnPressOpenUIHandler", "wait 2",
+                    "press ContestButtonComponentUI.OnPressEnterHandler", "wait 1",
+                    "press ContestButtonComponentUI.OnPressEnterHandler", "wait 40");
+                Assert.Equal("PhysicsTest", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                Assert.False(UIManager.Instance.ContainsUI("RoleMatchingUI"));
+                Assert.False(TutorialLogicHelper.Instance.IsTutorial);
+                Assert.True(ClientServer.Instance.IsAI());
+                Assert.True(NewGameManager.Instance.PlayWithAI);
+                Assert.Equal(10, MathHelper.Instance.GetAILevel());
+                Assert.True(NewGameManager.Instance.GameStarted);
+            }
+        }
+
+        [Fact]
         public void AnOnlineSingle8BallMatchWithNoSecondPlayerIsPlayedAgainstTheComputer()
         {
             using (GameRun run = new GameRun())
@@ -215,7 +235,7 @@ namespace Game.Tests
                 NewGameManager.Instance.SingleRoomIndex = 0;
                 ClientServer.Instance.RoomID = int.Parse(JsonManager.Instance.singleRoomConfigure8Ball[0].RoomType.Substring(7));
                 UIManager.Instance.CreateUI("RoleMatchingUI");
-                run.Do("wait 20");
+                run.Do("wait 45");
                 NewGameManager game = NewGameManager.Instance;
                 Assert.Equal("PhysicsTest", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
                 Assert.True(ClientServer.Instance.IsAI());

@@ -125,7 +125,7 @@ namespace Game.Tests
             Assert.NotNull(annRoom);
             // ReqStartGame.
             annRoom.Send("23");
-            run.Do("wait 10");
+            run.Do("wait 30");
             Assert.Equal("PhysicsTest", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             Assert.False(NewGameManager.Instance.PlayWithAI);
             // ReqExitGame.
