@@ -30,10 +30,6 @@ public class MainSingleMatch3DUI : BaseUI
 
     public override void Show()
     {
-        // Inited is cleared here, so the creation branches below run again on every show and add
-        // more buttons to the list.
-        Inited = false;
-
         if (DataManager.Instance.GameType == GameType.SingleOnline8Ball)
         {
             configure = JsonManager.Instance.singleRoomConfigure8Ball;
