@@ -24,17 +24,19 @@ public class AchievementManager
     }
 
     /// <summary>
-    /// The match was won without a foul.
+    /// The player has made no foul in the match.
     /// </summary>
     public bool CarefulGame;
 
     /// <summary>
-    /// The match was won with power shots.
+    /// The player potted a ball with a power shot, one of PowerForce or more.
     /// </summary>
     public bool PowerGame;
 
+    public const float PowerForce = 0.9f;
+
     /// <summary>
-    /// The black went in off a cushion.
+    /// The player potted the black after it hit a cushion.
     /// </summary>
     public bool CushionBlack;
 
@@ -49,17 +51,22 @@ public class AchievementManager
     public void InitPerGame(bool reconnect = false)
     {
         Reconnected = reconnect;
-        CarefulGame = false;
+        CarefulGame = true;
         PowerGame = false;
         CushionBlack = false;
         InitPerShot();
     }
 
     /// <summary>
-    /// A shot starts.
+    /// A turn starts: when the shot before it was a foul and the turn passed from the player, the
+    /// foul was the player's.
     /// </summary>
     public void InitPerShot()
     {
+        if (!NewGameManager.Instance.IsObeyRules && !DataManager.Instance.IsMyTurn)
+        {
+            CarefulGame = false;
+        }
     }
 
     /// <summary>
@@ -68,7 +75,10 @@ public class AchievementManager
     /// </summary>
     public void AddAchievementsProgress(string id, int value)
     {
-        if (DataManager.Instance.LoginState == LoginType.Offline || DataManager.Instance.Client == null)
+        // An offline game is the client's alone: the server counts none of it.
+        GameType type = DataManager.Instance.GameType;
+        if (DataManager.Instance.LoginState == LoginType.Offline || DataManager.Instance.Client == null
+            || type == GameType.Offline8Ball || type == GameType.OfflineSnooker || type == GameType.OffLineSidePocket)
         {
             return;
         }

@@ -42,6 +42,8 @@ public class TableController : MonoBehaviour
 
     /// <summary>Whether this client tells the server about the running shot (it is the shooter's).</summary>
     bool reportShot;
+    /// <summary>Whether the black has hit a cushion in the running shot.</summary>
+    bool blackOffCushion;
     float stepClock;
     int seenTurn = -1;
     float aiStarted;
@@ -72,6 +74,7 @@ public class TableController : MonoBehaviour
         Physics.OnCushion = delegate (PoolBall ball)
         {
             if (NewGameManager.Instance.FirstHitBallID >= 0) NewGameManager.Instance.HitWallsCount++;
+            if (ball.ID == 8) blackOffCushion = true;
         };
         Physics.OnPocket = BallInHole;
     }
@@ -212,6 +215,7 @@ public class TableController : MonoBehaviour
         NewGameManager.Instance.IsFirstShot = false;
         TurnColorBallsInHoleList.Clear();
         reportShot = report;
+        blackOffCushion = false;
         stepClock = 0f;
         ShotRunning = true;
         Physics.Strike(CueBall, velocity, spin, masse);
@@ -222,6 +226,12 @@ public class TableController : MonoBehaviour
         if (IsSnooker && ball.ID >= 16) TurnColorBallsInHoleList.Add(ball);
         RefreshNotInHole();
         if (reportShot) Send(new SyncInHole(ball.HoleID, ball.ID));
+        // The player's own pots count for the match achievements.
+        if (reportShot && DataManager.Instance.IsMyTurn && ball.ID != 0)
+        {
+            if (DataManager.Instance.CueForceValue >= AchievementManager.PowerForce) AchievementManager.Instance.PowerGame = true;
+            if (ball.ID == 8 && blackOffCushion && !IsSnooker && !IsSide) AchievementManager.Instance.CushionBlack = true;
+        }
     }
 
     void Update()

@@ -23,7 +23,7 @@ namespace GameServer
 
         const int RltAllIsSleeping = 10010, RltMyServerID = 10015, RltBuyCue = 10019, RltGetFreeCoins = 10025,
             RltChangeCue = 10026, RltReChargeCueSuccess = 10027, RltAddTechPointSuccess = 10028,
-            RltInitialCoinsSuccess = 10029, RltOthersAchievements = 10033, RltGotAssets = 10037,
+            RltInitialCoinsSuccess = 10029, RltOthersAchievements = 10033, RltAchieveAchievements = 10034, RltGotAssets = 10037,
             RltActivityProgressInfo = 10038, RltPurchaseProduct = 10040, RltDealOrder = 10041, RltBindProfile = 10042,
             RltGetCoinsOrGems = 10046, Rlt7DaysSign = 10049, RltRankReward = 10053, RltGetLifeTimeLimitCue = 10055,
             RltBuyLifeTimeLimitCue = 10056, RltUseCash = 10060;
@@ -201,7 +201,10 @@ namespace GameServer
                 case ReqAddAchievementsProgress:
                     {
                         Achievement now = Service.Current.AchievementsOf(id).FirstOrDefault(a => a.Id == message.GetString(0));
-                        if (now != null) Service.Current.SetProgress(id, now.Id, now.Progress + message.GetInt(1));
+                        if (now == null || now.Completed) break;
+                        // The player hears when the achievement is reached.
+                        if (Service.Current.SetProgress(id, now.Id, now.Progress + message.GetInt(1)).Completed)
+                            player.Send(Reply(RltAchieveAchievements, now.Id));
                     }
                     break;
                 case ReqPlayWithAIStart:

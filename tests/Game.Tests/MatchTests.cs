@@ -113,6 +113,8 @@ namespace Game.Tests
             using (GameRun run = new GameRun())
             {
                 TableController table = MyTurn(run);
+                // The match achievements start as an online match's load starts them.
+                AchievementManager.Instance.InitPerGame();
                 Place(table, 0, TableController.HeadSpot.x, 0f);
                 table.CueController.AimAt(new Vector3(-2f, 0f, 0f));
                 DataManager.Instance.CueForceValue = 0.3f;
@@ -121,6 +123,7 @@ namespace Game.Tests
                 Assert.False(DataManager.Instance.IsMyTurn);
                 Assert.False(NewGameManager.Instance.IsObeyRules);
                 Assert.False(NewGameManager.Instance.GameOver);
+                Assert.False(AchievementManager.Instance.CarefulGame);
             }
         }
 
@@ -130,16 +133,21 @@ namespace Game.Tests
             using (GameRun run = new GameRun())
             {
                 TableController table = MyTurn(run);
+                AchievementManager.Instance.InitPerGame();
                 ClearRack(table, 3, 8);
                 Place(table, 3, 1.0f, 0.4f);
                 LineUp(table, 3, 2);
-                Shoot(run, 0.35f);
+                // At full force: a power shot.
+                Shoot(run, 1f);
                 Assert.True(table.AllBallsList[3].ballIsOut);
                 Assert.False(table.CueBall.ballIsOut);
                 Assert.True(DataManager.Instance.IsMyTurn);
                 Assert.True(NewGameManager.Instance.IsObeyRules);
                 // -1: the player has the small balls.
                 Assert.Equal(-1, NewGameManager.Instance.TargetBall);
+                Assert.True(AchievementManager.Instance.PowerGame);
+                Assert.True(AchievementManager.Instance.CarefulGame);
+                Assert.False(AchievementManager.Instance.CushionBlack);
             }
         }
 
@@ -149,12 +157,17 @@ namespace Game.Tests
             using (GameRun run = new GameRun())
             {
                 TableController table = MyTurn(run);
+                AchievementManager.Instance.InitPerGame();
                 ClearRack(table, 8);
-                Place(table, 8, 1.0f, 0.4f);
-                LineUp(table, 8, 2);
+                // The black lies clear of the cushion and is sent into it, on to the corner.
+                float z = PoolPhysics.HalfWidth - 2.5f * PoolPhysics.BallRadius;
+                Place(table, 8, 0.6f, z);
+                Place(table, 0, 0.6f - 0.3f * Mathf.Cos(0.09f), z - 0.3f * Mathf.Sin(0.09f));
+                table.CueController.AimAt(table.AllBallsList[8].PhysicsPosition);
                 // The break's first hit must not be the 8 on an open table: not a legal shot anyway.
                 Shoot(run, 0.35f);
                 Assert.True(table.AllBallsList[8].ballIsOut);
+                Assert.True(AchievementManager.Instance.CushionBlack);
                 run.Do("wait 4");
                 Assert.True(NewGameManager.Instance.GameOver);
                 Assert.Equal(PlayerDataManager.Instance.netWorkRoledata.serverID, DataManager.Instance.winnerID);

@@ -163,6 +163,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTenthWinWithoutAFoulReachesTheCarefulAchievementAndGivesItsVipPoints()
+        {
+            using (GameRun run = new GameRun())
+            {
+                LogIn(run);
+                // Nine careful wins before this one.
+                PlayerIODataBaseServerSessionManager.Instance.SendMsg(new Protocol.ReqAddAchievementsProgress("carefulgame", 9));
+                Profile(run, "ann", User("Ann", "", 3, 0, 0));
+                WinAnOnlineMatchAgainstAnn(run);
+
+                Achievements achievements = DataManager.Instance.Client.Achievements;
+                Assert.True(achievements.Get("carefulgame").Completed);
+                Assert.Equal(0, achievements.Get("powergame").Progress);
+                Assert.True(UIManager.Instance.ContainsUI("ReachedHintUI"));
+                Assert.Equal(2, PopUpAchievementUI.CurrVipPoint);
+            }
+        }
+
+        [Fact]
         public void AWinAddsToThisWeeksWinningsAndRanksThePlayerInTheWorldAndTheCountry()
         {
             using (GameRun run = new GameRun())
