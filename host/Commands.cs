@@ -9,7 +9,8 @@ using UnityEngine;
 namespace Host
 {
     /// <summary>
-    /// The typed commands of the start, one a line: wait S, press Type.Method [args],
+    /// The typed commands of the start, one a line: wait S, press Type.Method [args] (or
+    /// path/to/object.Method [args]),
     /// click path/to/object, input Type.field text, screen, quit.
     /// </summary>
     public class Commands
@@ -56,9 +57,13 @@ namespace Host
         {
             string[] words = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             int dot = words[0].LastIndexOf('.');
-            Component target = Live(words[0].Substring(0, dot));
             string name = words[0].Substring(dot + 1);
             string[] args = words.Skip(1).ToArray();
+            // A type's first live component, or else the game component of the active object at a
+            // path, such as the third of a list: press ListTrans/Main2DComponentUI2.OnPressOpenUIHandler
+            Component target = Live(words[0].Substring(0, dot));
+            GameObject at = target == null ? Active(words[0].Substring(0, dot)) : null;
+            if (at != null) target = at.GetComponents<Component>().FirstOrDefault(c => IsGame(c) && c.GetType().GetMethod(name) != null);
             MethodInfo method = target?.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
             if (method == null)
@@ -86,12 +91,17 @@ namespace Host
                 foreach (Transform d in All(child)) yield return d;
         }
 
-        void Click(string path)
+        static GameObject Active(string path)
         {
-            GameObject go = Engine.Roots().SelectMany(r => All(r.transform))
+            return Engine.Roots().SelectMany(r => All(r.transform))
                 .Where(t => t.gameObject.activeInHierarchy)
                 .Select(t => t.gameObject)
                 .FirstOrDefault(g => PathOf(g.transform) == path || PathOf(g.transform).EndsWith("/" + path));
+        }
+
+        void Click(string path)
+        {
+            GameObject go = Active(path);
             if (go == null)
             {
                 output.WriteLine("no active object " + path);

@@ -522,7 +522,7 @@ namespace GameServer
         }
 
         /// <summary>Runs the action on the main thread once the game time has gone on by the seconds.</summary>
-        static void After(float seconds, Action action)
+        internal static void After(float seconds, Action action)
         {
             float at = Time.time + seconds;
             Action tick = null;

@@ -1,6 +1,6 @@
 // Stand-in for the game server's shared match room of side pocket ("NineBallMatchRoom"): it pairs
 // the players who join, asks the first to create the single room, and sends the other there once
-// it exists.
+// it exists; a player left alone for a while is asked to create it alone.
 using System.Collections.Generic;
 using PlayerIOClient;
 
@@ -20,7 +20,16 @@ namespace GameServer
         public override void UserJoined(Player player)
         {
             waiting.Add(player);
-            if (waiting.Count < 2) return;
+            if (waiting.Count < 2)
+            {
+                // No one comes: the player makes the single room alone, where the computer takes
+                // the other seat.
+                MatchRoom.After(MatchRoom.WaitForOpponent, delegate
+                {
+                    if (waiting.Remove(player)) player.Send(RltMatchSuccessAndNeedCreateRoom.ToString(), SingleRoomType);
+                });
+                return;
+            }
             Player first = waiting[0], second = waiting[1];
             waiting.RemoveRange(0, 2);
             pairs[first] = second;

@@ -269,6 +269,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnOnlineSidePocketPlayerLeftAloneInTheMatchRoomPlaysTheComputer()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
+                // A player past the tutorial: the lobby's 9 ball entry, then the first room.
+                TutorialLogicHelper.Instance.IsTutorial = false;
+                run.Do("press ListTrans/Main2DComponentUI2.OnPressOpenUIHandler", "wait 2",
+                    "press ContestButtonComponentUI.OnPressEnterHandler", "wait 1",
+                    "press ContestButtonComponentUI.OnPressEnterHandler", "wait 55");
+                Assert.Equal("SideScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                Assert.True(ClientServer.Instance.IsAI());
+                Assert.True(NewGameManager.Instance.PlayWithAI);
+            }
+        }
+
+        [Fact]
         public void ASnookerShotThatHitsNoBallGivesTheComputerFourPoints()
         {
             using (GameRun run = new GameRun())
