@@ -244,11 +244,9 @@ namespace Game.Tests
                 Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
                 // A player past the tutorial enters the first 8 ball room of the single match list.
                 TutorialLogicHelper.Instance.IsTutorial = false;
-                DataManager.Instance.GameType = GameType.SingleOnline8Ball;
-                NewGameManager.Instance.SingleRoomIndex = 0;
-                ClientServer.Instance.RoomID = int.Parse(JsonManager.Instance.singleRoomConfigure8Ball[0].RoomType.Substring(7));
-                UIManager.Instance.CreateUI("RoleMatchingUI");
-                run.Do("wait 45");
+                run.Do("press Main2DComponentUI.OnPressOpenUIHandler", "wait 2",
+                    "press ContestButtonComponentUI.OnPressEnterHandler", "wait 1",
+                    "press ContestButtonComponentUI.OnPressEnterHandler", "wait 45");
                 NewGameManager game = NewGameManager.Instance;
                 Assert.Equal("PhysicsTest", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
                 Assert.True(ClientServer.Instance.IsAI());
