@@ -49,16 +49,12 @@ namespace Protocol
             RoleMatchingUI ui = UIManager.Instance.GetUI("RoleMatchingUI") as RoleMatchingUI;
             ui.SetEntryFee(entryFee);
             // No player was found ("Faild", also what the client fakes on a long win streak or a
-            // network issue): the match is played against the computer, shown as the opponent,
-            // and the server is told that it starts in the chosen room.
+            // network issue): the match is played against the computer, shown as the opponent;
+            // the server hears of it when the game starts (ClientServerBase.PlayTimeOut).
             if (rlt == "Faild")
             {
                 NewGameManager.Instance.PlayWithAI = true;
                 PlayerDataManager.Instance.netWorkRoledata = ClientServer.NewAIRole();
-                if (PlayerIODataBaseServerSessionManager.Instance.Connected)
-                {
-                    PlayerIODataBaseServerSessionManager.Instance.SendMsg(new ReqPlayWithAIStart(NewGameManager.Instance.SingleRoomIndex, DataManager.Instance.GameType));
-                }
                 ui.InitRole2Info(PlayerDataManager.Instance.netWorkRoledata.userbase.NickName, PlayerDataManager.Instance.netWorkRoledata.userbase.Level.ToString());
             }
         }
