@@ -24,11 +24,11 @@ namespace Protocol
 		}
 
 		/// <summary>
-		/// Only increases are applied, so an older or repeated message can never lower experience
-		/// or level.
+		/// An older message can never lower experience or level; one equal to the client's own count
+		/// (an online match's experience is added by RltGameFinishedResult) brings the level.
 		/// </summary>
 		public override void handler() {
-			if (exp > PlayerDataManager.Instance.currRoledata.userbase.Exp) {
+			if (exp >= PlayerDataManager.Instance.currRoledata.userbase.Exp) {
 				PlayerDataManager.Instance.currRoledata.userbase.Exp = exp;
 				PlayerDataManager.Instance.currRoledata.userbase.Level = level;
 

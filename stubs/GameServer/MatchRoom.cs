@@ -3,8 +3,10 @@
 // Sync messages to the other, answers the room requests, and runs the turns of 8 ball from what
 // the shooter's client reports: 8 ball, side pocket (9 ball) and snooker, as the client's own
 // servers for a game against the computer run them. A player left alone for a while is given the computer as the
-// opponent (an "AI" id) and let go, so the client plays the AI on its own. When a match ends, the
-// winner's weekly winnings and this week's ranks are brought up to date.
+// opponent (an "AI" id) and let go, so the client plays the AI on its own. A pair pays the room's
+// entry fee; when a match ends, the winner takes both, each player gets the match's experience
+// (MyRoom.MatchFinished), and the winner's weekly winnings and this week's ranks are brought up
+// to date. When both ask for a rematch, the room starts anew.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,6 +38,7 @@ namespace GameServer
         readonly List<int> pottedHoles = new List<int>();
         readonly HashSet<int> down = new HashSet<int>();
         readonly Dictionary<string, int> timeOuts = new Dictionary<string, int>();
+        readonly HashSet<string> rematch = new HashSet<string>();
         static int nextAI;
         string current = string.Empty;
         string smallOwner = string.Empty;
@@ -46,6 +49,8 @@ namespace GameServer
 
         public override void UserJoined(Player player)
         {
+            // A user joining again takes the place of its earlier seat, never both.
+            players.RemoveAll(p => p != player && p.ConnectUserId == player.ConnectUserId);
             if (Players.Count == 1)
             {
                 Player alone = player;
@@ -55,7 +60,11 @@ namespace GameServer
                     // No one came: the computer is the opponent, and the room lets the player go.
                     RoomData["count"] = "2";
                     alone.Send(RltSingleRoomMatchResult.ToString(), 0L, "Success");
-                    alone.Send(RltEnemyUserID.ToString(), "AI" + (++nextAI));
+                    // The computer's profile is the one the client shows for it (ClientServerBase.NewAIRole).
+                    string ai = "AI" + (++nextAI);
+                    Service.Current.Table("UserBase")[ai] = new DatabaseObject { Table = "UserBase", Key = ai }.Set("NickName", "AI")
+                        .Set("Level", 1).Set("UsingCue", MyRoomPlayer.Of(MyRoomPlayer.ServerIDOf(alone.ConnectUserId)).User.GetInt("UsingCue", 400));
+                    alone.Send(RltEnemyUserID.ToString(), ai);
                     After(1f, alone.Disconnect);
                 });
                 return;
@@ -64,9 +73,21 @@ namespace GameServer
             {
                 RoomData["count"] = "2";
                 foreach (Player each in Players) each.Send(RltSingleRoomMatchResult.ToString(), 0L, "Success");
-                Players[0].Send(RltEnemyUserID.ToString(), Players[1].ConnectUserId);
-                Players[1].Send(RltEnemyUserID.ToString(), Players[0].ConnectUserId);
+                Pair();
             }
+        }
+
+        /// <summary>Each player pays the room's entry fee and hears who the other is.</summary>
+        void Pair()
+        {
+            foreach (Player each in Players)
+            {
+                MyRoomPlayer data = MyRoomPlayer.Of(MyRoomPlayer.ServerIDOf(each.ConnectUserId));
+                data.Pay(EntryFee(), 0);
+                MyRoom.SendCoins(each, data);
+            }
+            Players[0].Send(RltEnemyUserID.ToString(), Players[1].ConnectUserId);
+            Players[1].Send(RltEnemyUserID.ToString(), Players[0].ConnectUserId);
         }
 
         public override void UserLeft(Player player)
@@ -168,7 +189,16 @@ namespace GameServer
                     if (other != null) other.Send(RltChat.ToString(), values);
                     break;
                 case ReqReMatch:
-                    if (other != null) other.Send(RltReMatchingState.ToString(), message.GetBoolean(0) ? 1 : 0);
+                    if (!message.GetBoolean(0)) rematch.Clear();
+                    else rematch.Add(player.ConnectUserId);
+                    if (other != null && rematch.Count == 2 && finished)
+                    {
+                        // Both asked: the room starts anew, and the table is loaded again.
+                        Restart();
+                        Broadcast(RltReMatchingState.ToString(), 2);
+                        Pair();
+                    }
+                    else if (other != null) other.Send(RltReMatchingState.ToString(), message.GetBoolean(0) ? 1 : 0);
                     break;
             }
         }
@@ -227,7 +257,53 @@ namespace GameServer
             if (finished) return;
             finished = true;
             Broadcast(RltSingleGameResult.ToString(), winner);
-            CountWinnings(winner);
+            long prize = Prize();
+            CountWinnings(winner, prize);
+            foreach (Player each in Players)
+            {
+                MyRoomPlayer data = MyRoomPlayer.Of(MyRoomPlayer.ServerIDOf(each.ConnectUserId));
+                bool won = each.ConnectUserId == winner;
+                if (won) data.Coins.Set("Coins", data.Coins.GetLong("Coins") + prize);
+                MyRoom.MatchFinished(each, data, won, won ? prize : 0);
+                MyRoom.SendCoins(each, data);
+            }
+        }
+
+        /// <summary>A new game in the same room: the table, the turns and the scores as at the start.</summary>
+        void Restart()
+        {
+            ready.Clear();
+            rematch.Clear();
+            potted.Clear();
+            pottedHoles.Clear();
+            down.Clear();
+            timeOuts.Clear();
+            scores.Clear();
+            current = smallOwner = string.Empty;
+            firstShot = true;
+            finished = false;
+            calledHole = -1;
+            target = 1;
+            lastFouler = null;
+        }
+
+        long EntryFee()
+        {
+            string config = Snooker ? "SingleRoomConfigureSnooker" : Side ? "SingleRoomConfigure9Ball" : "SingleRoomConfigure8Ball";
+            return MyRoomConfig.Table(config).Where(room => (string)room["RoomType"] == RoomType).Select(room => Convert.ToInt64(room["Entryfee"])).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The winner takes both entry fees of the room, less the game fee's cut when a special
+        /// activity changes it, as the client's end screen counts them.
+        /// </summary>
+        long Prize()
+        {
+            long prize = 2 * EntryFee();
+            DatabaseObject special;
+            float fee = Service.Current.Table("SpecialActivity").TryGetValue("current", out special) ? special.GetFloat("GameFee", 1f) : 1f;
+            if (fee != 1f) prize -= (int)(0.05f * fee * prize);
+            return prize;
         }
 
         // The weekly ranks: weeks start on Monday, numbered from the week of 1 January 2001 (week 1),
@@ -240,23 +316,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The winner takes both entry fees of the room (less the game fee's cut when a special
-        /// activity changes it, as the client's end screen counts them); this week's world ranking
-        /// and the winner's country ranking are ordered again by the players' winnings.
+        /// The prize counts in the winner's weekly winnings; this week's world ranking and the
+        /// winner's country ranking are ordered again by the players' winnings.
         /// </summary>
-        void CountWinnings(string winner)
+        void CountWinnings(string winner, long prize)
         {
             DatabaseObject user;
             if (!Service.Current.Table("UserBase").TryGetValue(winner, out user)) return;
-            long prize = 0;
-            string config = Snooker ? "SingleRoomConfigureSnooker" : Side ? "SingleRoomConfigure9Ball" : "SingleRoomConfigure8Ball";
-            foreach (Dictionary<string, object> room in MyRoomConfig.Table(config))
-            {
-                if ((string)room["RoomType"] == RoomType) prize = 2 * Convert.ToInt64(room["Entryfee"]);
-            }
-            DatabaseObject special;
-            float fee = Service.Current.Table("SpecialActivity").TryGetValue("current", out special) ? special.GetFloat("GameFee", 1f) : 1f;
-            if (fee != 1f) prize -= (int)(0.05f * fee * prize);
             int week = ThisWeek();
             if (user.GetInt("Week1", 0) == week)
             {

@@ -26,7 +26,8 @@ namespace GameServer
             RltInitialCoinsSuccess = 10029, RltOthersAchievements = 10033, RltAchieveAchievements = 10034, RltGotAssets = 10037,
             RltActivityProgressInfo = 10038, RltPurchaseProduct = 10040, RltDealOrder = 10041, RltBindProfile = 10042,
             RltGetCoinsOrGems = 10046, Rlt7DaysSign = 10049, RltRankReward = 10053, RltGetLifeTimeLimitCue = 10055,
-            RltBuyLifeTimeLimitCue = 10056, RltUseCash = 10060;
+            RltBuyLifeTimeLimitCue = 10056, RltUseCash = 10060, RltLevelUp = 10021, RltVipLevelUp = 10022,
+            RltGameFinishedResult = 10047, RltExpChanged = 10051;
 
         // The asset codes of a reward string "type|value#" (the client's AssetType).
         const int COINS = 1, CASH = 2, VIP = 3, BOX = 4, TECH = 7, CUEFRAGMENT = 8, CUE = 9, EXP = 10;
@@ -36,6 +37,9 @@ namespace GameServer
 
         /// <summary>The coins a new player starts with: enough for a few games in the first room.</summary>
         const long NewPlayerCoins = 1000;
+
+        /// <summary>The experience of a match, won or lost (the client's code gives no amount).</summary>
+        const int WinExp = 50, LossExp = 10;
 
         static readonly Random random = new Random(0);
         static int nextOrder;
@@ -201,10 +205,7 @@ namespace GameServer
                 case ReqAddAchievementsProgress:
                     {
                         Achievement now = Service.Current.AchievementsOf(id).FirstOrDefault(a => a.Id == message.GetString(0));
-                        if (now == null || now.Completed) break;
-                        // The player hears when the achievement is reached.
-                        if (Service.Current.SetProgress(id, now.Id, now.Progress + message.GetInt(1)).Completed)
-                            player.Send(Reply(RltAchieveAchievements, now.Id));
+                        if (now != null) AddAchievementProgress(player, data, id, now.Id, now.Progress + message.GetInt(1));
                     }
                     break;
                 case ReqPlayWithAIStart:
@@ -228,7 +229,7 @@ namespace GameServer
         static DateTime Now() { return DateTime.Now; }
 
         /// <summary>Tells the client that its coins or cash changed; it reads them again.</summary>
-        static void SendCoins(Player player, MyRoomPlayer data)
+        internal static void SendCoins(Player player, MyRoomPlayer data)
         {
             player.Send(Reply(RltGetCoinsOrGems, data.Coins.GetLong("Coins"), data.Coins.GetInt("Cash")));
         }
@@ -242,9 +243,7 @@ namespace GameServer
             DateTime last = data.Coins.GetDateTime("FreeTime", DateTime.MinValue);
             int minutes = (int)Math.Min(480, (Now() - last).TotalMinutes);
             int gold = minutes / 10;
-            List<Dictionary<string, object>> vip = MyRoomConfig.Table("VIPConfigure");
-            int level = Math.Max(1, vip.Count(v => data.User.GetInt("Vip", 0) >= Convert.ToInt32(v["NeedPoint"])));
-            gold = (int)(gold * Convert.ToSingle(vip[level - 1]["FreeGoldCoins"], CultureInfo.InvariantCulture));
+            gold = (int)(gold * Convert.ToSingle(MyRoomConfig.Table("VIPConfigure")[VipLevel(data) - 1]["FreeGoldCoins"], CultureInfo.InvariantCulture));
             if (gold <= 0)
             {
                 player.Send(Reply(RltGetFreeCoins, false));
@@ -347,10 +346,78 @@ namespace GameServer
             DatabaseObject game;
             if (!games.TryGetValue(player.ConnectUserId, out game)) return;
             games.Remove(player.ConnectUserId);
-            if (!won) return;
-            long prize = (long)game.GetInt("Entryfee") * 19 / 10;
+            long prize = won ? (long)game.GetInt("Entryfee") * 19 / 10 : 0;
             data.Coins.Set("Coins", data.Coins.GetLong("Coins") + prize);
+            MatchFinished(player, data, won, prize);
             SendCoins(player, data);
+        }
+
+        /// <summary>
+        /// A finished match, as the end screen waits for it: the match's experience and the coins
+        /// won (RltGameFinishedResult), the stored experience, gained times the VIP level's
+        /// experience bonus as the end screen counts it, and the level it reaches by
+        /// MathHelper.GetExpByLevel (RltExpChanged), then each level reached with its rewards
+        /// (RltLevelUp). The match counts for "fledging" and as a use of the cue played with.
+        /// </summary>
+        internal static void MatchFinished(Player player, MyRoomPlayer data, bool won, long coins)
+        {
+            int exp = won ? WinExp : LossExp;
+            float bonus = Convert.ToSingle(MyRoomConfig.Table("VIPConfigure")[VipLevel(data) - 1]["ExpBonus"], CultureInfo.InvariantCulture);
+            long total = data.User.GetLong("Exp", 0) + (long)(exp * bonus + 0.5f);
+            int level = data.User.GetInt("Level", 1);
+            player.Send(Reply(RltGameFinishedResult, false, (long)exp));
+            player.Send(Reply(RltGameFinishedResult, true, coins));
+            data.User.Set("Exp", total);
+            int reached = level;
+            while (total >= ExpByLevel(reached)) reached++;
+            data.User.Set("Level", reached);
+            player.Send(Reply(RltExpChanged, total, reached));
+            for (int l = level + 1; l <= reached; l++)
+            {
+                // The rewards of a level (the client's code gives no table of them): a cash,
+                // a technology point, a VIP point and 100 coins a level.
+                int cash = 1, skillPoint = 1, vipPoint = 1, levelCoins = 100 * l;
+                data.Coins.Set("Cash", data.Coins.GetInt("Cash") + cash).Set("Coins", data.Coins.GetLong("Coins") + levelCoins);
+                data.Tech.Set("Last", data.Tech.GetInt("Last", 0) + skillPoint);
+                player.Send(Reply(RltLevelUp, l, cash, skillPoint, vipPoint, levelCoins));
+                AddVip(player, data, vipPoint);
+            }
+            if (reached > level) CountActivities(player.ConnectUserId, 2, count => reached);
+            AddAchievementProgress(player, data, MyRoomPlayer.ServerIDOf(player.ConnectUserId), "fledging", 1);
+            int cue = data.CueIndex(data.User.GetInt("UsingCue", 400));
+            if (cue >= 0) data.CueList().GetObject(cue).Set("UsedTimes", data.CueList().GetObject(cue).GetInt("UsedTimes", 0) + 1);
+        }
+
+        /// <summary>The experience a player has in all on reaching the level after this one, as MathHelper counts it.</summary>
+        static long ExpByLevel(int level)
+        {
+            return level <= 0 ? 0 : 50L * level * (level + 1);
+        }
+
+        /// <summary>The VIP level from 1 up for the player's VIP points, as MathHelper counts it.</summary>
+        static int VipLevel(MyRoomPlayer data)
+        {
+            return Math.Max(1, MyRoomConfig.Table("VIPConfigure").Count(v => data.User.GetInt("Vip", 0) >= Convert.ToInt32(v["NeedPoint"])));
+        }
+
+        /// <summary>Adds VIP points; a VIP level reached is told (RltVipLevelUp), and the client reloads the player.</summary>
+        static void AddVip(Player player, MyRoomPlayer data, int points)
+        {
+            int before = VipLevel(data);
+            data.User.Set("Vip", data.User.GetInt("Vip", 0) + points);
+            if (VipLevel(data) > before) player.Send(Reply(RltVipLevelUp, VipLevel(data)));
+        }
+
+        /// <summary>
+        /// Sets the player's progress on an achievement; reaching it is told (RltAchieveAchievements)
+        /// and gives the VIP points of its description ("text&amp;points&amp;...").
+        /// </summary>
+        static void AddAchievementProgress(Player player, MyRoomPlayer data, string serverID, string achievement, int progress)
+        {
+            Achievement now = Service.Current.AchievementsOf(serverID).FirstOrDefault(a => a.Id == achievement);
+            if (now == null || now.Completed || !Service.Current.SetProgress(serverID, achievement, progress).Completed) return;
+            player.Send(Reply(RltAchieveAchievements, achievement));
+            AddVip(player, data, int.Parse(now.Description.Split('&')[1], CultureInfo.InvariantCulture));
         }
 
         /// <summary>A sign-in: the count of the week goes on, and starts again on a Monday.</summary>
@@ -395,20 +462,47 @@ namespace GameServer
             DatabaseArray values = activity == null ? null : activity.GetArray("ConditionValue");
             DatabaseArray assets = activity == null ? null : activity.GetArray("Assets");
             if (values == null || assets == null || index < 0 || index >= values.Count || index >= assets.Count) return;
+            DatabaseObject mine = ActivityCount(player.ConnectUserId, id);
+            int mark = mine.GetInt("Mark", 0);
+            if ((mark & (1 << index)) != 0 || mine.GetLong("Count", 0) < values.GetInt(index)) return;
+            mine.Set("Mark", mark | (1 << index));
+            Grant(player, data, assets.GetString(index));
+        }
+
+        /// <summary>The player's count and rewards taken in an activity ("ActivityProgress"), made when there are none.</summary>
+        static DatabaseObject ActivityCount(string key, int id)
+        {
             Dictionary<string, DatabaseObject> rows = Service.Current.Table("ActivityProgress");
             DatabaseObject progress;
-            if (!rows.TryGetValue(player.ConnectUserId, out progress))
-                rows[player.ConnectUserId] = progress = new DatabaseObject { Table = "ActivityProgress", Key = player.ConnectUserId };
+            if (!rows.TryGetValue(key, out progress))
+                rows[key] = progress = new DatabaseObject { Table = "ActivityProgress", Key = key };
             DatabaseObject mine = progress.GetObject(id.ToString(CultureInfo.InvariantCulture));
             if (mine == null)
             {
                 mine = new DatabaseObject().Set("Count", 0L).Set("Mark", 0);
                 progress.Set(id.ToString(CultureInfo.InvariantCulture), mine);
             }
-            int mark = mine.GetInt("Mark", 0);
-            if ((mark & (1 << index)) != 0 || mine.GetLong("Count", 0) < values.GetInt(index)) return;
-            mine.Set("Mark", mark | (1 << index));
-            Grant(player, data, assets.GetString(index));
+            return mine;
+        }
+
+        /// <summary>
+        /// Moves the player's count in each condition activity on offer of the condition type, as
+        /// the activities screen tells them: 2 counts the level, 0 and 1 the cash bought.
+        /// </summary>
+        static void CountActivities(string key, int conditionType, Func<long, long> count)
+        {
+            DatabaseObject current;
+            if (!Service.Current.Table("Activities").TryGetValue("current", out current)) return;
+            DatabaseArray list = current.GetArray("List");
+            for (int i = 0; list != null && i < list.Count; i++)
+            {
+                DatabaseObject activity = list.GetObject(i);
+                if (activity == null || !activity.Contains("ConditionValue")) continue;
+                int type = activity.GetInt("ConditionType", 0);
+                if (type != conditionType && (conditionType != 1 || type != 0)) continue;
+                DatabaseObject mine = ActivityCount(key, activity.GetInt("Id", 0));
+                mine.Set("Count", count(mine.GetLong("Count", 0)));
+            }
         }
 
         /// <summary>
@@ -444,7 +538,11 @@ namespace GameServer
             foreach (Dictionary<string, object> p in MyRoomConfig.Table("CoinsShopConfigure"))
                 if ((string)p["ProductID"] == productID) assets = COINS + "|" + p["DefaultCoin"] + "#" + VIP + "|" + p["VIP_Exp"] + "#";
             foreach (Dictionary<string, object> p in MyRoomConfig.Table("CashShopConfigure"))
-                if ((string)p["ProductID"] == productID) assets = CASH + "|" + p["DefaultCash"] + "#" + VIP + "|" + p["VIP_Exp"] + "#";
+                if ((string)p["ProductID"] == productID)
+                {
+                    assets = CASH + "|" + p["DefaultCash"] + "#" + VIP + "|" + p["VIP_Exp"] + "#";
+                    CountActivities(player.ConnectUserId, 1, count => count + Convert.ToInt64(p["DefaultCash"]));
+                }
             foreach (Dictionary<string, object> p in MyRoomConfig.Table("ActivityGiftConfigure"))
                 if ((string)p["ProdctId"] == productID) assets = (string)p["Asset"];
             if (assets == null) return;
@@ -467,7 +565,7 @@ namespace GameServer
                     case COINS: data.Coins.Set("Coins", data.Coins.GetLong("Coins") + value); break;
                     case CASH: data.Coins.Set("Cash", data.Coins.GetInt("Cash") + value); break;
                     case BOX: data.Coins.Set("Box", data.Coins.GetInt("Box") + value); break;
-                    case VIP: data.User.Set("Vip", data.User.GetInt("Vip", 0) + value); break;
+                    case VIP: AddVip(player, data, value); break;
                     case TECH: data.Tech.Set("Last", data.Tech.GetInt("Last", 0) + value); break;
                     case EXP: data.User.Set("Exp", data.User.GetInt("Exp", 0) + value); break;
                     case CUE: if (data.CueIndex(value) < 0) data.AddCue(value, Now(), 0); break;

@@ -8,7 +8,7 @@ namespace Game.Tests
     /// <summary>What the lobby shows of the game server's own setup, with nothing stored by the test.</summary>
     public class ServerDataTests
     {
-        static void LogIn(GameRun run)
+        internal static void LogIn(GameRun run)
         {
             run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
             Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
@@ -75,7 +75,7 @@ namespace Game.Tests
         }
 
         /// <summary>The service's copy of a stored object, as another client of the service loads it.</summary>
-        static DatabaseObject Stored(GameRun run, string table, string key)
+        internal static DatabaseObject Stored(GameRun run, string table, string key)
         {
             DatabaseObject found = null;
             PlayerIO.Connect("server", "server", delegate (Client server)
@@ -87,7 +87,7 @@ namespace Game.Tests
         }
 
         /// <summary>Stores a player's profile as the service keeps it.</summary>
-        static void Profile(GameRun run, string key, DatabaseObject user)
+        internal static void Profile(GameRun run, string key, DatabaseObject user)
         {
             PlayerIO.Connect("server", "server", delegate (Client server)
             {
@@ -106,7 +106,7 @@ namespace Game.Tests
         /// The player enters the first 8 ball room of the single match list; Ann, another player,
         /// finds the room and joins, starts the game, then gives up: the player wins.
         /// </summary>
-        static void WinAnOnlineMatchAgainstAnn(GameRun run)
+        internal static void WinAnOnlineMatchAgainstAnn(GameRun run)
         {
             Client ann = null;
             PlayerIO.Connect("ann", "ann", delegate (Client c) { ann = c; }, null);
@@ -177,7 +177,8 @@ namespace Game.Tests
                 Assert.True(achievements.Get("carefulgame").Completed);
                 Assert.Equal(0, achievements.Get("powergame").Progress);
                 Assert.True(UIManager.Instance.ContainsUI("ReachedHintUI"));
-                Assert.Equal(2, PopUpAchievementUI.CurrVipPoint);
+                // Its 2 VIP points and the first match's "fledging" 1.
+                Assert.Equal(3, PopUpAchievementUI.CurrVipPoint);
             }
         }
 

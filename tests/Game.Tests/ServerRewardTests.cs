@@ -1,0 +1,42 @@
+using PlayerIOClient;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>What the game server grants: experience and levels, rank rewards, slot and turntable wins.</summary>
+    public class ServerRewardTests
+    {
+        /// <summary>The guest's server id is its device's id.</summary>
+        static string Me
+        {
+            get { return "s" + UnityEngine.SystemInfo.deviceUniqueIdentifier; }
+        }
+
+        [Fact]
+        public void AWinThatCrossesALevelOpensTheLevelUpAndAddsItsRewards()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // 40 experience short of level 2.
+                ServerDataTests.Profile(run, Me, new DatabaseObject().Set("NickName", "Guest").Set("Level", 1).Set("Exp", 60L));
+                ServerDataTests.LogIn(run);
+                long coins = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins;
+                int cash = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Cash;
+                ServerDataTests.Profile(run, "ann", new DatabaseObject().Set("NickName", "Ann").Set("Level", 3));
+                ServerDataTests.WinAnOnlineMatchAgainstAnn(run);
+                run.Do("wait 1");
+
+                Assert.Equal(50, BattleEndUI.Exp);
+                Assert.Equal(110, PlayerDataManager.Instance.currRoledata.userbase.Exp);
+                Assert.Equal(2, PlayerDataManager.Instance.currRoledata.userbase.Level);
+                Assert.True(UIManager.Instance.ContainsUI("PopUpLevelUpUI"));
+                Assert.Equal(2, PopUpLevelUpUI.Level);
+                // The fee of 100 paid, the pot of 200 won and the level's 200 coins.
+                long fee = JsonManager.Instance.singleRoomConfigure8Ball[0].Entryfee;
+                Assert.Equal(coins - fee + 2 * fee + 200, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+                Assert.Equal(cash + 1, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Cash);
+                Assert.Equal(1, ServerDataTests.Stored(run, "PlayerTechAssets", Me).GetInt("Last"));
+            }
+        }
+    }
+}
