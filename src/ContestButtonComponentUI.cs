@@ -371,6 +371,7 @@ public class ContestButtonComponentUI : BaseUI
 		// tail isn't an integer.
 		ClientServer.Instance.RoomID = int.Parse(roomUIInfos[myIndex].RoomType.Substring(7));
 		SnookerClientServer.Instance.RoomID = ClientServer.Instance.RoomID;
+		SideClientServer.Instance.RoomID = ClientServer.Instance.RoomID;
 		UIManager.Instance.Hide("MainLeftBottomUI");
 		UIManager.Instance.Hide("MainRightTopUI");
 		UIManager.Instance.Hide("MainLeftTopUI");

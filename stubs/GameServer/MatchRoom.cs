@@ -47,8 +47,12 @@ namespace GameServer
         int calledHole = -1;
         long rand;
 
+        /// <summary>The type of the match room each user joined last, which tells its game to MyRoom.</summary>
+        internal static readonly Dictionary<string, string> LastRoomType = new Dictionary<string, string>();
+
         public override void UserJoined(Player player)
         {
+            LastRoomType[player.ConnectUserId] = RoomType;
             // A user joining again takes the place of its earlier seat, never both.
             players.RemoveAll(p => p != player && p.ConnectUserId == player.ConnectUserId);
             if (Players.Count == 1)

@@ -19,6 +19,7 @@ namespace GameServer
 
         public override void UserJoined(Player player)
         {
+            MatchRoom.LastRoomType[player.ConnectUserId] = RoomType;
             waiting.Add(player);
             if (waiting.Count < 2)
             {

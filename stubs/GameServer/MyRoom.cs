@@ -316,14 +316,17 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A match against the computer in a room of the 8 ball or snooker table: its entry fee is
-        /// taken once (a reconnect announces the same match again).
+        /// A match against the computer in a room of the 8 ball, side pocket (the match room the
+        /// player joined last was side pocket's) or snooker table: its entry fee is taken once (a
+        /// reconnect announces the same match again).
         /// </summary>
         static void PlayWithAIStart(Player player, MyRoomPlayer data, int roomID, bool isSnooker)
         {
             Dictionary<string, DatabaseObject> games = Service.Current.Table("MyRoomAIGame");
             if (games.ContainsKey(player.ConnectUserId)) return;
-            Dictionary<string, object> room = MyRoomConfig.Table(isSnooker ? "SingleRoomConfigureSnooker" : "SingleRoomConfigure8Ball")
+            string last;
+            bool side = !isSnooker && MatchRoom.LastRoomType.TryGetValue(player.ConnectUserId, out last) && last.StartsWith("N");
+            Dictionary<string, object> room = MyRoomConfig.Table(isSnooker ? "SingleRoomConfigureSnooker" : side ? "SingleRoomConfigure9Ball" : "SingleRoomConfigure8Ball")
                 .FirstOrDefault(r => ((string)r["RoomType"]).Substring(7) == roomID.ToString(CultureInfo.InvariantCulture));
             if (room == null) return;
             int fee = Convert.ToInt32(room["Entryfee"]);
