@@ -177,15 +177,7 @@ namespace GameServer
                     BindProfile(player, data, id, message.GetString(0));
                     break;
                 case ReqRankReward:
-                    {
-                        // The reward of last week's rank, once a week for each ranking.
-                        int week = message.GetInt(1) + 1;
-                        int rankType = message.GetInt(2);
-                        string field = rankType == 0 ? "GotWeek" : "GotCountryWeek";
-                        bool got = data.User.GetInt(field, 0) != week;
-                        if (got) data.User.Set(field, week);
-                        player.Send(Reply(RltRankReward, got, rankType));
-                    }
+                    RankReward(player, data, id, message.GetInt(1), message.GetInt(2));
                     break;
                 case ReqGetLifeTimeLimitCue:
                     {
@@ -421,6 +413,29 @@ namespace GameServer
             if (now == null || now.Completed || !Service.Current.SetProgress(serverID, achievement, progress).Completed) return;
             player.Send(Reply(RltAchieveAchievements, achievement));
             AddVip(player, data, int.Parse(now.Description.Split('&')[1], CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// The reward of the player's rank last week in the world (rank type 0) or the country
+        /// ranking (MatchRoom's "WorldRank" and "CountryRank"): the entry of that rank in the
+        /// server's "RankReward" list, once a week for each ranking; a player not ranked gets none.
+        /// </summary>
+        static void RankReward(Player player, MyRoomPlayer data, string serverID, int lastWeek, int rankType)
+        {
+            string field = rankType == 0 ? "GotWeek" : "GotCountryWeek";
+            string key = (rankType == 0 ? string.Empty : data.User.GetString("Country", string.Empty) + "_") + lastWeek.ToString(CultureInfo.InvariantCulture);
+            DatabaseObject ranks, rewards;
+            Service.Current.Table(rankType == 0 ? "WorldRank" : "CountryRank").TryGetValue(key, out ranks);
+            Service.Current.Table("RankReward").TryGetValue(rankType == 0 ? "World" : "Country", out rewards);
+            DatabaseArray list = ranks == null ? null : ranks.GetArray("List");
+            DatabaseArray entries = rewards == null ? null : rewards.GetArray("List");
+            int rank = -1;
+            for (int i = 0; list != null && i < list.Count; i++)
+                if (list.GetString(i) == serverID) rank = i;
+            bool got = data.User.GetInt(field, 0) != lastWeek + 1 && rank >= 0 && entries != null && rank < entries.Count;
+            if (got) data.User.Set(field, lastWeek + 1);
+            player.Send(Reply(RltRankReward, got, rankType));
+            if (got) Grant(player, data, entries.GetString(rank));
         }
 
         /// <summary>A sign-in: the count of the week goes on, and starts again on a Monday.</summary>

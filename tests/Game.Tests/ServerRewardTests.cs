@@ -38,5 +38,35 @@ namespace Game.Tests
                 Assert.Equal(1, ServerDataTests.Stored(run, "PlayerTechAssets", Me).GetInt("Last"));
             }
         }
+
+        [Fact]
+        public void LastWeeksRankedPlayerClaimsTheRankRewardOnceAndAnUnrankedOneIsRefused()
+        {
+            using (GameRun run = new GameRun())
+            {
+                ServerDataTests.LogIn(run);
+                int lastWeek = WorldRankManager.Instance.GetThisWeekNumber() - 1;
+                // Last week the player was second in the world, and in no country's ranking.
+                PlayerIO.Connect("server", "server", delegate (Client server)
+                {
+                    server.BigDB.CreateObject("WorldRank", lastWeek.ToString(), new DatabaseObject().Set("List", new DatabaseArray().Add("ann").Add(Me)), null);
+                }, null);
+                long coins = ServerDataTests.Stored(run, "PlayerCoinsAssets", Me).GetLong("Coins");
+
+                for (int i = 0; i < 2; i++)
+                {
+                    PlayerIODataBaseServerSessionManager.Instance.MyRoom.ReqRankReward(1, lastWeek, 0);
+                    run.Do("wait 3");
+                }
+                PlayerIODataBaseServerSessionManager.Instance.MyRoom.ReqRankReward(0, lastWeek, 1);
+                run.Do("wait 3");
+
+                Assert.Equal(lastWeek + 1, PlayerDataManager.Instance.currRoledata.userbase.GotWeek);
+                Assert.Equal(0, PlayerDataManager.Instance.currRoledata.userbase.GotCountryWeek);
+                // The second entry of the world's rewards: 500,000 coins and 300 cash.
+                Assert.Equal(coins + 500000, ServerDataTests.Stored(run, "PlayerCoinsAssets", Me).GetLong("Coins"));
+                Assert.Equal(coins + 500000, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+            }
+        }
     }
 }
