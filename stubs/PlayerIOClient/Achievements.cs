@@ -2,17 +2,18 @@
 // service, and the progress calls that change the stored values.
 using System;
 using System.Linq;
+using System.Text.Json.Serialization;
 
 namespace PlayerIOClient
 {
     public class Achievement
     {
-        public string Id { get; internal set; }
-        public string Title { get; internal set; }
-        public string Description { get; internal set; }
-        public int Progress { get; internal set; }
-        public int ProgressGoal { get; internal set; }
-        public DateTime LastUpdated { get; internal set; }
+        [JsonInclude] public string Id { get; internal set; }
+        [JsonInclude] public string Title { get; internal set; }
+        [JsonInclude] public string Description { get; internal set; }
+        [JsonInclude] public int Progress { get; internal set; }
+        [JsonInclude] public int ProgressGoal { get; internal set; }
+        [JsonInclude] public DateTime LastUpdated { get; internal set; }
 
         public bool Completed { get { return Progress >= ProgressGoal; } }
 

@@ -1,9 +1,11 @@
 // Stand-in for the PlayerIO client's BigDB: tables of DatabaseObjects keyed by string, stored by
-// the service for the run. What a load hands out is the client's own copy; Save writes it back.
+// the service. What a load hands out is the client's own copy; Save writes it back.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 
 namespace PlayerIOClient
 {
@@ -96,11 +98,39 @@ namespace PlayerIOClient
             if (value is byte[] b) return b.Clone();
             return value;
         }
+
+        /// <summary>A stored value as the service's file holds it: the name of its type, then the value.</summary>
+        internal static JsonNode Write(object value)
+        {
+            if (value is DatabaseObject o) return new JsonObject { ["Object"] = new JsonObject(o.properties.Select(p => KeyValuePair.Create(p.Key, Write(p.Value)))) };
+            if (value is DatabaseArray a) return new JsonObject { ["Array"] = new JsonArray(a.values.Select(Write).ToArray()) };
+            return value == null ? null : new JsonObject { [value.GetType().FullName] = JsonSerializer.SerializeToNode(value, value.GetType()) };
+        }
+
+        /// <summary>A value written by Write, read back with its type.</summary>
+        internal static object Read(JsonNode node)
+        {
+            if (node == null) return null;
+            KeyValuePair<string, JsonNode> typed = node.AsObject().Single();
+            if (typed.Key == "Object")
+            {
+                DatabaseObject o = new DatabaseObject();
+                foreach (KeyValuePair<string, JsonNode> p in typed.Value.AsObject()) o.properties[p.Key] = Read(p.Value);
+                return o;
+            }
+            if (typed.Key == "Array")
+            {
+                DatabaseArray a = new DatabaseArray();
+                foreach (JsonNode v in typed.Value.AsArray()) a.values.Add(Read(v));
+                return a;
+            }
+            return typed.Value.Deserialize(Type.GetType(typed.Key));
+        }
     }
 
     public class DatabaseObject : DatabaseValues<string>
     {
-        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+        internal readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
         /// <summary>The table and key it is stored under; null for an object not stored yet or held inside another.</summary>
         public string Table { get; internal set; }
@@ -166,7 +196,7 @@ namespace PlayerIOClient
 
     public class DatabaseArray : DatabaseValues<int>
     {
-        readonly List<object> values = new List<object>();
+        internal readonly List<object> values = new List<object>();
 
         public int Count { get { return values.Count; } }
 
