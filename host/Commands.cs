@@ -123,7 +123,10 @@ namespace Host
                 output.WriteLine("no live input " + words[0]);
                 return;
             }
-            value.SetValue(box, words.Length > 1 ? words[1] : "");
+            // A text box takes the text, a toggle true or false.
+            string text = words.Length > 1 ? words[1] : "";
+            try { value.SetValue(box, Convert(text, value.PropertyType)); }
+            catch (FormatException) { output.WriteLine("not a value of " + words[0] + ": " + text); }
         }
 
         static bool IsGame(Component c) { return c != null && c.GetType().Assembly == game; }

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's controls: buttons, the input field, the toggle, progress and scroll bars.
-// A click reaches a button as the "OnClick" message (the host's click command sends it).
+// A click reaches a button or a toggle as the "OnClick" message (the host's click command sends it).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -98,6 +98,12 @@ public class UIToggle : MonoBehaviour
             mIsActive = value;
             EventDelegate.Execute(onChange);
         }
+    }
+
+    /// <summary>A click ticks or unticks it, as NGUI's does.</summary>
+    void OnClick()
+    {
+        if (enabled) value = !value;
     }
 }
 
