@@ -18,14 +18,34 @@ namespace Game.Tests
 
         public GameRun()
         {
+            Start();
+            commands = new Commands(Output);
+        }
+
+        /// <summary>Starts the game on this run's saved data, as a new process would.</summary>
+        public void Start()
+        {
             ForgetSingletons();
             SceneTable.Start(DataPath);
-            commands = new Commands(Output);
         }
 
         public void Do(params string[] lines)
         {
             foreach (string line in lines) commands.Execute(line);
+        }
+
+        /// <summary>From the login screen, fills in the register pop-up for the player Shark, does the
+        /// lines given on the form, and registers.</summary>
+        public void RegisterShark(params string[] onTheForm)
+        {
+            Do("wait 1", "press LoginUI.OnPressValdazoHandler", "wait 1",
+                "press PopUpLoginUI.OnPressGoRegisterHandler", "wait 1", "press PopUpLoginUI.PlayHideOutFinished", "wait 1",
+                "input PopUpRegisterUI.NickNameInput Shark",
+                "input PopUpRegisterUI.UserNameInput shark01",
+                "input PopUpRegisterUI.PasswordInput secret",
+                "input PopUpRegisterUI.EmailInput shark@example.com");
+            Do(onTheForm);
+            Do("press PopUpRegisterUI.OnPressRegisterHandler", "wait 5");
         }
 
         /// <summary>The game's lazily made singletons start anew, as in a new process.</summary>

@@ -50,13 +50,7 @@ namespace Game.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.Do("wait 1", "press LoginUI.OnPressValdazoHandler", "wait 1",
-                    "press PopUpLoginUI.OnPressGoRegisterHandler", "wait 1", "press PopUpLoginUI.PlayHideOutFinished", "wait 1",
-                    "input PopUpRegisterUI.NickNameInput Shark",
-                    "input PopUpRegisterUI.UserNameInput shark01",
-                    "input PopUpRegisterUI.PasswordInput secret",
-                    "input PopUpRegisterUI.EmailInput shark@example.com",
-                    "press PopUpRegisterUI.OnPressRegisterHandler", "wait 5");
+                run.RegisterShark();
                 Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
                 Assert.Equal("Shark", PlayerDataManager.Instance.currRoledata.userbase.NickName);
                 Assert.Contains("\"Shark\"", Screen(run));
