@@ -53,8 +53,21 @@ namespace Protocol
             cue.UsedTimes = 0;
             PlayerDataManager.Instance.currRoledata.playerCuesAssets.CuesList.Add(cue);
             NewTimeLimitCue.Instance.WhenBuyCue(cue);
-            // The price was taken on the server.
-            PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Load(PlayerDataManager.Instance.currRoledata.serverID, null, null);
+            // The open cue shop lists the cue as owned, and its counters follow the price taken
+            // on the server.
+            if (UIManager.Instance.ContainsUI("ShopCuesUI"))
+            {
+                ShopCuesUI shop = UIManager.Instance.GetUI("ShopCuesUI") as ShopCuesUI;
+                shop.OwnedCues.CuesList.Add(cue);
+                shop.ChangePage(shop.currentPage, true);
+            }
+            PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Load(PlayerDataManager.Instance.currRoledata.serverID, delegate
+            {
+                if (UIManager.Instance.ContainsUI("ShopCuesUI"))
+                {
+                    (UIManager.Instance.GetUI("ShopCuesUI") as ShopCuesUI).Refresh(PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Cash);
+                }
+            }, null);
         }
     }
 }

@@ -29,6 +29,14 @@ namespace Protocol
         public override void handler()
         {
             PlayerDataManager.Instance.currRoledata.userbase.UsingCue = cueID;
+            if (UIManager.Instance.ContainsUI("ShopCuesUI"))
+            {
+                (UIManager.Instance.GetUI("ShopCuesUI") as ShopCuesUI).RefreshCuesChange(cueID);
+            }
+            else if (UIManager.Instance.ContainsUI("GameSceneToCuesUI"))
+            {
+                (UIManager.Instance.GetUI("GameSceneToCuesUI") as GameSceneToCuesUI).RefreshCuesChange(cueID);
+            }
         }
     }
 }
