@@ -250,6 +250,7 @@ public class TechnologyComponentUI : BaseUI
     public void OnPressAddButtonHandler()
     {
         AudioManager.Instance.PlaySound(3, -1f);
+        PlayerIODataBaseServerSessionManager.Instance.SendMsg(new Protocol.ReqAddTechPoint(index, NeedPoint));
     }
 
     //第一阶段球杆按钮注册

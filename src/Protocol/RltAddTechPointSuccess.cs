@@ -36,14 +36,21 @@ namespace Protocol
 
             set
             {
-                value = value;
+                this.value = value;
             }
         }
 
         public override void handler()
         {
-            // The points were spent on the server; the player's technology is read again.
-            PlayerDataManager.Instance.currRoledata.playerTechAssets.Load(PlayerDataManager.Instance.currRoledata.serverID, null, null);
+            // The points were spent on the server; the player's technology is read again, and the
+            // open technology screen shows it.
+            PlayerDataManager.Instance.currRoledata.playerTechAssets.Load(PlayerDataManager.Instance.currRoledata.serverID, delegate
+            {
+                if (UIManager.Instance.ContainsUI("TechnologyUI"))
+                {
+                    (UIManager.Instance.GetUI("TechnologyUI") as TechnologyUI).Refresh();
+                }
+            }, null);
         }
     }
 }
