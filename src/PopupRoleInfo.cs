@@ -132,6 +132,7 @@ public class PopupRoleInfo: PopUpMenuBaseUI
 		{
 			InitCurrRoleData(PlayerDataManager.Instance.netWorkRoledata);
 		}
+		PlayerIODataBaseServerSessionManager.Instance.SendMsg(new Protocol.ReqOthersAchievements(serverId));
 	}
 
 	private void Destroy()
@@ -543,6 +544,7 @@ public class PopupRoleInfo: PopUpMenuBaseUI
 		else
 			InitCues(PlayerDataManager.Instance.currRoledata.userbase.UsingCue);
 		InitTealent(playerTech);
+		PlayerIODataBaseServerSessionManager.Instance.SendMsg(new Protocol.ReqOthersAchievements(DBObj.Key));
 		// Depth is set above Counts so this popup draws over the ranking list that opened it.
 		this.GetComponent<UIPanel>().depth=Counts+11;
 	}

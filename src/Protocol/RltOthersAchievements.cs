@@ -20,11 +20,23 @@ namespace Protocol
         }
 
         /// <summary>
-        /// Does nothing when the message arrives.
+        /// The open profile shows how many of the game's achievements the player has completed,
+        /// counted as the achievements screen counts them, without "fledging".
         /// </summary>
         public override void handler()
         {
-
+            if (!UIManager.Instance.ContainsUI("PopupRoleInfo"))
+            {
+                return;
+            }
+            PopupRoleInfo info = UIManager.Instance.GetUI("PopupRoleInfo") as PopupRoleInfo;
+            info.CurrNum.text = CompeletedAchievementsIdList.FindAll(id => id != "fledging").Count.ToString();
+            int max = 0;
+            for (int i = 0; i < JsonManager.Instance.achievementConfigure.Count; i++)
+            {
+                max += JsonManager.Instance.achievementConfigure[i].Array.Length;
+            }
+            info.MaxNum.text = "/" + max;
         }
     }
 }
