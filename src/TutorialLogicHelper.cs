@@ -1,16 +1,23 @@
+using System;
 using UnityEngine;
 
 /// <summary>
-/// The tutorial's progress: the step the player has reached, kept in PlayerPrefs for each
-/// player. Steps are numbered from 0, the start; a screen reports a step done with
-/// ChangeToNextState. -1 means the step is not read yet.
+/// The tutorial's progress: how many of its steps the player has done, kept in PlayerPrefs for
+/// each player. A screen reports a step done with ChangeToNextState. -1 means the progress is
+/// not read yet.
 /// </summary>
 public class TutorialLogicHelper
 {
     /// <summary>
-    /// The step after the last one: the tutorial is done.
+    /// The steps in the order a new player meets them: opening a room in the lobby (6), then in
+    /// the tutorial's match the angle slider (3) and the power bar (4).
     /// </summary>
-    public const int Finished = 7;
+    private static readonly int[] Steps = { 6, 3, 4 };
+
+    /// <summary>
+    /// All the steps are done: the tutorial is over.
+    /// </summary>
+    public static readonly int Finished = Steps.Length;
 
     private static TutorialLogicHelper _instance;
     public static TutorialLogicHelper Instance
@@ -64,11 +71,12 @@ public class TutorialLogicHelper
     /// </summary>
     public bool ChangeToNextState(int state, bool save = true)
     {
-        if (TutorialState < 0 || TutorialState > state)
+        int done = Array.IndexOf(Steps, state) + 1;
+        if (TutorialState < 0 || TutorialState >= done)
         {
             return false;
         }
-        TutorialState = state + 1;
+        TutorialState = done;
         if (save)
         {
             PlayerPrefs.SetInt(Key, TutorialState);
