@@ -10,7 +10,7 @@ namespace Game.Tests
         /// The server's tables that no player writes (the activities on offer, the rankings, the
         /// videos), stored before the player logs in as the service would hold them.
         /// </summary>
-        static void ServerKeeps(GameRun run, string table, string key, DatabaseObject data)
+        internal static void ServerKeeps(GameRun run, string table, string key, DatabaseObject data)
         {
             PlayerIO.Connect("server", "server", delegate (Client server)
             {
@@ -19,14 +19,14 @@ namespace Game.Tests
             run.Do("wait 0.2");
         }
 
-        static void LogIn(GameRun run)
+        internal static void LogIn(GameRun run)
         {
             run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
             Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
         }
 
         /// <summary>The guest's server id: its device's id.</summary>
-        static string Guest
+        internal static string Guest
         {
             get { return "s" + UnityEngine.SystemInfo.deviceUniqueIdentifier; }
         }
@@ -58,25 +58,6 @@ namespace Game.Tests
                 new DatabaseObject().Set("Id", 7).Set("Type", 4).Set("Name", 1041).Set("Des", 1042).Set("Des2", 1043)
                     .Set("StartTime", now.AddDays(-1)).Set("CloseTime", now.AddDays(1)).Set("ConditionType", 2)
                     .Set("ConditionValue", Array(1, 3)).Set("Assets", Array("1|100#", "2|5#"))));
-        }
-
-        [Fact]
-        public void TheActivitiesScreenListsTheActivitiesOnOffer()
-        {
-            using (GameRun run = new GameRun())
-            {
-                ServerKeeps(run, "Activities", "current", Activities());
-                LogIn(run);
-                run.Do("press MainLeftBottomUI.OnPressActivityPanel", "wait 2");
-
-                PopUpActivityUI ui = UIManager.Instance.GetUI("PopUpActivityUI") as PopUpActivityUI;
-                Assert.NotNull(ui);
-                Assert.Equal(2, ui.ListScript.Count);
-                Assert.Equal(new[] { 0, 7 }, ui.ListScript.ConvertAll(item => item.id).ToArray());
-                Assert.True(ui.SignInUIObj.gameObject.activeSelf);
-                Assert.False(UIManager.Instance.GetUI("Loading").gameObject.activeSelf);
-                Assert.Contains("\"9 Ball\"", Screen(run));
-            }
         }
 
         [Fact]

@@ -165,7 +165,7 @@ namespace Game.Tests
         }
 
         /// <summary>A new start of the game on the same saved data.</summary>
-        static void Restart(GameRun run)
+        internal static void Restart(GameRun run)
         {
             typeof(GameRun).GetMethod("ForgetSingletons", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
             SceneTable.Start(run.DataPath);
