@@ -159,7 +159,9 @@ namespace GameServer
                     Grant(player, data, message.GetString(0));
                     break;
                 case ReqGetTurntableReward:
-                    Grant(player, data, message.GetString(0));
+                    // The slot machine counts its win in itself; the client reads its assets again.
+                    AddAssets(player, data, message.GetString(0));
+                    SendCoins(player, data);
                     break;
                 case ReqGetConditionActivityReward:
                     ConditionActivityReward(player, data, message.GetInt(0), message.GetInt(1));
@@ -572,6 +574,13 @@ namespace GameServer
         /// <summary>Adds a reward "type|value#..." to the player's data and sends it as RltGotAssets.</summary>
         static void Grant(Player player, MyRoomPlayer data, string assets)
         {
+            AddAssets(player, data, assets);
+            player.Send(Reply(RltGotAssets, assets ?? string.Empty));
+        }
+
+        /// <summary>Adds a reward "type|value#..." to the player's data.</summary>
+        static void AddAssets(Player player, MyRoomPlayer data, string assets)
+        {
             foreach (string entry in (assets ?? string.Empty).Split('#'))
             {
                 string[] parts = entry.Split('|');
@@ -589,7 +598,6 @@ namespace GameServer
                     case CUE: if (data.CueIndex(value) < 0) data.AddCue(value, Now(), 0); break;
                 }
             }
-            player.Send(Reply(RltGotAssets, assets ?? string.Empty));
         }
     }
 }

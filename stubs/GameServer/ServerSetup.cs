@@ -21,7 +21,8 @@ namespace GameServer
             Keep(service, "Ads", "current", new DatabaseObject().Set("List", Array(
                 Ad("https://ads.example/gift-packs.png", "PopUpActivityUI#2"),
                 Ad("https://ads.example/diamonds.png", "ShopUI#2"),
-                Ad("https://ads.example/chests.png", "ShopUI#1"))));
+                Ad("https://ads.example/chests.png", "ShopUI#1"),
+                Ad("https://ads.example/turntable.png", "LuckyBigTurntable#0"))));
             Keep(service, "RankReward", "World", new DatabaseObject().Set("List", Array(
                 "1|1000000#2|500#", "1|500000#2|300#", "1|300000#2|200#", "1|200000#2|100#", "1|150000#2|50#",
                 "1|100000#", "1|80000#", "1|60000#", "1|40000#", "1|20000#")));

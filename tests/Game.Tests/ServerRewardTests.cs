@@ -68,5 +68,38 @@ namespace Game.Tests
                 Assert.Equal(coins + 500000, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
             }
         }
+
+        [Fact]
+        public void TheTurntableOpensFromItsAdAndItsWinAddsOnce()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // A player of level 10, and of the server's ads the turntable's.
+                ServerDataTests.Profile(run, Me, new DatabaseObject().Set("NickName", "Guest").Set("Level", 10).Set("Exp", 5000L));
+                PlayerIO.Connect("server", "server", delegate (Client server)
+                {
+                    server.BigDB.Load("Ads", "current", delegate (DatabaseObject ads)
+                    {
+                        DatabaseArray list = ads.GetArray("List");
+                        DatabaseArray turntable = new DatabaseArray();
+                        for (int i = 0; i < list.Count; i++)
+                            if (list.GetObject(i).GetString("OpenUI").StartsWith("LuckyBigTurntable#")) turntable.Add(list.GetObject(i));
+                        ads.Set("List", turntable).Save();
+                    });
+                }, null);
+                ServerDataTests.LogIn(run);
+                run.Do("wait 2", "press PopUpAdsUI.OnPressGotoHandler", "wait 2");
+                LuckyBigTurntable ui = UIManager.Instance.GetUI("LuckyBigTurntable") as LuckyBigTurntable;
+                Assert.NotNull(ui);
+                long coins = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins;
+                int cash = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Cash;
+
+                run.Do("press LuckyBigTurntable.OnClick", "wait 8");
+
+                WrapItem won = ui.WrapItemsList[ui.RewardIndex];
+                Assert.Equal(coins + (won.ItemType == 1 ? won.ItemNum : 0), PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+                Assert.Equal(cash + (won.ItemType == 2 ? won.ItemNum : 0), PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Cash);
+            }
+        }
     }
 }
