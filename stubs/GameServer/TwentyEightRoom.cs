@@ -2,7 +2,8 @@
 // other seats the server plays. It deals each seat a hidden ball, runs the turns of calls, raises
 // and folds with the stakes of the chosen hall, hands out the public balls taken, judges the
 // balls as the client shows them and moves the coins; the player's coins are kept in BigDB
-// (PlayerCoinsAssets under the player's server id). Its waits run on the game's clock.
+// (PlayerCoinsAssets under the player's server id). A player who leaves a running game and
+// enters again is seated back at it. Its waits run on the game's clock.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +30,7 @@ namespace GameServer
         const string Rlt28ShowScore = "10070";
         const string Rlt28StartGame = "10071";
         const string Rlt28JoinRoomFaild = "10072";
+        const string Rlt28GoRoomGaming = "10064";
 
         /// <summary>Seconds: the countdown before a game, the dealing of the hidden balls, a turn,
         /// a server seat's thinking, and from a result to the table's clearing (the client waits
@@ -90,6 +92,13 @@ namespace GameServer
         int winner = -1;
         bool canShowScore;
         int robots;
+        /// <summary>The player left the running game, which goes on without them until it ends.</summary>
+        bool away;
+        /// <summary>The running table this room's player was seated back at, which takes the room's messages.</summary>
+        TwentyEightRoom table;
+
+        /// <summary>The running tables that their player left, by the player's server id.</summary>
+        static readonly Dictionary<string, TwentyEightRoom> left = new Dictionary<string, TwentyEightRoom>();
 
         public override void UserJoined(Player player)
         {
@@ -97,6 +106,13 @@ namespace GameServer
             hall = RoomData.TryGetValue("hall", out h) && h == "1000" ? Hall1000 : Hall100;
             string serverID;
             if (!player.JoinData.TryGetValue("serverID", out serverID) || string.IsNullOrEmpty(serverID)) serverID = player.ConnectUserId;
+            TwentyEightRoom running;
+            if (left.TryGetValue(serverID, out running) && running.away && !running.closed)
+            {
+                table = running;
+                running.SeatBack(player);
+                return;
+            }
             long coins = StoredCoins(serverID).GetLong("Coins", 0);
             if (gaming || seats.Any(s => s != null && s.player != null) || coins < hall.bound)
             {
@@ -114,14 +130,49 @@ namespace GameServer
             After(StartDelay, StartGame);
         }
 
-        /// <summary>The room's games end with its player; a player it refused leaves it as it was.</summary>
+        /// <summary>
+        /// The room's games end with its player; a running game goes on without them (their
+        /// turns run out) until it ends, and they may come back to it. A player it refused leaves
+        /// it as it was.
+        /// </summary>
         public override void UserLeft(Player player)
         {
-            if (seats[humanSeat] != null && seats[humanSeat].player == player) closed = true;
+            if (table != null)
+            {
+                table.players.Remove(player);
+                table.UserLeft(player);
+                return;
+            }
+            if (seats[humanSeat] == null || seats[humanSeat].player != player) return;
+            if (!gaming)
+            {
+                closed = true;
+                return;
+            }
+            away = true;
+            left[seats[humanSeat].serverID] = this;
+        }
+
+        /// <summary>The player who left the running game sits at their seat again, and sees the table as it is.</summary>
+        void SeatBack(Player player)
+        {
+            Seat seat = seats[humanSeat];
+            away = false;
+            left.Remove(seat.serverID);
+            seat.player = player;
+            players.Add(player);
+            string balls = string.Join(";", Enumerable.Range(0, Seats).Select(i => i + ":" + string.Join(",", seats[i].balls)));
+            player.Send(Rlt28GoRoomGaming, humanSeat, string.Join(",", seats.Select(s => s.serverID)),
+                string.Join(",", seats.Select(s => s.coins)), balls, firstSeat, actor, round, stake, seats.Sum(s => s.paid));
         }
 
         public override void GotMessage(Player player, Message message)
         {
+            if (table != null)
+            {
+                table.GotMessage(player, message);
+                return;
+            }
             Seat seat = seats[humanSeat];
             if (seat == null || seat.player != player) return;
             if (message.Type == Req28ShowScore)
@@ -193,6 +244,11 @@ namespace GameServer
         /// takes it; the hidden balls are dealt and the first seat acts.</summary>
         void StartGame()
         {
+            if (away)
+            {
+                closed = true;
+                left.Remove(seats[humanSeat].serverID);
+            }
             if (closed || seats[humanSeat].coins < hall.bound) return;
             deck.Clear();
             for (int ball = 1; ball <= 15; ball++) deck.Insert(UnityEngine.Random.Range(0, deck.Count + 1), ball);
