@@ -4,7 +4,8 @@
 // placeholder carrying the MonoBehaviour named after the path's last part, or the classes
 // that Resources/<path>.prefab names one a line ("child/path: Class" puts one on a child of the
 // placeholder; "field.path N" gives that list N blank elements; "Method()" is an event of the
-// clip its Animator plays), with its serialized fields filled.
+// clip its Animator plays; "field.path.onFinished Method()" wires that event to a method of the
+// placeholder's components; "field.path = value" sets a value), with its serialized fields filled.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -168,20 +169,128 @@ namespace UnityEngine
         static GameObject BuildPrefab(string path)
         {
             GameObject go = Build(Path.GetFileName(path), ComponentTypes(path));
-            foreach (string line in PrefabLines(path).Where(l => l.Contains(':')))
+            foreach (string line in PrefabLines(path))
             {
-                string[] parts = line.Split(':');
-                Transform child = go.transform.Find(parts[0].Trim());
-                Type type = FindType(parts[1].Trim());
-                if (child == null || type == null) continue;
-                Component c = child.gameObject.Attach(type);
-                Fill(c, c, new List<Component> { c }, 0);
+                if (line.Contains('=')) SetValue(go, line);
+                else if (line.Contains(':')) AttachToChild(go, line);
+                else if (line.Contains(' ') && line.EndsWith("()")) Wire(go, line);
+                else if (line.Contains(' ')) Lengthen(go, line);
+                else if (line.EndsWith("()")) go.GetComponent<Animator>()?.events.Add(line.Substring(0, line.Length - 2));
             }
-            foreach (string line in PrefabLines(path).Where(l => !l.Contains(':') && l.Contains(' ')))
-                Lengthen(go, line);
-            foreach (string line in PrefabLines(path).Where(l => l.EndsWith("()")))
-                go.GetComponent<Animator>()?.events.Add(line.Substring(0, line.Length - 2));
             return go;
+        }
+
+        /// <summary>"child/path: Class": the child at that path carries the class, its fields filled.</summary>
+        static void AttachToChild(GameObject go, string line)
+        {
+            string[] parts = line.Split(':');
+            Transform child = go.transform.Find(parts[0].Trim());
+            Type type = FindType(parts[1].Trim());
+            if (child == null || type == null) return;
+            Component c = child.gameObject.Attach(type);
+            Fill(c, c, new List<Component> { c }, 0);
+        }
+
+        /// <summary>
+        /// Follows "a.b.c" from the placeholder's components: each part is a field or property, an
+        /// element's index, or, on an object, one of its components by class, a child by name or a
+        /// member of its transform. Gives the owner of the last part and the member itself.
+        /// </summary>
+        static bool Resolve(GameObject go, string path, out object owner, out MemberInfo member)
+        {
+            string[] parts = path.Split('.');
+            owner = go.components.FirstOrDefault(c => Member(c, parts[0]) != null) ?? (object)go;
+            member = null;
+            for (int i = 0; owner != null; i++)
+            {
+                member = Member(owner, parts[i]);
+                if (member == null && (owner is Component || owner is GameObject))
+                {
+                    GameObject on = owner is Component c ? c.gameObject : (GameObject)owner;
+                    Component part = on.components.FirstOrDefault(k => k.GetType().Name == parts[i]);
+                    Transform child = on.transform.Find(parts[i]);
+                    if (part != null || child != null)
+                    {
+                        owner = (object)part ?? child;
+                        if (i == parts.Length - 1) return false;
+                        continue;
+                    }
+                    owner = on.transform;
+                    member = Member(owner, parts[i]);
+                }
+                if (member == null) return false;
+                if (i == parts.Length - 1) return true;
+                owner = owner is IList list ? list[int.Parse(parts[i])] : member is FieldInfo f ? f.GetValue(owner) : ((PropertyInfo)member).GetValue(owner);
+            }
+            return false;
+        }
+
+        /// <summary>A field or property of the object by name, or, in a list, an element by index.</summary>
+        static MemberInfo Member(object owner, string name)
+        {
+            if (owner is IList list)
+                return int.TryParse(name, out int index) && index >= 0 && index < list.Count ? typeof(IList).GetProperty("Item") : null;
+            BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                MemberInfo m = (MemberInfo)t.GetField(name, flags | BindingFlags.DeclaredOnly) ?? t.GetProperty(name, flags | BindingFlags.DeclaredOnly);
+                if (m != null) return m;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// "field.path = value": a number, a word, an enum's name, a vector as "x y z", or a list of
+        /// these parted by commas.
+        /// </summary>
+        static void SetValue(GameObject go, string line)
+        {
+            int at = line.IndexOf('=');
+            string path = line.Substring(0, at).Trim(), text = line.Substring(at + 1).Trim();
+            if (!Resolve(go, path, out object owner, out MemberInfo member)) return;
+            if (member is FieldInfo f) f.SetValue(owner, Parse(f.FieldType, text));
+            else if (owner is IList list) list[int.Parse(path.Substring(path.LastIndexOf('.') + 1))] = Parse(list.GetType().IsArray ? list.GetType().GetElementType() : list.GetType().GetGenericArguments()[0], text);
+            else ((PropertyInfo)member).SetValue(owner, Parse(((PropertyInfo)member).PropertyType, text));
+        }
+
+        static object Parse(Type type, string text)
+        {
+            System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+            if (type == typeof(string)) return text;
+            if (type.IsEnum) return Enum.Parse(type, text);
+            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4))
+            {
+                float[] v = text.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(n => float.Parse(n, inv)).Concat(new float[4]).ToArray();
+                return type == typeof(Vector2) ? new Vector2(v[0], v[1]) : type == typeof(Vector3) ? (object)new Vector3(v[0], v[1], v[2]) : new Vector4(v[0], v[1], v[2], v[3]);
+            }
+            Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+            if (element == null) return Convert.ChangeType(text, type, inv);
+            object[] values = text.Split(',').Select(v => Parse(element, v.Trim())).ToArray();
+            IList items = type.IsArray ? (IList)Array.CreateInstance(element, values.Length) : (IList)Activator.CreateInstance(type);
+            for (int i = 0; i < values.Length; i++)
+                if (type.IsArray) items[i] = values[i];
+                else items.Add(values[i]);
+            return items;
+        }
+
+        /// <summary>
+        /// "field.path.onFinished Method()": the event list at that path calls the method of that
+        /// name on the placeholder's components, as the prefab's inspector wired it.
+        /// </summary>
+        static void Wire(GameObject go, string line)
+        {
+            string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            string name = parts[1].Substring(0, parts[1].Length - 2);
+            if (!Resolve(go, parts[0], out object owner, out MemberInfo member) || !(member is FieldInfo f) || !(f.GetValue(owner) is IList list)) return;
+            foreach (Component c in go.components)
+            {
+                MethodInfo method = c.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                if (method == null) continue;
+                Type entry = list.GetType().GetGenericArguments()[0];
+                Type callback = entry.GetConstructors().Select(k => k.GetParameters()).First(p => p.Length == 1)[0].ParameterType;
+                list.Add(Activator.CreateInstance(entry, Delegate.CreateDelegate(callback, c, method)));
+                return;
+            }
         }
 
         /// <summary>
@@ -192,17 +301,7 @@ namespace UnityEngine
         {
             string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length != 2 || !int.TryParse(parts[1], out int count)) return;
-            string[] fields = parts[0].Split('.');
-            object owner = null;
-            FieldInfo field = null;
-            object target = go.components.FirstOrDefault(c => SerializedFields(c.GetType()).Any(f => f.Name == fields[0]));
-            for (int i = 0; target != null && i < fields.Length; i++)
-            {
-                owner = target;
-                field = SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == fields[i]);
-                target = field == null ? null : field.GetValue(owner);
-            }
-            if (field == null || !(owner is Component host)) return;
+            if (!Resolve(go, parts[0], out object owner, out MemberInfo member) || !(member is FieldInfo field) || !(owner is Component host)) return;
             Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments().FirstOrDefault();
             if (element == null) return;
             IList items = field.FieldType.IsArray ? (IList)Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(field.FieldType);

@@ -51,7 +51,7 @@ namespace Game.Tests
             using (GameRun run = new GameRun())
             {
                 run.Do("wait 1", "press LoginUI.OnPressValdazoHandler", "wait 1",
-                    "press PopUpLoginUI.OnPressGoRegisterHandler", "wait 1", "press PopUpLoginUI.PlayHideOutFinished", "wait 1",
+                    "press PopUpLoginUI.OnPressGoRegisterHandler", "wait 2",
                     "input PopUpRegisterUI.NickNameInput Shark",
                     "input PopUpRegisterUI.UserNameInput shark01",
                     "input PopUpRegisterUI.PasswordInput secret",
