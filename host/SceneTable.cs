@@ -12,7 +12,7 @@ namespace Host
     {
         public static void Install()
         {
-            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOBlackJackRoomSessionManager), typeof(FacebookHandler) };
+            Engine.Scenes["GameStart"] = new Type[] { typeof(UIManager), typeof(PlayerIOBlackJackRoomSessionManager), typeof(FacebookHandler), typeof(FindAllUILabel) };
             // The match scenes: 8 ball and 9 ball on PhysicsTest, snooker, side pocket.
             Engine.Scenes["PhysicsTest"] = new Type[] { typeof(TableController) };
             Engine.Scenes["Snooker"] = new Type[] { typeof(TableController) };
