@@ -295,19 +295,24 @@ namespace UnityEngine
 
         /// <summary>
         /// "field.path N": the list at that field path of the placeholder's components gets N blank
-        /// elements (a prefab's list of its own child items).
+        /// elements (a prefab's list of its own child items); "field.path N other.path" puts them
+        /// under the object at the other path.
         /// </summary>
         static void Lengthen(GameObject go, string line)
         {
             string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length != 2 || !int.TryParse(parts[1], out int count)) return;
+            if (parts.Length < 2 || !int.TryParse(parts[1], out int count)) return;
             if (!Resolve(go, parts[0], out object owner, out MemberInfo member) || !(member is FieldInfo field) || !(owner is Component host)) return;
+            Transform under = null;
+            if (parts.Length > 2 && Resolve(go, parts[2], out object on, out MemberInfo at) && at is FieldInfo f)
+                under = f.GetValue(on) is GameObject g ? g.transform : (f.GetValue(on) as Component)?.transform;
             Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments().FirstOrDefault();
             if (element == null) return;
             IList items = field.FieldType.IsArray ? (IList)Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(field.FieldType);
             for (int i = 0; i < count; i++)
             {
                 object item = Blank(element, field.Name + i, host, new List<Component> { host }, 1);
+                if (under != null) (item is GameObject g ? g.transform : (item as Component)?.transform)?.SetParent(under, false);
                 if (field.FieldType.IsArray) items[i] = item;
                 else items.Add(item);
             }
