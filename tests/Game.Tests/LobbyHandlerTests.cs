@@ -10,10 +10,6 @@ namespace Game.Tests
         static void Sure(GameRun run)
         {
             run.Do("press WarnningUI.OnPressSureHandler", "wait 1");
-            if (UIManager.Instance.ContainsUI("WarnningUI"))
-            {
-                run.Do("press WarnningUI.PlayHideOutFinished", "wait 1");
-            }
         }
 
         static ShopCuesComponentUI Row(int index)
