@@ -50,6 +50,11 @@ namespace GameServer
         /// <summary>The type of the match room each user joined last, which tells its game to MyRoom.</summary>
         internal static readonly Dictionary<string, string> LastRoomType = new Dictionary<string, string>();
 
+        static MatchRoom()
+        {
+            Engine.Resetting += LastRoomType.Clear;
+        }
+
         public override void UserJoined(Player player)
         {
             LastRoomType[player.ConnectUserId] = RoomType;

@@ -100,6 +100,11 @@ namespace GameServer
         /// <summary>The running tables that their player left, by the player's server id.</summary>
         static readonly Dictionary<string, TwentyEightRoom> left = new Dictionary<string, TwentyEightRoom>();
 
+        static TwentyEightRoom()
+        {
+            Engine.Resetting += left.Clear;
+        }
+
         public override void UserJoined(Player player)
         {
             string h;
