@@ -1,6 +1,7 @@
 // Stand-in for the game server's "MyRoom", the player's own room: it answers the player's requests
 // for their data (id, profile, coins, cues, technology, sign-in, rewards, shop) from the player's
-// objects in BigDB and the shipped configs, and creates a new player's data on the first login.
+// objects in BigDB and the shipped configs, tells a finished match's experience and levels (for
+// the match rooms too), and creates a new player's data on the first login.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
