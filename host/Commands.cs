@@ -11,7 +11,7 @@ namespace Host
     /// <summary>
     /// The typed commands of the start, one a line: wait S, press Type.Method [args] (or
     /// path/to/object.Method [args]),
-    /// click path/to/object, input Type.field text, screen, quit.
+    /// click path/to/object, input Type.field text, tap X Y, drag X1 Y1 X2 Y2, screen, quit.
     /// </summary>
     public class Commands
     {
@@ -32,6 +32,8 @@ namespace Host
                 case "press": Press(rest); break;
                 case "click": Click(rest); break;
                 case "input": Input(rest); break;
+                case "tap": Tap(rest); break;
+                case "drag": Drag(rest); break;
                 case "screen": Screen(); break;
                 case "quit": return false;
                 default: output.WriteLine("unknown command: " + words[0]); break;
@@ -126,6 +128,43 @@ namespace Host
             value.SetValue(box, words.Length > 1 ? words[1] : "");
         }
 
+        /// <summary>A frame in which the finger is at that point of the screen, in that phase.</summary>
+        static void Touch(float x, float y, TouchPhase phase)
+        {
+            UnityEngine.Input.touches.Clear();
+            UnityEngine.Input.touches.Add(new Touch { fingerId = 0, position = new Vector2(x, y), phase = phase });
+            Engine.Frame();
+            UnityEngine.Input.touches.Clear();
+        }
+
+        float[] Numbers(string rest, int count)
+        {
+            float[] n = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : float.NaN).ToArray();
+            if (n.Length == count && !n.Any(float.IsNaN)) return n;
+            output.WriteLine("give " + count + " numbers, in screen pixels from the bottom left");
+            return null;
+        }
+
+        /// <summary>A finger touches the screen at a point and lifts: a frame down, a frame up.</summary>
+        void Tap(string rest)
+        {
+            float[] n = Numbers(rest, 2);
+            if (n == null) return;
+            Touch(n[0], n[1], TouchPhase.Began);
+            Touch(n[0], n[1], TouchPhase.Ended);
+        }
+
+        /// <summary>A finger goes down at one point, moves to the other over ten frames and lifts there.</summary>
+        void Drag(string rest)
+        {
+            float[] n = Numbers(rest, 4);
+            if (n == null) return;
+            Touch(n[0], n[1], TouchPhase.Began);
+            for (int i = 1; i <= 10; i++) Touch(n[0] + (n[2] - n[0]) * i / 10f, n[1] + (n[3] - n[1]) * i / 10f, TouchPhase.Moved);
+            Touch(n[2], n[3], TouchPhase.Ended);
+        }
+
         static bool IsGame(Component c) { return c != null && c.GetType().Assembly == game; }
 
         void Screen()
@@ -142,8 +181,27 @@ namespace Host
             {
                 output.WriteLine(PathOf(t) + " [" + string.Join(", ", mine.Select(c => c.GetType().Name)) + "]");
                 foreach (string text in Labels(t, true)) output.WriteLine("  \"" + text + "\"");
+                TableController table = t.GetComponent<TableController>();
+                if (table != null) PrintTable(table);
             }
             foreach (Transform child in t) Print(child);
+        }
+
+        static string At(Vector3 p)
+        {
+            Vector2 s = TableController.ToScreen(p);
+            return string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", s.x, s.y);
+        }
+
+        /// <summary>Where the table, each ball on it and the cue lie on the screen, in pixels.</summary>
+        void PrintTable(TableController table)
+        {
+            output.WriteLine("  table " + At(new Vector3(-PoolPhysics.HalfLength, 0f, -PoolPhysics.HalfWidth)) + " to " + At(new Vector3(PoolPhysics.HalfLength, 0f, PoolPhysics.HalfWidth)));
+            foreach (PoolBall ball in table.AllBallsList.Where(b => !b.ballIsOut))
+                output.WriteLine("  ball " + ball.ID + " " + At(ball.PhysicsPosition));
+            Vector3 white = table.CueBall.PhysicsPosition;
+            output.WriteLine("  cue from " + At(white - table.CueController.Direction * 0.5f) + " to " + At(white)
+                + string.Format(CultureInfo.InvariantCulture, ", aiming at {0:0.0} degrees", table.CueController.Angle * Mathf.Rad2Deg));
         }
 
         /// <summary>The texts of the active labels under t, down to the next object with a game component.</summary>

@@ -4,7 +4,9 @@ using UnityEngine;
 /// <summary>
 /// The cue on the table: its aim, slope and look, and the shot it gives the cue ball. A shot's
 /// speed comes from the force bar (DataManager.CueForceValue), its spin from the pivot point on
-/// the ball (BallPivotTrans within BallPivotRadius) and its bend from the cue's slope.
+/// the ball (BallPivotTrans within BallPivotRadius) and its bend from the cue's slope. While the
+/// player may control the cue, a finger on the table turns the cue around the cue ball to point
+/// at the finger; with the cue ball in hand, a finger that takes the cue ball places it.
 /// </summary>
 public class NewCueController : MonoBehaviour
 {
@@ -29,6 +31,12 @@ public class NewCueController : MonoBehaviour
     /// <summary>The cue whose effect shows on the table's cue.</summary>
     public int EffectCueID;
 
+    /// <summary>True while the finger that touched the table aims the cue.</summary>
+    bool aiming;
+
+    /// <summary>True while the finger holds the cue ball in hand.</summary>
+    bool holdingWhite;
+
     public Vector3 Direction
     {
         get { return new Vector3(Mathf.Cos(Angle), 0f, Mathf.Sin(Angle)); }
@@ -44,6 +52,40 @@ public class NewCueController : MonoBehaviour
     {
         Vector3 d = point - Table.CueBall.PhysicsPosition;
         Angle = Mathf.Atan2(d.z, d.x);
+    }
+
+    void Update()
+    {
+        NewGameManager game = NewGameManager.Instance;
+        if (Input.touchCount == 0 || Table == null) return;
+        Touch touch = Input.GetTouch(0);
+        DragWhiteBallShowUI signs = Table.WhiteBallSigns;
+        if (touch.phase == TouchPhase.Began)
+        {
+            bool mine = game.CanControlCue && !IsShotButton && !game.Shoted && DataManager.Instance.IsMyTurn && TableController.OnTable(touch.position);
+            // The finger takes the cue ball when it lands within two balls' widths of it.
+            float reach = 4f * PoolPhysics.BallRadius * TableController.PixelsPerUnit;
+            holdingWhite = mine && Table.BallInHand && !game.IsDragWhiteBall
+                && (touch.position - TableController.ToScreen(Table.CueBall.PhysicsPosition)).magnitude <= reach;
+            aiming = mine && !holdingWhite;
+            if (holdingWhite && signs != null) signs.ShowWhiteBallUI();
+        }
+        else if (holdingWhite && game.CanControlCue)
+        {
+            Vector3 p = TableController.ToTable(touch.position);
+            bool placed = (!Table.IsSnooker || TableController.InD(p)) && Table.MoveWhiteBall(p);
+            if (signs != null && placed) signs.HideforbidUI();
+            else if (signs != null) signs.ShowforbidUI();
+        }
+        if (aiming && game.CanControlCue) AimAt(TableController.ToTable(touch.position));
+        if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled) return;
+        aiming = false;
+        if (!holdingWhite) return;
+        holdingWhite = false;
+        if (signs == null) return;
+        signs.HideWhiteBallUI();
+        signs.HideforbidUI();
+        signs.ShowHand();
     }
 
     /// <summary>The local player's shot; false when the cue may not shoot now.</summary>

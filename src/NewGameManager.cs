@@ -115,7 +115,8 @@ public class NewGameManager : MonoBehaviour
         score2 = 0;
         remain = SnookerRemianCounter();
         ShotTimeRunning = false;
-        DataManager.Instance.winnerID = string.Empty;
+        // Until the game's result comes, the winner is the opponent: the one who leaves or gives up loses.
+        DataManager.Instance.winnerID = PlayerDataManager.Instance.netWorkRoledata.serverID;
     }
 
     /// <summary>A turn begins: the shooter has total seconds.</summary>

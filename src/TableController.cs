@@ -98,6 +98,9 @@ public class TableController : MonoBehaviour
         UIManager.Instance.CreateUI("GameSceneRightTopUI", UIManager.Instance.RightTop);
         UIManager.Instance.CreateUI("GameSceneTopPlayerInfoUI", UIManager.Instance.Center);
         UIManager.Instance.CreateUI("CueForceUI", UIManager.Instance.LeftBottom);
+        UIManager.Instance.CreateUI("AngleFinetune", UIManager.Instance.RightBottom);
+        UIManager.Instance.CreateUI("GameSceneLetrodUI");
+        UIManager.Instance.CreateUI("DragWhiteBallShowUI");
         if (IsSnooker)
         {
             UIManager.Instance.CreateUI("GiveUpBtnUI", UIManager.Instance.LeftBottom);
@@ -131,6 +134,57 @@ public class TableController : MonoBehaviour
     public PoolBall CueBall
     {
         get { return AllBallsList[0]; }
+    }
+
+    /// <summary>
+    /// Whether the shooter may place the cue ball before the shot: in snooker when the server asks
+    /// for it, otherwise after the other player's foul, but not at the break.
+    /// </summary>
+    public bool BallInHand
+    {
+        get
+        {
+            if (IsSnooker) return NewGameManager.Instance.canDragWhiteBallInSnooker;
+            return !NewGameManager.Instance.IsObeyRules && !NewGameManager.Instance.IsFirstShot;
+        }
+    }
+
+    /// <summary>The snooker D: behind the baulk line, within its semicircle.</summary>
+    public static bool InD(Vector3 p)
+    {
+        const float baulk = -0.75f;
+        if (p.x > baulk) return false;
+        float dx = p.x - baulk;
+        return dx * dx + p.z * p.z <= 0.29f * 0.29f;
+    }
+
+    /// <summary>
+    /// The table as the player sees it: the camera looks straight down on the table's centre, in
+    /// the screen's centre, its length along the screen's width (+x to the right, +z up); it
+    /// takes three quarters of the screen, leaving the edges to the controls. Pixels a table unit.
+    /// </summary>
+    public static float PixelsPerUnit
+    {
+        get { return Mathf.Min(Screen.width * 0.75f / (2f * PoolPhysics.HalfLength), Screen.height * 0.75f / (2f * PoolPhysics.HalfWidth)); }
+    }
+
+    /// <summary>Where a point of the table lies on the screen, in pixels from its bottom left.</summary>
+    public static Vector2 ToScreen(Vector3 p)
+    {
+        return new Vector2(Screen.width / 2f + p.x * PixelsPerUnit, Screen.height / 2f + p.z * PixelsPerUnit);
+    }
+
+    /// <summary>The point of the table's plane under a point of the screen.</summary>
+    public static Vector3 ToTable(Vector2 screen)
+    {
+        return new Vector3((screen.x - Screen.width / 2f) / PixelsPerUnit, PoolPhysics.BallRadius, (screen.y - Screen.height / 2f) / PixelsPerUnit);
+    }
+
+    /// <summary>Whether a point of the screen lies on the table's cloth or cushions.</summary>
+    public static bool OnTable(Vector2 screen)
+    {
+        Vector3 p = ToTable(screen);
+        return Mathf.Abs(p.x) <= PoolPhysics.HalfLength + 0.05f && Mathf.Abs(p.z) <= PoolPhysics.HalfWidth + 0.05f;
     }
 
     void BuildBalls()
@@ -214,6 +268,7 @@ public class TableController : MonoBehaviour
         NewGameManager.Instance.CanControlCue = false;
         NewGameManager.Instance.IsFirstShot = false;
         TurnColorBallsInHoleList.Clear();
+        if (WhiteBallSigns != null) WhiteBallSigns.Show();
         reportShot = report;
         blackOffCushion = false;
         stepClock = 0f;
@@ -315,6 +370,17 @@ public class TableController : MonoBehaviour
         }
         PoolBall target = NearestTarget(DataManager.Instance.IsMyTurn);
         if (target != null) CueController.AimAt(target.PhysicsPosition);
+        // The hand sign tells the player that the cue ball may be placed.
+        DragWhiteBallShowUI signs = WhiteBallSigns;
+        if (signs == null) return;
+        if (DataManager.Instance.IsMyTurn && BallInHand) signs.ShowHand();
+        else signs.Show();
+    }
+
+    /// <summary>The signs over the table while the cue ball is in hand, null when none.</summary>
+    public DragWhiteBallShowUI WhiteBallSigns
+    {
+        get { return UIManager.Instance.GetUI("DragWhiteBallShowUI") as DragWhiteBallShowUI; }
     }
 
     /// <summary>The free point nearest to the wanted one, looking along the table's length.</summary>

@@ -39,12 +39,7 @@ namespace AI
         /// <summary>Whether the AI may place the cue ball before shooting.</summary>
         public bool BallInHand
         {
-            get
-            {
-                TableController table = NewGameManager.Instance.m_kTableController;
-                if (table.IsSnooker) return NewGameManager.Instance.canDragWhiteBallInSnooker;
-                return !NewGameManager.Instance.IsObeyRules && !NewGameManager.Instance.IsFirstShot;
-            }
+            get { return NewGameManager.Instance.m_kTableController.BallInHand; }
         }
 
         protected virtual void InitAiLogicSolversList()

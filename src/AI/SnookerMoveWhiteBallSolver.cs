@@ -28,7 +28,7 @@ namespace AI
                     {
                         Vector3 spot = ghost - toPocket.normalized * (0.05f * step);
                         spot.y = Cue.PhysicsPosition.y;
-                        if (Table.IsSnooker && !InD(spot)) continue;
+                        if (Table.IsSnooker && !TableController.InD(spot)) continue;
                         if (!PoolPhysics.IsFree(Balls, spot, Cue)) continue;
                         if (!PoolPhysics.PathClear(Balls, spot, ghost, Cue, target)) continue;
                         if (!PoolPhysics.PathClear(Balls, target.PhysicsPosition, PocketAim(hole), target, Cue)) continue;
@@ -43,15 +43,6 @@ namespace AI
             }
             if (bestScore > 0f) Table.MoveWhiteBall(bestSpot);
             return null;
-        }
-
-        /// <summary>The snooker D: behind the baulk line, within its semicircle.</summary>
-        static bool InD(Vector3 p)
-        {
-            const float baulk = -0.75f;
-            if (p.x > baulk) return false;
-            float dx = p.x - baulk;
-            return dx * dx + p.z * p.z <= 0.29f * 0.29f;
         }
     }
 }
