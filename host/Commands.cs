@@ -196,6 +196,11 @@ namespace Host
         /// <summary>Where the table, each ball on it and the cue lie on the screen, in pixels.</summary>
         void PrintTable(TableController table)
         {
+            NewGameManager game = NewGameManager.Instance;
+            string turn = DataManager.Instance.IsMyTurn ? "  turn: yours" : "  turn: the opponent's";
+            if (!table.IsSnooker && !table.IsSide && game.TargetBall != 0) turn += game.TargetBall < 0 ? ", your balls 1-7" : ", your balls 9-15";
+            if (table.BallInHand) turn += ", the cue ball in hand";
+            output.WriteLine(game.GameOver ? "  game over" : turn);
             output.WriteLine("  table " + At(new Vector3(-PoolPhysics.HalfLength, 0f, -PoolPhysics.HalfWidth)) + " to " + At(new Vector3(PoolPhysics.HalfLength, 0f, PoolPhysics.HalfWidth)));
             foreach (PoolBall ball in table.AllBallsList.Where(b => !b.ballIsOut))
                 output.WriteLine("  ball " + ball.ID + " " + At(ball.PhysicsPosition));
