@@ -56,8 +56,8 @@ public class NewCueController : MonoBehaviour
 
     void Update()
     {
-        NewGameManager game = NewGameManager.Instance;
         if (Input.touchCount == 0 || Table == null) return;
+        NewGameManager game = NewGameManager.Instance;
         Touch touch = Input.GetTouch(0);
         DragWhiteBallShowUI signs = Table.WhiteBallSigns;
         if (touch.phase == TouchPhase.Began)
