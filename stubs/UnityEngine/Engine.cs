@@ -53,7 +53,7 @@ namespace UnityEngine
             pendingOperation = null;
             fixedTime = 0f;
             Time.Reset();
-            Random.InitState(0);
+            Random.InitState(Environment.TickCount);
             Application.persistentDataPath = persistentDataPath;
             Directory.CreateDirectory(persistentDataPath);
             PlayerPrefs.Load();

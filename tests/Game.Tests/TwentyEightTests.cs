@@ -161,6 +161,9 @@ namespace Game.Tests
         {
             using (GameRun run = new GameRun())
             {
+                // A fixed deal (the engine seeds its draws anew at each start): on some deals the
+                // player loses every coin before a win.
+                UnityEngine.Random.InitState(0);
                 LogIn(run, 1000);
                 EnterTable(run);
                 for (int game = 0; game < 20; game++)
