@@ -8,13 +8,13 @@ namespace Game.Tests
     /// <summary>What the lobby shows of the game server's own setup, with nothing stored by the test.</summary>
     public class ServerDataTests
     {
-        static void LogIn(GameRun run)
+        internal static void LogIn(GameRun run)
         {
             run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
             Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
         }
 
-        static string Screen(GameRun run)
+        internal static string Screen(GameRun run)
         {
             run.Do("screen");
             return run.Output.ToString();
