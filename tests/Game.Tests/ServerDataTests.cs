@@ -14,7 +14,7 @@ namespace Game.Tests
             Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
         }
 
-        static string Screen(GameRun run)
+        internal static string Screen(GameRun run)
         {
             run.Do("screen");
             return run.Output.ToString();
