@@ -97,6 +97,8 @@ namespace Game.Tests
                 DataManager.Instance.Client.BigDB.Load("PlayerCoinsAssets", PlayerDataManager.Instance.currRoledata.serverID, o => stored = o.GetLong("Coins"));
                 run.Do("wait 0.1");
                 Assert.Equal(1000 - 2 * 50 + won, stored);
+                // The win is added once, by the slot itself, not again by the server's answer.
+                Assert.Equal(stored, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
             }
         }
     }

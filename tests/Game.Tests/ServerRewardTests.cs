@@ -101,24 +101,5 @@ namespace Game.Tests
                 Assert.Equal(cash + (won.ItemType == 2 ? won.ItemNum : 0), PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Cash);
             }
         }
-
-        [Fact]
-        public void ASlotWinAddsOnce()
-        {
-            using (GameRun run = new GameRun())
-            {
-                ServerDataTests.LogIn(run);
-                run.Do("press ListTrans/Main2DComponentUI4.OnPressOpenUIHandler", "wait 1", "press PopUpMiniGameUI.OnPressSlotHandler", "wait 2");
-                long coins = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins, won = 0;
-                for (int i = 0; i < 12; i++)
-                {
-                    run.Do("press PopUpSlotMachineUI.OnPressSpinHandler", "wait 8");
-                    won += SlotsManager.Instance.addCoinsThis;
-                }
-                Assert.True(won > 0);
-                Assert.Equal(coins - 12 * 50 + won, ServerDataTests.Stored(run, "PlayerCoinsAssets", Me).GetLong("Coins"));
-                Assert.Equal(coins - 12 * 50 + won, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
-            }
-        }
     }
 }
