@@ -34,7 +34,7 @@ namespace Game.Tests
             using (GameRun run = new GameRun())
             {
                 // The toggle's onChange, as the pop-up wires it, tells the login screen.
-                run.RegisterShark("click PopUpRegisterUI/toggle", "press PopUpRegisterUI.OnPressSavePwd");
+                run.RegisterShark("click PopUpRegisterUI/toggle");
                 Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
 
                 run.Start();
