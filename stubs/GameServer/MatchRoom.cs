@@ -266,7 +266,7 @@ namespace GameServer
             if (finished) return;
             finished = true;
             Broadcast(RltSingleGameResult.ToString(), winner);
-            long prize = Prize();
+            long prize = Prize(EntryFee());
             CountWinnings(winner, prize);
             foreach (Player each in Players)
             {
@@ -306,9 +306,9 @@ namespace GameServer
         /// The winner takes both entry fees of the room, less the game fee's cut when a special
         /// activity changes it, as the client's end screen counts them.
         /// </summary>
-        long Prize()
+        internal static long Prize(long entryFee)
         {
-            long prize = 2 * EntryFee();
+            long prize = 2 * entryFee;
             DatabaseObject special;
             float fee = Service.Current.Table("SpecialActivity").TryGetValue("current", out special) ? special.GetFloat("GameFee", 1f) : 1f;
             if (fee != 1f) prize -= (int)(0.05f * fee * prize);
@@ -328,7 +328,7 @@ namespace GameServer
         /// The prize counts in the winner's weekly winnings; this week's world ranking and the
         /// winner's country ranking are ordered again by the players' winnings.
         /// </summary>
-        void CountWinnings(string winner, long prize)
+        internal static void CountWinnings(string winner, long prize)
         {
             DatabaseObject user;
             if (!Service.Current.Table("UserBase").TryGetValue(winner, out user)) return;

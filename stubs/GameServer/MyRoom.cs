@@ -332,7 +332,7 @@ namespace GameServer
 
         /// <summary>
         /// The end of a match against the computer: it counts in the player's record, and a win
-        /// pays 19/10 of the entry fee, as a match against a player does.
+        /// pays the prize of a match against a player and counts in the weekly winnings.
         /// </summary>
         static void PlayWithAIResult(Player player, MyRoomPlayer data, string winnerID)
         {
@@ -344,8 +344,9 @@ namespace GameServer
             DatabaseObject game;
             if (!games.TryGetValue(player.ConnectUserId, out game)) return;
             games.Remove(player.ConnectUserId);
-            long prize = won ? (long)game.GetInt("Entryfee") * 19 / 10 : 0;
+            long prize = won ? MatchRoom.Prize(game.GetInt("Entryfee")) : 0;
             data.Coins.Set("Coins", data.Coins.GetLong("Coins") + prize);
+            if (won) MatchRoom.CountWinnings(player.ConnectUserId, prize);
             MatchFinished(player, data, won, prize);
             SendCoins(player, data);
         }
