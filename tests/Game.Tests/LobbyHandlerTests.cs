@@ -1,5 +1,4 @@
 using PlayerIOClient;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -120,12 +119,8 @@ namespace Game.Tests
                     run.Do("wait 1");
                 }
 
-                // A finger on the power bar, lifted a frame later.
-                Input.touches.Add(new Touch { position = new Vector2(300f, 34f), phase = TouchPhase.Began });
-                run.Do("wait 0.04");
-                Input.touches[0] = new Touch { position = new Vector2(300f, 34f), phase = TouchPhase.Ended };
-                run.Do("wait 0.04");
-                Input.touches.Clear();
+                // A finger pulls the power bar and lets go.
+                run.Do("drag 300 34 150 34");
                 Assert.True(game.Shoted);
 
                 // The next start: the first match is an ordinary one.
