@@ -39,6 +39,9 @@ namespace GameServer
         /// <summary>The coins a new player starts with: enough for a few games in the first room.</summary>
         const long NewPlayerCoins = 1000;
 
+        /// <summary>The fragments that make a cue (PopUpGotFragUI: four owned show the cue as got).</summary>
+        const int FragsPerCue = 4;
+
         /// <summary>The experience of a match, won or lost (the client's code gives no amount).</summary>
         const int WinExp = 50, LossExp = 10;
 
@@ -127,7 +130,8 @@ namespace GameServer
                     break;
                 case ReqOpenBox:
                     {
-                        // A box holds a fragment of one of the treasure cues.
+                        // A box holds a fragment of one of the treasure cues; the fourth of a cue
+                        // gives the cue, and fragments of a cue complete already are not counted.
                         if (data.Coins.GetInt("Box") <= 0)
                         {
                             SendCoins(player, data);
@@ -135,7 +139,12 @@ namespace GameServer
                         }
                         data.Coins.Set("Box", data.Coins.GetInt("Box") - 1);
                         int[] cues = MyRoomConfig.Ints(MyRoomConfig.Object("CuesShopConfigure")["TreasureTabID"]);
-                        player.Send(Reply(RltGotAssets, CUEFRAGMENT + "|" + cues[random.Next(cues.Length)] + "#"));
+                        int cue = cues[random.Next(cues.Length)];
+                        string key = cue.ToString(CultureInfo.InvariantCulture);
+                        int frags = data.Frags.GetInt(key, 0);
+                        if (frags < FragsPerCue) data.Frags.Set(key, frags + 1);
+                        bool whole = frags == FragsPerCue - 1 && data.CueIndex(cue) < 0;
+                        Grant(player, data, CUEFRAGMENT + "|" + cue + "#" + (whole ? CUE + "|" + cue + "#" : string.Empty));
                     }
                     break;
                 case ReqAddTechPoint:

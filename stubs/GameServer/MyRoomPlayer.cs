@@ -8,7 +8,7 @@ namespace GameServer
 {
     internal class MyRoomPlayer
     {
-        public DatabaseObject User, Coins, Contest, Cues, Tech;
+        public DatabaseObject User, Coins, Contest, Cues, Tech, Frags;
 
         /// <summary>The server id of the profile the account logs in to: its own, or the one it was bound to.</summary>
         public static string ServerIDOf(string account)
@@ -43,6 +43,8 @@ namespace GameServer
                     o.Set(track, 0).Set("Max" + track, 0);
                 return o.Set("Last", 0);
             });
+            // The count of each cue's fragments, one property a cue id.
+            p.Frags = Stored("PlayerCueFrags", serverID, o => o);
             return p;
         }
 
