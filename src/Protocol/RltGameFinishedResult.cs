@@ -36,6 +36,8 @@ namespace Protocol
 				{
 					PlayerDataManager.Instance.currRoledata.userbase.Winnings1 += data;
 				}
+				// The match wore the cue played with: the cues are read again from the server.
+				PlayerDataManager.Instance.currRoledata.playerCuesAssets.Load(PlayerDataManager.Instance.currRoledata.serverID, null);
 			} else {
 				BattleEndUI.Exp = data;
 				// Games against the AI do not send an experience change to the room.
