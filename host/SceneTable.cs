@@ -50,6 +50,8 @@ namespace Host
                 ui.gameObject.AddComponent<PlayerIODataBaseServerSessionManager>();
                 ui.gameObject.AddComponent<PlayerIORoomSessionManager>();
                 ui.gameObject.AddComponent<PlayerIOMatchRoomSessionManager>();
+                // The billing listener sits there too, hearing the store in every scene.
+                ui.gameObject.AddComponent<GoogleIABEventListener>();
             }
         }
 

@@ -42,8 +42,10 @@ namespace GameServer
         /// <summary>The experience of a match, won or lost (the client's code gives no amount).</summary>
         const int WinExp = 50, LossExp = 10;
 
+        /// <summary>Where an order of "PurchaseOrder" stands (the client's ePURCHASE_ORDER_STATE).</summary>
+        const int UNPROCESSED = 0, PROCESSED = 1;
+
         static readonly Random random = new Random(0);
-        static int nextOrder;
 
         public override void GotMessage(Player player, Message message)
         {
@@ -171,10 +173,10 @@ namespace GameServer
                     player.Send(Reply(RltActivityProgressInfo, ActivityProgress(player.ConnectUserId)));
                     break;
                 case ReqPurchaseProduct:
-                    player.Send(Reply(RltPurchaseProduct, ++nextOrder, message.GetInt(0), message.GetString(1)));
+                    player.Send(Reply(RltPurchaseProduct, NewOrder(id, message.GetString(1)), message.GetInt(0), message.GetString(1)));
                     break;
                 case ReqDealOrder:
-                    DealOrder(player, data, message.GetString(2));
+                    DealOrder(player, data, id, message.GetInt(0), message.GetString(2));
                     break;
                 case ReqBindProfile:
                     BindProfile(player, data, id, message.GetString(0));
@@ -553,9 +555,26 @@ namespace GameServer
             SendCoins(player, data);
         }
 
-        /// <summary>A paid order: the product's coins, cash or gift pack, and its VIP points.</summary>
-        static void DealOrder(Player player, MyRoomPlayer data, string productID)
+        /// <summary>An order of the product for the player, kept in "PurchaseOrder" unprocessed until it is paid.</summary>
+        static int NewOrder(string serverID, string productID)
         {
+            Dictionary<string, DatabaseObject> orders = Service.Current.Table("PurchaseOrder");
+            int order = orders.Count + 1;
+            string key = order.ToString(CultureInfo.InvariantCulture);
+            orders[key] = new DatabaseObject { Table = "PurchaseOrder", Key = key }
+                .Set("ServerID", serverID).Set("ProductID", productID).Set("state", UNPROCESSED);
+            return order;
+        }
+
+        /// <summary>
+        /// A paid order of the player's, dealt once: the product's coins, cash or gift pack, and its
+        /// VIP points; the order is then processed and the client told its id.
+        /// </summary>
+        static void DealOrder(Player player, MyRoomPlayer data, string serverID, int orderID, string productID)
+        {
+            DatabaseObject order;
+            if (!Service.Current.Table("PurchaseOrder").TryGetValue(orderID.ToString(CultureInfo.InvariantCulture), out order)
+                || order.GetString("ServerID") != serverID || order.GetString("ProductID") != productID || order.GetInt("state") != UNPROCESSED) return;
             string assets = null;
             foreach (Dictionary<string, object> p in MyRoomConfig.Table("CoinsShopConfigure"))
                 if ((string)p["ProductID"] == productID) assets = COINS + "|" + p["DefaultCoin"] + "#" + VIP + "|" + p["VIP_Exp"] + "#";
@@ -568,8 +587,9 @@ namespace GameServer
             foreach (Dictionary<string, object> p in MyRoomConfig.Table("ActivityGiftConfigure"))
                 if ((string)p["ProdctId"] == productID) assets = (string)p["Asset"];
             if (assets == null) return;
+            order.Set("state", PROCESSED);
             data.User.Set("PurchasedUser", true);
-            player.Send(Reply(RltDealOrder));
+            player.Send(Reply(RltDealOrder, orderID));
             Grant(player, data, assets);
         }
 

@@ -1,0 +1,41 @@
+using Prime31;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The shop's purchases through the billing stand-in and the server's orders.</summary>
+    public class PurchaseTests
+    {
+        [Fact]
+        public void ACoinPackMarkedPaidAddsItsCoinsAndFreesTheShop()
+        {
+            using (GameRun run = new GameRun())
+            {
+                ServerDataTests.LogIn(run);
+                long coins = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins;
+                run.Do("press MainRightTopUI.OnPressCoinsPanel", "wait 2");
+                GoogleIAB.MarkPaidForTest("coin_1");
+                run.Do("press GoldComponentUIScript0.OnPressBuyHandler", "wait 5");
+                Assert.Equal(coins + 10000, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+                Assert.False(ShopUI.IsBuying);
+                Assert.Empty(GoogleIABEventListener.Purchases);
+            }
+        }
+
+        [Fact]
+        public void ACancelledPurchaseLetsTheNextOneThrough()
+        {
+            using (GameRun run = new GameRun())
+            {
+                ServerDataTests.LogIn(run);
+                long coins = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins;
+                run.Do("press MainRightBottomUI.OnPressShopPanel", "wait 3", "click ShopGiftComponentUI1/BuyBtn", "wait 3");
+                Assert.Equal(coins, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+                // The same card's button again, this time paid: its pack has 150,000 coins.
+                GoogleIAB.MarkPaidForTest("gift_pack_2");
+                run.Do("click ShopGiftComponentUI1/BuyBtn", "wait 5");
+                Assert.Equal(coins + 150000, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+            }
+        }
+    }
+}
