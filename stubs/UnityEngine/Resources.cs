@@ -241,14 +241,20 @@ namespace UnityEngine
 
         /// <summary>
         /// "field.path = value": a number, a word, an enum's name, a vector as "x y z", or a list of
-        /// these parted by commas.
+        /// these parted by commas; for an object, the object at another field path
+        /// ("GiftTrans.parent = GiftObj" moves GiftTrans under GiftObj).
         /// </summary>
         static void SetValue(GameObject go, string line)
         {
             int at = line.IndexOf('=');
             string path = line.Substring(0, at).Trim(), text = line.Substring(at + 1).Trim();
             if (!Resolve(go, path, out object owner, out MemberInfo member)) return;
-            if (member is FieldInfo f) f.SetValue(owner, Parse(f.FieldType, text));
+            if (member is PropertyInfo p && typeof(Object).IsAssignableFrom(p.PropertyType) && Resolve(go, text, out object on, out MemberInfo other))
+            {
+                object value = other is FieldInfo of ? of.GetValue(on) : ((PropertyInfo)other).GetValue(on);
+                p.SetValue(owner, value is GameObject g && p.PropertyType == typeof(Transform) ? g.transform : value);
+            }
+            else if (member is FieldInfo f) f.SetValue(owner, Parse(f.FieldType, text));
             else if (owner is IList list) list[int.Parse(path.Substring(path.LastIndexOf('.') + 1))] = Parse(list.GetType().IsArray ? list.GetType().GetElementType() : list.GetType().GetGenericArguments()[0], text);
             else ((PropertyInfo)member).SetValue(owner, Parse(((PropertyInfo)member).PropertyType, text));
         }
