@@ -177,11 +177,19 @@ public class UIManager : MonoBehaviour
         uis.Remove(name);
     }
 
+    /// <summary>
+    /// Shows the component screen of that name and index, creating it when the parent does not
+    /// hold it yet.
+    /// </summary>
     public BaseUI CreateComponentUI(string name, Transform parent, int index)
     {
-        BaseUI ui = Instantiate(Resources.Load<GameObject>("UI/" + name), parent).GetComponent<BaseUI>();
-        ui.name = name + index;
-        componentUIs[name + index] = ui;
+        BaseUI ui = GetComponentUI(name, index);
+        if (ui == null || ui.transform.parent != parent)
+        {
+            ui = Instantiate(Resources.Load<GameObject>("UI/" + name), parent).GetComponent<BaseUI>();
+            ui.name = name + index;
+            componentUIs[name + index] = ui;
+        }
         ui.Show();
         return ui;
     }

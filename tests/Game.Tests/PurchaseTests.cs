@@ -29,7 +29,9 @@ namespace Game.Tests
             {
                 ServerDataTests.LogIn(run);
                 long coins = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins;
-                run.Do("press MainRightBottomUI.OnPressShopPanel", "wait 3", "click ShopGiftComponentUI1/BuyBtn", "wait 3");
+                // The shop opens on its gift cards; the player looks at the coin packs first.
+                run.Do("press MainRightBottomUI.OnPressShopPanel", "wait 3", "press ShopUI.OnPressGoldHandler", "wait 1",
+                    "press ShopUI.OnPressGiftHanlder", "wait 1", "click ShopGiftComponentUI1/BuyBtn", "wait 3");
                 Assert.Equal(coins, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
                 // The same card's button again, this time paid: its pack has 150,000 coins.
                 GoogleIAB.MarkPaidForTest("gift_pack_2");
