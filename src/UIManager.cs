@@ -179,9 +179,15 @@ public class UIManager : MonoBehaviour
 
     public BaseUI CreateComponentUI(string name, Transform parent, int index)
     {
-        BaseUI ui = Instantiate(Resources.Load<GameObject>("UI/" + name), parent).GetComponent<BaseUI>();
-        ui.name = name + index;
-        componentUIs[name + index] = ui;
+        // A row still alive under its key in the same list is shown again, so a screen that makes
+        // its rows again keeps one set.
+        BaseUI ui = GetComponentUI(name, index);
+        if (ui == null || ui.transform.parent != parent)
+        {
+            ui = Instantiate(Resources.Load<GameObject>("UI/" + name), parent).GetComponent<BaseUI>();
+            ui.name = name + index;
+            componentUIs[name + index] = ui;
+        }
         ui.Show();
         return ui;
     }
