@@ -162,7 +162,7 @@ namespace Host
             GameObject ball = Child(parent, "ball_" + id);
             ball.transform.localPosition = at;
             ball.AddComponent<UISprite>();
-            ball.AddComponent<TweenPosition>();
+            ball.AddComponent<TweenPosition>().enabled = false;
             _28BallUnit unit = ball.AddComponent<_28BallUnit>();
             typeof(_28BallUnit).GetField("_id", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(unit, id);
         }
