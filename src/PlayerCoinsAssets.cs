@@ -3,8 +3,8 @@ using PlayerIOClient;
 
 /// <summary>
 /// A player's coins, cash, chests and score, the seven-day sign-in count, and the last time free
-/// coins were taken. The logged-in player's coins and cash show on the top-right counters as they
-/// change.
+/// coins were taken. The logged-in player's coins and cash show on the top-right counters, and on
+/// an open activity or shop screen's own, as they change.
 /// </summary>
 public class PlayerCoinsAssets : PlayerAssets
 {
@@ -30,9 +30,26 @@ public class PlayerCoinsAssets : PlayerAssets
 
     private void Changed()
     {
-        if (this == PlayerDataManager.Instance.currRoledata.playerCoinsAssets && UIManager.Instance != null && UIManager.Instance.ContainsUI("MainRightTopUI"))
+        if (this != PlayerDataManager.Instance.currRoledata.playerCoinsAssets || UIManager.Instance == null)
+        {
+            return;
+        }
+        if (UIManager.Instance.ContainsUI("MainRightTopUI"))
         {
             (UIManager.Instance.GetUI("MainRightTopUI") as MainRightTopUI).Refresh(coins, cash);
+        }
+        // An open screen with counters of its own, by the name its rewards carry, follows as well.
+        if (UIManager.Instance.ContainsUI("PopUpActivityUI"))
+        {
+            (UIManager.Instance.GetUI("PopUpActivityUI") as PopUpActivityUI).Refresh(coins, cash);
+        }
+        if (UIManager.Instance.ContainsUI("ShopUI"))
+        {
+            (UIManager.Instance.GetUI("ShopUI") as ShopUI).Refresh(coins, cash);
+        }
+        if (UIManager.Instance.ContainsUI("ShopCuesUI"))
+        {
+            (UIManager.Instance.GetUI("ShopCuesUI") as ShopCuesUI).Refresh(coins, cash);
         }
     }
 
