@@ -33,7 +33,9 @@ namespace GameServer
                 .Set("Fb", false).Set("PurchasedUser", false).Set("Week1", 0).Set("Week2", 0)
                 .Set("Winnings1", 0L).Set("Winnings2", 0L).Set("GotWeek", 0).Set("GotCountryWeek", 0));
             p.Coins = Stored("PlayerCoinsAssets", serverID, o => o
-                .Set("Coins", 0L).Set("Cash", 0).Set("Box", 0).Set("Score", 0).Set("SevenSignCount", 0));
+                .Set("Coins", 0L).Set("Cash", 0).Set("Box", 0).Set("Score", 0).Set("SevenSignCount", 0)
+                // Free coins never taken: the client reads them as taken at the earliest time.
+                .Set("FreeTime", DateTime.MinValue));
             p.Contest = Stored("PlayerContestAssets", serverID, o => o
                 .Set("TotalGames", 0).Set("WinGames", 0).Set("WinStreak", 0).Set("BallsPotted", 0).Set("TotalWinnings", 0L));
             p.Cues = Stored("PlayerCuesAssets", serverID, o => o.Set("CuesList", new DatabaseArray()));
