@@ -31,12 +31,8 @@ namespace Protocol
             }
             PopupRoleInfo info = UIManager.Instance.GetUI("PopupRoleInfo") as PopupRoleInfo;
             info.CurrNum.text = CompeletedAchievementsIdList.FindAll(id => id != "fledging").Count.ToString();
-            int max = 0;
-            for (int i = 0; i < JsonManager.Instance.achievementConfigure.Count; i++)
-            {
-                max += JsonManager.Instance.achievementConfigure[i].Array.Length;
-            }
-            info.MaxNum.text = "/" + max;
+            // The total is the game's list less "fledging", as one's own profile counts it.
+            info.MaxNum.text = "/" + (DataManager.Instance.Client.Achievements.MyAchievements.Length - 1);
         }
     }
 }

@@ -98,7 +98,7 @@ namespace Game.Tests
                 PopupRoleInfo info = UIManager.Instance.GetUI("PopupRoleInfo") as PopupRoleInfo;
                 Assert.Equal("Ann", info.Rolename.text);
                 Assert.Equal("1", info.CurrNum.text);
-                Assert.Equal("/4", info.MaxNum.text);
+                Assert.Equal("/3", info.MaxNum.text);
             }
         }
 
