@@ -2,9 +2,10 @@
 // snooker, NSingleN for side pocket): it pairs the two players who join, relays each player's
 // Sync messages to the other, answers the room requests, and runs the turns of 8 ball from what
 // the shooter's client reports: 8 ball, side pocket (9 ball) and snooker, as the client's own
-// servers for a game against the computer run them. A player left alone for a while is given the computer as the
-// opponent (an "AI" id) and let go, so the client plays the AI on its own. A pair pays the room's
-// entry fee; when a match ends, the winner takes both, each player gets the match's experience
+// servers for a game against the computer run them. A player left alone for a while (at once, one
+// whom side pocket's shared match room sent alone) is given the computer as the opponent (an "AI"
+// id) and let go, so the client plays the AI on its own. A pair pays the room's entry fee; when
+// a match ends, the winner takes both, each player gets the match's experience
 // (MyRoom.MatchFinished), and the winner's weekly winnings and this week's ranks are brought up
 // to date. When both ask for a rematch, the room starts anew.
 using System;
@@ -63,7 +64,7 @@ namespace GameServer
             if (Players.Count == 1)
             {
                 Player alone = player;
-                After(WaitForOpponent, delegate
+                After(Side && MatchRoomLobby.Alone.Remove(player.ConnectUserId) ? 0f : WaitForOpponent, delegate
                 {
                     if (Players.Count != 1 || Players[0] != alone) return;
                     // No one came: the computer is the opponent, and the room lets the player go.

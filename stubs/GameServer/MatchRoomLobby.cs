@@ -1,8 +1,10 @@
 // Stand-in for the game server's shared match room of side pocket ("NineBallMatchRoom"): it pairs
 // the players who join, asks the first to create the single room, and sends the other there once
-// it exists; a player left alone for a while is asked to create it alone.
+// it exists; a player left alone for a while is asked to create it alone, and plays the computer
+// there at once. A user joining again takes the place of its earlier entry, never pairs with it.
 using System.Collections.Generic;
 using PlayerIOClient;
+using UnityEngine;
 
 namespace GameServer
 {
@@ -17,9 +19,18 @@ namespace GameServer
         readonly List<Player> waiting = new List<Player>();
         readonly Dictionary<Player, Player> pairs = new Dictionary<Player, Player>();
 
+        /// <summary>The users asked to create the single room alone: they have waited here, so the room waits no more.</summary>
+        internal static readonly HashSet<string> Alone = new HashSet<string>();
+
+        static MatchRoomLobby()
+        {
+            Engine.Resetting += Alone.Clear;
+        }
+
         public override void UserJoined(Player player)
         {
             MatchRoom.LastRoomType[player.ConnectUserId] = RoomType;
+            waiting.RemoveAll(p => p.ConnectUserId == player.ConnectUserId);
             waiting.Add(player);
             if (waiting.Count < 2)
             {
@@ -27,7 +38,9 @@ namespace GameServer
                 // the other seat.
                 MatchRoom.After(MatchRoom.WaitForOpponent, delegate
                 {
-                    if (waiting.Remove(player)) player.Send(RltMatchSuccessAndNeedCreateRoom.ToString(), SingleRoomType);
+                    if (!waiting.Remove(player)) return;
+                    Alone.Add(player.ConnectUserId);
+                    player.Send(RltMatchSuccessAndNeedCreateRoom.ToString(), SingleRoomType);
                 });
                 return;
             }

@@ -272,11 +272,14 @@ namespace Game.Tests
             using (GameRun run = new GameRun())
             {
                 run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
-                // A player past the tutorial: the lobby's 9 ball entry, then the first room.
+                // A player past the tutorial: the lobby's 9 ball entry, then the centred room's card
+                // tapped twice. The computer comes well within the matching screen's 30 s.
                 TutorialLogicHelper.Instance.IsTutorial = false;
                 run.Do("press ListTrans/Main2DComponentUI2.OnPressOpenUIHandler", "wait 2",
-                    "press ContestButtonComponentUI.OnPressEnterHandler", "wait 1",
-                    "press ContestButtonComponentUI.OnPressEnterHandler", "wait 55");
+                    "press ContestButtonComponentUI1.OnPressEnterHandler", "wait 1",
+                    "press ContestButtonComponentUI1.OnPressEnterHandler", "wait 15");
+                Assert.Equal("AI", (UIManager.Instance.GetUI("RoleMatchingUI") as RoleMatchingUI).role2Name.text);
+                run.Do("wait 30");
                 Assert.Equal("SideScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
                 Assert.True(ClientServer.Instance.IsAI());
                 Assert.True(NewGameManager.Instance.PlayWithAI);
