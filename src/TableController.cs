@@ -49,7 +49,6 @@ public class TableController : MonoBehaviour
     float aiStarted;
     bool bagsShown;
     long randNow;
-    readonly System.Random aiRandom = new System.Random(20170101);
 
     public static readonly Vector3 HeadSpot = new Vector3(-PoolPhysics.HalfLength / 2f, 0f, 0f);
     public static readonly Vector3 FootSpot = new Vector3(PoolPhysics.HalfLength / 2f, 0f, 0f);
@@ -578,9 +577,9 @@ public class TableController : MonoBehaviour
         return true;
     }
 
-    /// <summary>A random draw for the AI's aim, the same on every run of the same game.</summary>
+    /// <summary>A random draw for the AI's aim, from the engine's Random, which each start seeds anew.</summary>
     public float NextRandom()
     {
-        return (float)aiRandom.NextDouble();
+        return Random.value;
     }
 }

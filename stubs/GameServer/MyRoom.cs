@@ -42,7 +42,8 @@ namespace GameServer
         /// <summary>The experience of a match, won or lost (the client's code gives no amount).</summary>
         const int WinExp = 50, LossExp = 10;
 
-        static readonly Random random = new Random(0);
+        /// <summary>Draws from the engine's Random, which each start seeds anew (as the 28 room's deal does).</summary>
+        static Random random { get { return new Random(UnityEngine.Random.Range(int.MinValue, int.MaxValue)); } }
         static int nextOrder;
 
         public override void GotMessage(Player player, Message message)

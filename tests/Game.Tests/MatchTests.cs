@@ -30,8 +30,10 @@ namespace Game.Tests
         {
             using (GameRun run = new GameRun())
             {
-                // The strongest computer, as chosen in the settings before.
+                // The strongest computer, as chosen in the settings before, with a fixed draw of its
+                // aim: offline the player has no id, so a winner is seen only when the computer wins.
                 PlayerPrefs.SetInt("AILevel", 9);
+                Random.InitState(0);
                 StartOffline8Ball(run);
                 NewGameManager game = NewGameManager.Instance;
                 Assert.NotNull(game.m_kTableController);

@@ -66,6 +66,8 @@ namespace Game.Tests
         {
             using (GameRun run = new GameRun())
             {
+                // The computer's aim is a draw: a fixed one, so that its shot runs as the waits below expect.
+                Random.InitState(1);
                 TableController table = StartOffline8Ball(run);
                 // The player pots 3 (the small balls are theirs), then sends 5 to the end cushion.
                 Place(table, 3, 0f, 0.4f);
