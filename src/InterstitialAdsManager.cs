@@ -125,6 +125,8 @@ public class InterstitialAdsManager  {
         if (AdmobAdsLoaded && AdmobAds != null && AdmobAds.IsLoaded())
         {
             AdmobAds.Show();
+            // The next interstitial is loaded at once, for the next battle end.
+            Load();
         }
     }
 

@@ -53,6 +53,7 @@ public class LoginFailedUI : BaseUI
         // Practice mode: sets offline login state and closes every login screen before the offline
         // main UI is built.
         DataManager.Instance.LoginState = LoginType.Offline;
+        InterstitialAdsManager.Inastance.Load();
 
         if (UIManager.Instance.ContainsUI("Loading"))
         {

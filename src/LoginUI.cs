@@ -295,6 +295,7 @@ public class LoginUI : BaseUI
     public void OnpressOfflineHanler()
     {
         DataManager.Instance.LoginState = LoginType.Offline;
+        InterstitialAdsManager.Inastance.Load();
         NewGameManager.Instance.IsDisconnect = false;
         if (UIManager.Instance.ContainsUI("LoginUI"))
         {

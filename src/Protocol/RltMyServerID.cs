@@ -68,6 +68,8 @@ namespace Protocol
             PlayerDataManager.Instance.currRoledata.userbase.Load(myServerID, delegate
             {
                 DataManager.Instance.LoginState = LoginType.IN;
+                // The login state and the paying flag the interstitial's load reads are known now.
+                InterstitialAdsManager.Inastance.Load();
                 // Classifies the device once, on the first load: a level of 1 or lower stores -1
                 // (new player), anything higher stores 1 (old player). Later loads only read the
                 // stored flag.

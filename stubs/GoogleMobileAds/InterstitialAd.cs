@@ -1,5 +1,6 @@
-// Stand-in for Google mobile ads' interstitial ad. No network: a load succeeds on a later
-// frame (on the main thread), and showing it is accepted.
+// Stand-in for Google mobile ads' interstitial ad. No network: a load succeeds a second of game
+// time later (on the main thread), as over a network; showing it writes a line and uses the ad
+// up, as the SDK's does.
 using System;
 using UnityEngine;
 
@@ -7,9 +8,13 @@ namespace GoogleMobileAds.Api
 {
     public class InterstitialAd
     {
+        /// <summary>The seconds a load takes.</summary>
+        const float LoadTime = 1f;
+
+        readonly string adUnitId;
         bool loaded;
 
-        public InterstitialAd(string adUnitId) { }
+        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 
         public event EventHandler<EventArgs> OnAdLoaded;
 
@@ -18,16 +23,29 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Engine.Post(() =>
+            float at = Time.time + LoadTime;
+            Action done = null;
+            done = delegate
             {
+                if (Time.time < at)
+                {
+                    Engine.Post(done);
+                    return;
+                }
                 loaded = true;
                 if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
-            });
+            };
+            Engine.Post(done);
         }
 
         /// <summary>Whether a load has finished.</summary>
         public bool IsLoaded() { return loaded; }
 
-        public void Show() { }
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            Debug.Log("Interstitial ad shown: " + adUnitId);
+        }
     }
 }
