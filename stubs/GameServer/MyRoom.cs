@@ -48,7 +48,8 @@ namespace GameServer
         /// <summary>Where an order of "PurchaseOrder" stands (the client's ePURCHASE_ORDER_STATE).</summary>
         const int UNPROCESSED = 0, PROCESSED = 1;
 
-        static readonly Random random = new Random(0);
+        /// <summary>Draws from the engine's Random, which each start seeds anew (as the 28 room's deal does).</summary>
+        static Random random { get { return new Random(UnityEngine.Random.Range(int.MinValue, int.MaxValue)); } }
 
         public override void GotMessage(Player player, Message message)
         {
