@@ -48,9 +48,6 @@ namespace GameServer
         /// <summary>Where an order of "PurchaseOrder" stands (the client's ePURCHASE_ORDER_STATE).</summary>
         const int UNPROCESSED = 0, PROCESSED = 1;
 
-        /// <summary>Draws from the engine's Random, which each start seeds anew (as the 28 room's deal does).</summary>
-        static Random random { get { return new Random(UnityEngine.Random.Range(int.MinValue, int.MaxValue)); } }
-
         public override void GotMessage(Player player, Message message)
         {
             int type;
@@ -142,7 +139,7 @@ namespace GameServer
                         }
                         data.Coins.Set("Box", data.Coins.GetInt("Box") - 1);
                         int[] cues = MyRoomConfig.Ints(MyRoomConfig.Object("CuesShopConfigure")["TreasureTabID"]);
-                        int cue = cues[random.Next(cues.Length)];
+                        int cue = cues[UnityEngine.Random.Range(0, cues.Length)];
                         string key = cue.ToString(CultureInfo.InvariantCulture);
                         int frags = data.Frags.GetInt(key, 0);
                         if (frags < FragsPerCue) data.Frags.Set(key, frags + 1);
