@@ -242,7 +242,7 @@ namespace UnityEngine
         /// <summary>
         /// "field.path = value": a number, a word, an enum's name, a vector as "x y z", or a list of
         /// these parted by commas; for an object, the object at another field path
-        /// ("GiftTrans.parent = GiftObj" moves GiftTrans under GiftObj).
+        /// ("GiftTrans.parent = GiftObj" moves GiftTrans under GiftObj), or null.
         /// </summary>
         static void SetValue(GameObject go, string line)
         {
@@ -253,6 +253,12 @@ namespace UnityEngine
             {
                 object value = other is FieldInfo of ? of.GetValue(on) : ((PropertyInfo)other).GetValue(on);
                 p.SetValue(owner, value is GameObject g && p.PropertyType == typeof(Transform) ? g.transform : value);
+            }
+            else if (member is FieldInfo n && text == "null" && n.GetValue(owner) is Component blank)
+            {
+                // The prefab left the field empty: the blank object made for it goes.
+                Object.DestroyImmediate(blank.gameObject);
+                n.SetValue(owner, null);
             }
             else if (member is FieldInfo f) f.SetValue(owner, Parse(f.FieldType, text));
             else if (owner is IList list) list[int.Parse(path.Substring(path.LastIndexOf('.') + 1))] = Parse(list.GetType().IsArray ? list.GetType().GetElementType() : list.GetType().GetGenericArguments()[0], text);
