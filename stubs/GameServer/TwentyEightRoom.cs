@@ -3,7 +3,7 @@
 // and folds with the stakes of the chosen hall, hands out the public balls taken, judges the
 // balls as the client shows them and moves the coins; the player's coins are kept in BigDB
 // (PlayerCoinsAssets under the player's server id). A player who leaves a running game and
-// enters again is seated back at it. Its waits run on the game's clock.
+// enters the same hall again is seated back at it. Its waits run on the game's clock.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -112,7 +112,7 @@ namespace GameServer
             string serverID;
             if (!player.JoinData.TryGetValue("serverID", out serverID) || string.IsNullOrEmpty(serverID)) serverID = player.ConnectUserId;
             TwentyEightRoom running;
-            if (left.TryGetValue(serverID, out running) && running.away && !running.closed)
+            if (left.TryGetValue(serverID, out running) && running.away && !running.closed && running.hall == hall)
             {
                 table = running;
                 running.SeatBack(player);

@@ -10,7 +10,7 @@ namespace Game.Tests
 
         /// <summary>A guest logs in; the guest's stored coins are set to these, and the game
         /// loads them as it does the player's data.</summary>
-        static void LogIn(GameRun run, long coins)
+        internal static void LogIn(GameRun run, long coins)
         {
             run.Do("wait 1", "press LoginUI.OnPressGuestHandler", "wait 5");
             DataManager.Instance.Client.BigDB.Load("PlayerCoinsAssets", Id, o => o.Set("Coins", coins).Save());
@@ -25,7 +25,7 @@ namespace Game.Tests
             run.Do("press MainLeftTopUI.OnPress28PointHandler", "press PopUp28PointUI.OnPress28Point1Handler", "wait 1");
         }
 
-        static bool MyTurn() { return Object.FindObjectOfType<_28Buttons>() != null; }
+        internal static bool MyTurn() { return Object.FindObjectOfType<_28Buttons>() != null; }
 
         static ClientMap Me { get { return TwentyEightClient.instance[TwentyEightClient.instance.theClientID]; } }
 
