@@ -39,10 +39,10 @@ namespace Game.Tests
                 run.Do("press MainRightBottomUI.OnPressSettingPanel", "wait 2");
                 PopUpSettingUI settings = UIManager.Instance.GetUI("PopUpSettingUI") as PopUpSettingUI;
                 Assert.Equal(Text(1130), settings.CurrentAILevelLabel.text);
-                // The AI rows follow the two language rows.
-                run.Do("press LanguageComponentUI4.OnPressAILevelHander");
+                // The AI rows follow the two language rows, in a list that opens on a press.
+                run.Do("press PopUpSettingUI.OnPressAILevelHandler", "press LanguageComponentUI4.OnPressAILevelHander");
                 Assert.Equal(3, MathHelper.Instance.GetAILevel());
-                run.Do("press LanguageComponentUI1.OnPressLanguageHander", "wait 8");
+                run.Do("press PopUpSettingUI.OnPressLanguageHandler", "press LanguageComponentUI1.OnPressLanguageHander", "wait 8");
                 Assert.Equal("Spanish", PlayerPrefs.GetString("Languages"));
                 Assert.Contains("\"Bola 8\"", ServerDataTests.Screen(run));
             }
