@@ -459,7 +459,7 @@ namespace GameServer
             data.Coins.Set("SevenSignCount", now.DayOfWeek == DayOfWeek.Monday ? 1 : data.Coins.GetInt("SevenSignCount", 0) + 1);
         }
 
-        /// <summary>The player's count in each activity on offer, "id|count#".</summary>
+        /// <summary>The player's count and rewards taken in each activity on offer, "id|count|mark#".</summary>
         static string ActivityProgress(string serverID)
         {
             DatabaseObject current, progress;
@@ -472,7 +472,7 @@ namespace GameServer
                 if (list.GetObject(i) == null) continue;
                 string id = list.GetObject(i).GetInt("Id", 0).ToString(CultureInfo.InvariantCulture);
                 DatabaseObject mine = progress == null ? null : progress.GetObject(id);
-                info += id + "|" + (mine == null ? 0 : mine.GetLong("Count", 0)) + "#";
+                info += id + "|" + (mine == null ? 0 : mine.GetLong("Count", 0)) + "|" + (mine == null ? 0 : mine.GetInt("Mark", 0)) + "#";
             }
             return info;
         }
@@ -497,6 +497,8 @@ namespace GameServer
             int mark = mine.GetInt("Mark", 0);
             if ((mark & (1 << index)) != 0 || mine.GetLong("Count", 0) < values.GetInt(index)) return;
             mine.Set("Mark", mark | (1 << index));
+            // The client's activities learn the reward is taken before its coins arrive.
+            player.Send(Reply(RltActivityProgressInfo, ActivityProgress(player.ConnectUserId)));
             Grant(player, data, assets.GetString(index));
         }
 
