@@ -88,11 +88,8 @@ public class TableController : MonoBehaviour
             PlayerDataManager.Instance.netWorkRoledata = ClientServer.NewAIRole();
         }
         NewGameManager.Instance.NewMatch(offline || ClientServer.Instance.IsAI());
-        // The lobby's screens make way for the match's.
-        foreach (string name in new string[] { "PopupOfflineUI", "RoleMatchingUI", "MainLeftBottomUI", "MainRightTopUI", "MainLeftTopUI", "MainSingleMatch3DUI", "MainCenter2DUI", "MainRightBottomUI", "MainBackLoginUI", "MainBG" })
-        {
-            UIManager.Instance.DestroyUI(name);
-        }
+        // The lobby's screens, or the last match's (a rematch), make way for the match's.
+        UIManager.Instance.DestroyAllUI();
         UIManager.Instance.CreateUI("GameSceneLeftTopUI", UIManager.Instance.LeftTop);
         UIManager.Instance.CreateUI("GameSceneRightTopUI", UIManager.Instance.RightTop);
         UIManager.Instance.CreateUI("GameSceneTopPlayerInfoUI", UIManager.Instance.Center);

@@ -71,14 +71,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     private void ShowStart()
     {
-        foreach (BaseUI ui in uis.Values)
-        {
-            if (ui != null)
-            {
-                Destroy(ui.gameObject);
-            }
-        }
-        uis.Clear();
+        DestroyAllUI();
         CreateUI("MainBG");
         if (DataManager.Instance.LoginState == LoginType.IN)
         {
@@ -175,6 +168,21 @@ public class UIManager : MonoBehaviour
             Destroy(uis[name].gameObject);
         }
         uis.Remove(name);
+    }
+
+    /// <summary>
+    /// Destroys every screen, as a new scene opens with its own.
+    /// </summary>
+    public void DestroyAllUI()
+    {
+        foreach (BaseUI ui in uis.Values)
+        {
+            if (ui != null)
+            {
+                Destroy(ui.gameObject);
+            }
+        }
+        uis.Clear();
     }
 
     /// <summary>
