@@ -4,7 +4,7 @@ using PlayerIOClient;
 /// <summary>
 /// A player's coins, cash, chests and score, the seven-day sign-in count, and the last time free
 /// coins were taken. The logged-in player's coins and cash show on the top-right counters, and on
-/// an open activity or shop screen's own, as they change.
+/// an open activity, shop or ranking screen's own, as they change.
 /// </summary>
 public class PlayerCoinsAssets : PlayerAssets
 {
@@ -50,6 +50,10 @@ public class PlayerCoinsAssets : PlayerAssets
         if (UIManager.Instance.ContainsUI("ShopCuesUI"))
         {
             (UIManager.Instance.GetUI("ShopCuesUI") as ShopCuesUI).Refresh(coins, cash);
+        }
+        if (UIManager.Instance.ContainsUI("PopUpRankingListUI"))
+        {
+            (UIManager.Instance.GetUI("PopUpRankingListUI") as PopUpRankingListUI).Refresh(coins, cash);
         }
     }
 
