@@ -64,7 +64,7 @@ namespace GameServer
             if (Players.Count == 1)
             {
                 Player alone = player;
-                After(Side && MatchRoomLobby.Alone.Remove(player.ConnectUserId) ? 0f : WaitForOpponent, delegate
+                Engine.After(Side && MatchRoomLobby.Alone.Remove(player.ConnectUserId) ? 0f : WaitForOpponent, delegate
                 {
                     if (Players.Count != 1 || Players[0] != alone) return;
                     // No one came: the computer is the opponent, and the room lets the player go.
@@ -75,7 +75,7 @@ namespace GameServer
                     Service.Current.Table("UserBase")[ai] = new DatabaseObject { Table = "UserBase", Key = ai }.Set("NickName", "AI")
                         .Set("Level", 1).Set("UsingCue", MyRoomPlayer.Of(MyRoomPlayer.ServerIDOf(alone.ConnectUserId)).User.GetInt("UsingCue", 400));
                     alone.Send(RltEnemyUserID.ToString(), ai);
-                    After(1f, alone.Disconnect);
+                    Engine.After(1f, alone.Disconnect);
                 });
                 return;
             }
@@ -595,19 +595,6 @@ namespace GameServer
             string first = Players[0].ConnectUserId;
             Broadcast(RltSnookerScore.ToString(), first, Score(first), Score(OtherID(first)));
             End(Score(lastShooter) >= Score(other) ? lastShooter : other);
-        }
-
-        /// <summary>Runs the action on the main thread once the game time has gone on by the seconds.</summary>
-        internal static void After(float seconds, Action action)
-        {
-            float at = Time.time + seconds;
-            Action tick = null;
-            tick = delegate
-            {
-                if (Time.time >= at) action();
-                else Engine.Post(tick);
-            };
-            Engine.Post(tick);
         }
     }
 }

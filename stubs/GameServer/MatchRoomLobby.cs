@@ -36,7 +36,7 @@ namespace GameServer
             {
                 // No one comes: the player makes the single room alone, where the computer takes
                 // the other seat.
-                MatchRoom.After(MatchRoom.WaitForOpponent, delegate
+                Engine.After(MatchRoom.WaitForOpponent, delegate
                 {
                     if (!waiting.Remove(player)) return;
                     Alone.Add(player.ConnectUserId);

@@ -464,15 +464,7 @@ namespace GameServer
         /// room has closed by then.</summary>
         void After(float seconds, Action action)
         {
-            float due = Time.time + seconds;
-            Action tick = null;
-            tick = () =>
-            {
-                if (closed) return;
-                if (Time.time < due) Engine.Post(tick);
-                else action();
-            };
-            Engine.Post(tick);
+            Engine.After(seconds, () => { if (!closed) action(); });
         }
     }
 }

@@ -23,19 +23,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            float at = Time.time + LoadTime;
-            Action done = null;
-            done = delegate
+            Engine.After(LoadTime, delegate
             {
-                if (Time.time < at)
-                {
-                    Engine.Post(done);
-                    return;
-                }
                 loaded = true;
                 if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
-            };
-            Engine.Post(done);
+            });
         }
 
         /// <summary>Whether a load has finished.</summary>

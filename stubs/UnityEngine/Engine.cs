@@ -65,6 +65,19 @@ namespace UnityEngine
         /// <summary>Runs an action on the main thread at the start of the next frame; safe from any thread.</summary>
         public static void Post(Action action) { posted.Enqueue(action); }
 
+        /// <summary>Runs the action on the main thread once the game time has gone on by the seconds.</summary>
+        internal static void After(float seconds, Action action)
+        {
+            float at = Time.time + seconds;
+            Action tick = null;
+            tick = delegate
+            {
+                if (Time.time >= at) action();
+                else Post(tick);
+            };
+            Post(tick);
+        }
+
         /// <summary>Runs whole frames covering the given seconds of game time.</summary>
         public static void Run(float seconds)
         {
