@@ -37,9 +37,16 @@ public class GoogleIABEventListener : MonoBehaviour
         Debug.Log("billingSupportedEvent");
     }
 
+    /// <summary>
+    /// The store's price of each product asked about, which the shop's packs show.
+    /// </summary>
     void queryInventorySucceededEvent(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
     {
         Debug.Log("queryInventorySucceededEvent: " + skus.Count + " products, " + purchases.Count + " purchases");
+        foreach (GoogleSkuInfo sku in skus)
+        {
+            GoogleAndAppStroeSDKBinding.PriceDic[sku.productId] = sku.price;
+        }
     }
 
     /// <summary>

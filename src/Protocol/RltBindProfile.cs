@@ -28,10 +28,11 @@ namespace Protocol
 
         public override void handler()
         {
-            // The guest's profile now belongs to the Facebook account.
+            // The guest's profile now belongs to the Facebook account, and takes its name and picture.
             if (success)
             {
                 PlayerDataManager.Instance.currRoledata.userbase.Fb = true;
+                FacebookHandler.Instance.GetProfile();
             }
             else
             {

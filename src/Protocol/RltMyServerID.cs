@@ -70,6 +70,11 @@ namespace Protocol
                 DataManager.Instance.LoginState = LoginType.IN;
                 // The login state and the paying flag the interstitial's load reads are known now.
                 InterstitialAdsManager.Inastance.Load();
+                // A Facebook player's name and picture are asked of Facebook.
+                if (DataManager.Instance.LoginChannel == (int)LoginChannelType.FaceBookChannel)
+                {
+                    FacebookHandler.Instance.GetProfile();
+                }
                 // Classifies the device once, on the first load: a level of 1 or lower stores -1
                 // (new player), anything higher stores 1 (old player). Later loads only read the
                 // stored flag.

@@ -1,8 +1,10 @@
 // Stand-in for the Facebook SDK's FB entry point. No network: Init succeeds, log in signs in a
-// local account whose user id the host may set, and Graph API calls and app requests answer
-// with no friends, no requests and no error. Callbacks run on a later frame, on the main thread.
+// local account whose user id the host may set, the Graph API gives that account's first name
+// and picture address, and other Graph API calls and app requests answer with no friends, no
+// requests and no error. Callbacks run on a later frame, on the main thread.
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -32,6 +34,12 @@ namespace Facebook.Unity
 
         /// <summary>The user id of the local account that log in signs in; the host may set it.</summary>
         public static string LocalUserId { get; set; } = "1000000001";
+
+        /// <summary>The local account's first name.</summary>
+        public static string LocalFirstName { get; set; } = "Robin";
+
+        /// <summary>The address of the local account's picture (WWW downloads a blank one).</summary>
+        public static string LocalPictureUrl { get { return "http://localhost/" + LocalUserId + "/picture.jpg"; } }
 
         public static bool IsInitialized { get; private set; }
 
@@ -63,9 +71,14 @@ namespace Facebook.Unity
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData)
         {
+            Dictionary<string, object> values = new Dictionary<string, object> { { "data", new List<object>() } };
+            if (query == "/me?fields=first_name")
+                values = new Dictionary<string, object> { { "first_name", LocalFirstName } };
+            else if (query == "/me/picture?redirect=false&type=large")
+                values = new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", LocalPictureUrl } } } };
             Engine.Post(() =>
             {
-                if (callback != null) callback(new Result("{\"data\":[]}", new Dictionary<string, object> { { "data", new List<object>() } }));
+                if (callback != null) callback(new Result(JsonSerializer.Serialize(values), values));
             });
         }
 

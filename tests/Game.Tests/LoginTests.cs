@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using Facebook.Unity;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -60,7 +61,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGuestWhoLinksFacebookKeepsTheProfileAndGetsFiveDiamonds()
+        public void AFacebookPlayerIsNamedAfterTheAccount()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.Do("wait 1", "press LoginUI.OnPressFaceBookHandler", "wait 6");
+                Assert.Equal(LoginType.IN, DataManager.Instance.LoginState);
+                Assert.Contains("\"" + FB.LocalFirstName + "\"", Screen(run));
+            }
+        }
+
+        [Fact]
+        public void AGuestWhoLinksFacebookKeepsTheProfileTakesItsNameAndGetsFiveDiamonds()
         {
             using (GameRun run = new GameRun())
             {
@@ -69,7 +81,12 @@ namespace Game.Tests
                 Assert.True(PlayerDataManager.Instance.currRoledata.userbase.Fb);
                 Assert.Equal(5, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Cash);
                 Assert.Equal((int)LoginChannelType.FaceBookChannel, PlayerPrefs.GetInt("loginChannel"));
-                Assert.Equal("Guest", PlayerDataManager.Instance.currRoledata.userbase.NickName);
+                Assert.Equal(FB.LocalFirstName, PlayerDataManager.Instance.currRoledata.userbase.NickName);
+                // The next start logs in with Facebook, to the same profile and name.
+                Restart(run);
+                run.Do("wait 5");
+                Assert.Equal(5, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Cash);
+                Assert.Contains("\"" + FB.LocalFirstName + "\"", Screen(run));
             }
         }
 

@@ -13,10 +13,12 @@ namespace Game.Tests
             {
                 ServerDataTests.LogIn(run);
                 long coins = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins;
+                // The store has answered, at login, for the products the shop sells.
+                Assert.Contains("coin_4000", GoogleAndAppStroeSDKBinding.PriceDic.Keys);
                 run.Do("press MainRightTopUI.OnPressCoinsPanel", "wait 2");
-                GoogleIAB.MarkPaidForTest("coin_1");
+                GoogleIAB.MarkPaidForTest("coin_4000");
                 run.Do("press GoldComponentUIScript0.OnPressBuyHandler", "wait 5");
-                Assert.Equal(coins + 10000, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
+                Assert.Equal(coins + 4000, PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins);
                 Assert.False(ShopUI.IsBuying);
                 Assert.Empty(GoogleIABEventListener.Purchases);
             }
