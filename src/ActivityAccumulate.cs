@@ -263,8 +263,8 @@ public class ActivityAccumulate : BaseUI
 
     /// <summary>
     /// Each milestone gets an equal 1/count share of the bar. Between two thresholds the bar fills
-    /// in proportion to currvalue. Example: count 3, values 10, 20, 30 and currvalue 15 give 1/3 /
-    /// 20 * 15 + 1/3 = 0.583.
+    /// in proportion to how far currvalue is past the previous threshold. Example: count 3, values
+    /// 10, 20, 30 and currvalue 15 give 1/3 * (15 - 10) / (20 - 10) + 1/3 = 0.5.
     /// </summary>
     private void SetGiftProgress(int count, List<int> value, long currvalue)
     {
@@ -310,7 +310,7 @@ public class ActivityAccumulate : BaseUI
                 }
                 else if (currvalue < value[i])
                 {
-                    ProgressBar.value = progress / value[i] * currvalue+progress*i;
+                    ProgressBar.value = progress * (currvalue - (i > 0 ? value[i - 1] : 0)) / (value[i] - (i > 0 ? value[i - 1] : 0)) + progress * i;
                     SetaccumulateGiftShow(i);
                     return;
                 }
