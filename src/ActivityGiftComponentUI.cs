@@ -244,7 +244,7 @@ public class ActivityGiftComponentUI : BaseUI {
 
             if (data==500)
             {
-                currentCash = 90;
+                currentCash = 200;
             }
         }
 
