@@ -25,8 +25,8 @@ public class ActivityGiftUI : BaseUI
     }
 
     /// <summary>
-    /// Cards are built only when the activity map is non-empty. The labels below read gift either
-    /// way.
+    /// Cards are built only when the activity map is non-empty. The labels below are set only
+    /// then too.
     /// </summary>
     public void Init(ActivityBase activityBase)
     {
@@ -34,9 +34,9 @@ public class ActivityGiftUI : BaseUI
         {
             gift = activityBase as LTGift;
             Create();
+            Des.text = JsonManager.Instance.languageConfigure[gift.des];
+            timer.text = SetTimeShow(gift.closeTime);
         }
-        Des.text = JsonManager.Instance.languageConfigure[gift.des];
-        timer.text = SetTimeShow(gift.closeTime);
     }
 
     void Create()
@@ -69,7 +69,8 @@ public class ActivityGiftUI : BaseUI
 
     void Update()
     {
-        timer.text = SetTimeShow(gift.closeTime);
+        if (gift != null)
+            timer.text = SetTimeShow(gift.closeTime);
     }
 
     /// <summary>
