@@ -114,8 +114,8 @@ public class ActivitySignUI : BaseUI
 
 	/// <summary>
 	/// Monday counts as day 1 and Sunday as day 7. The dates share a week only if the gap is under
-	/// seven days and under the weekday number. Example: on Wednesday (3), a last sign-in 2.5 days
-	/// ago passes, but 3.2 days ago fails.
+	/// seven days and the earlier date falls on or after midnight of the later date's Monday.
+	/// Example: on Wednesday at noon, a last sign-in 2.5 days ago passes, but 3.2 days ago fails.
 	/// </summary>
 	bool IsInSameWeek(DateTime dtmS,DateTime dtmE) 
 	{ 
@@ -125,8 +125,9 @@ public class ActivitySignUI : BaseUI
 
 		int weeknow = Convert.ToInt32(dtmE.DayOfWeek);
 		if(weeknow == 0) weeknow = 7;
+		DateTime weekStart = dtmE.Date.AddDays(1 - weeknow);
 
-		if(dd >= 7 || dd >= weeknow) 
+		if(dd >= 7 || dtmS < weekStart) 
 			return false;
 		else 
 			return true;
