@@ -78,6 +78,7 @@ public class BattleEndUI : PopUpMenuBaseUI
     private GameObject CreateEffect;
     private float multiple;
     bool IsRefreshLevel = true;
+    private bool IsLevelUpStarted = false;
     private float multExp;
 
     private long CurrDefalutTotalExp = 0;
@@ -495,8 +496,9 @@ public class BattleEndUI : PopUpMenuBaseUI
 
     void showlevelup()
     {
-        if (UIManager.Instance.ContainsUI("BattleEndUI") && ((GameSceneTopPlayerInfoUI.CurrLevelExp + RewardExp) >= CurrDefalutTotalExp))
+        if (!IsLevelUpStarted && UIManager.Instance.ContainsUI("BattleEndUI") && ((GameSceneTopPlayerInfoUI.CurrLevelExp + RewardExp) >= CurrDefalutTotalExp))
         {
+            IsLevelUpStarted = true;
             StartCoroutine(WaitShowBattleEndUI());
         }
     }
