@@ -117,8 +117,7 @@ public class ClientMap : MonoBehaviour
                 // A ball id of 0 means an empty place and is skipped.
                 if (ballIDs[i] != 0)
                 {
-                    // GetABall also adds to _allPubBall, so every replayed id is stored twice.
-                    _allPubBall.Add(ballIDs[i]);
+                    // GetABall adds the id to _allPubBall.
                     GetABall(ballIDs[i], false);
                 }
             }
@@ -223,7 +222,7 @@ public class ClientMap : MonoBehaviour
         coinsLabel.text = this.coins.ToString();
 
         //all in
-        if (allin || coins == 0)
+        if (allin || this.coins == 0)
         {
             isALLIN = true;
             allin = true;
@@ -377,9 +376,12 @@ public class ClientMap : MonoBehaviour
         {
             try
             {
-                // The next seat may be unmapped; the lookup then returns null and the exception is
-                // swallowed.
-                TwentyEightClient.instance[(clientID + 1) % 3].firstAction = true;
+                // The next seat may be unmapped; the lookup then returns null and the seat after it
+                // is used.
+                var next = TwentyEightClient.instance[(clientID + 1) % 3];
+                if (next == null)
+                    next = TwentyEightClient.instance[(clientID + 2) % 3];
+                next.firstAction = true;
             }
             catch
             {
@@ -448,6 +450,7 @@ public class ClientMap : MonoBehaviour
                         // The local balance is overwritten from the player profile once the icon
                         // loads, after any server value was set.
                         coins = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Coins;
+                        coinsLabel.text = coins.ToString();
                     }
                 );
             }
