@@ -59,11 +59,12 @@ public class CueSlopeUI : BaseUI {
 				TempV3 = UIManager.Instance.GetLogicPositionFromScreenPosition (TempV3);
 				TempV3 = new Vector3 (TempV3.x - TweenPosition.to.x, TempV3.y - TweenPosition.to.y - leftTopPosY);
 				TempR = TempV3.magnitude;
-				// 57.29578 converts radians to degrees. The raw angle is stored in CueSlopeValue,
-				// while only the pivot rotation is clamped to 0..90; Atan of a negative ratio
+				// 57.29578 converts radians to degrees. The angle is clamped to 0..90 before it is
+				// applied to the pivot and stored in CueSlopeValue; Atan of a negative ratio
 				// gives a negative angle.
 				angle = 57.29578f * Mathf.Atan ((TempV3.y - PivotTrans.transform.localPosition.y) / (TempV3.x - PivotTrans.transform.localPosition.x));
-				PivotTrans.localEulerAngles = new Vector3 (0, 0, Mathf.Clamp (angle, 0f, 90f));
+				angle = Mathf.Clamp (angle, 0f, 90f);
+				PivotTrans.localEulerAngles = new Vector3 (0, 0, angle);
 				DataManager.Instance.CueSlopeValue = angle;
 				NewGameManager.Instance.m_kTableController.CueController.SetCueSlope ();
 			}
