@@ -95,9 +95,9 @@ public class CuesSlopAndBallPivotUI : BaseUI {
 	void Update ()
 	{
 		if (TweenPositionmark) {
-			// Without the parentheses, && binds before ||. The touch is read while OnPress is set
-			// even if touchCount is zero, and GetTouch(0) then has no touch to return.
-			if (Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Began || OnPress) {
+			// The parentheses make touchCount guard both cases, so GetTouch(0) is only read while
+			// a touch exists, even when OnPress is set.
+			if (Input.touchCount > 0 && (Input.GetTouch (0).phase == TouchPhase.Began || OnPress)) {
 				
 				MaxAngle = NewGameManager.Instance.SlopeAddition;
 				bae2.fillAmount = MaxAngle / 90;
@@ -138,7 +138,7 @@ public class CuesSlopAndBallPivotUI : BaseUI {
 				OnPress = true;
 			}
 			if (Input.touchCount > 0) {
-				if (Input.GetTouch (0).phase == TouchPhase.Ended) {
+				if (Input.GetTouch (0).phase == TouchPhase.Ended || Input.GetTouch (0).phase == TouchPhase.Canceled) {
 					OnPress = false;
 				}
 			}
