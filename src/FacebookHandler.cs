@@ -354,7 +354,7 @@ public class FacebookHandler : MonoBehaviour
 
     public void GetInvitableFriends()
     {
-        FB.API("/me/invitable_friends?limit=50?fields=id,name,picture", HttpMethod.GET, new FacebookDelegate<IGraphResult>(this.InvitableFriendsCallBack), null);
+        FB.API("/me/invitable_friends?limit=50&fields=id,name,picture", HttpMethod.GET, new FacebookDelegate<IGraphResult>(this.InvitableFriendsCallBack), null);
     }
 
     private void InvitableFriendsCallBack(IGraphResult result)
@@ -479,8 +479,8 @@ public class FacebookHandler : MonoBehaviour
             if (this.InviteMeNumeber != 0)
             {
                 this.SendtoWhoId = this.DealTheInviteMessageFromOthers();
-                // The count becomes the number of request entries, not the distinct count computed
-                // before.
+                // The count becomes the number of distinct inviters collected for the thanks
+                // message.
                 this.InviteMeNumeber = this.SendtoWhoId.Count;
             }
             else
@@ -592,8 +592,11 @@ public class FacebookHandler : MonoBehaviour
         {
             // Names are appended to the existing list without clearing it, so repeated calls add
             // to the names already stored; ids go into a new list.
-            this.SendToWhoName.Add(this.FacebookFriendMsgList[i].from.name);
-            list.Add(this.FacebookFriendMsgList[i].from.id);
+            if (this.CheckOldMessage(792, this.FacebookFriendMsgList[i].message) && this.FacebookFriendMsgList[i].from != null && this.FacebookFriendMsgList[i].from.id != null && !list.Contains(this.FacebookFriendMsgList[i].from.id))
+            {
+                this.SendToWhoName.Add(this.FacebookFriendMsgList[i].from.name);
+                list.Add(this.FacebookFriendMsgList[i].from.id);
+            }
         }
         return list;
     }
@@ -690,22 +693,29 @@ public class FacebookHandler : MonoBehaviour
     private void LoadNextSid(List<string> List1, int k)
     {
         // Keys are loaded one at a time, each load starting the next. A failed load retries the
-        // same key with no limit, and a null result stops the chain without setting allMark.
+        // same key with no limit, and a null result skips that key.
         DataManager.Instance.Client.BigDB.Load("serverid", List1[k], delegate (DatabaseObject result)
         {
             if (result != null)
             {
                 this.sidList.Add(result.GetValue("id").ToString());
-                if (List1.Count > k + 1)
+            }
+            if (List1.Count > k + 1)
+            {
+                this.LoadNextSid(List1, k + 1);
+            }
+            else
+            {
+                // allMark also makes GetServeridList return at once, so the friend data loads
+                // only once per session unless the flag is reset.
+                this.allMark = true;
+                if (this.sidList.Count > 0)
                 {
-                    this.LoadNextSid(List1, k + 1);
+                    this.StartCoroutine(this.WaitforData());
                 }
                 else
                 {
-                    // allMark also makes GetServeridList return at once, so the friend data loads
-                    // only once per session unless the flag is reset.
-                    this.allMark = true;
-                    this.StartCoroutine(this.WaitforData());
+                    this.MarkLoadNextTotalWinning = true;
                 }
             }
         }, delegate (PlayerIOError value)
@@ -747,8 +757,8 @@ public class FacebookHandler : MonoBehaviour
                 friendMessage.nickName = result.GetValue("NickName").ToString();
                 this.GameFriendMList.Add(friendMessage);
             }
-            // Unlike LoadNextSid, a null result here still moves on to the next key, so friends
-            // without a UserBase record are skipped.
+            // As in LoadNextSid, a null result here moves on to the next key, so friends without a
+            // UserBase record are skipped.
             if (List1.Count > k + 1)
             {
                 this.LoadNext(List1, k + 1);
@@ -930,9 +940,11 @@ public class FacebookHandler : MonoBehaviour
         }
         catch (WebException ex)
         {
-            // The error response body is logged. It can be null when the failure had no HTTP
-            // response.
-            Debug.Log(this.GetBody((HttpWebResponse)ex.Response));
+            // The error response body is logged when the failure had an HTTP response.
+            if (ex.Response != null)
+            {
+                Debug.Log(this.GetBody((HttpWebResponse)ex.Response));
+            }
             Debug.Log(ex.Message);
         }
         if (response == null)
