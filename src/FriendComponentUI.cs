@@ -60,7 +60,7 @@ public class FriendComponentUI : BaseUI
 
     void Update()
     {
-        if (FriendUI == null) return;
+        if (FriendUI == null || string.IsNullOrEmpty(url)) return;
         if (FriendUI.FriendIcons.ContainsKey(url))
         {
             HeadIcon.mainTexture = FriendUI.FriendIcons[url];
