@@ -327,11 +327,11 @@ public class GameSceneTopPlayerInfoUI : BaseUI
             {
                 SetEneBallsSprs();
                 // TargetBall 1 means a red is on: one generic red icon "S0" is shown if any of
-                // entries 1 to 14 is still on the table.
+                // entries 1 to 15 is still on the table.
                 if (NewGameManager.Instance.TargetBall == 1)
                 {
                     SetMyBallsSprs();
-                    for (int i = 1; i < 15; ++i)
+                    for (int i = 1; i < 16; ++i)
                     {
                         if (!NewGameManager.Instance.m_kTableController.AllBallsList[i].ballIsOut)
                         {
@@ -366,7 +366,7 @@ public class GameSceneTopPlayerInfoUI : BaseUI
                 if (NewGameManager.Instance.TargetBall == 1)
                 {
                     SetEneBallsSprs();
-                    for (int i = 1; i < 15; ++i)
+                    for (int i = 1; i < 16; ++i)
                     {
                         if (!NewGameManager.Instance.m_kTableController.AllBallsList[i].ballIsOut)
                         {
