@@ -49,14 +49,14 @@ public class HideBallArea : MonoBehaviour
     /// </summary>
     public void ClientRegister(Transform hideBallPos, EventDelegate.Callback callback, ClientMap client, int id = 0)
     {
-        // When an id is given, a callback is queued that assigns it. The callback takes the next
-        // index from GetIndex at finish time, so callbacks give out ids in the order they fire,
-        // starting at the first ball.
+        // When an id is given, a callback is queued that assigns it. The callback gives the id
+        // to the ball matched to this seat.
         if (id != 0)
         {
+            int ballIndex = index;
             hideBall[index].SetCallBack(() =>
             {
-                hideBall[GetIndex()].ChangeID(id);
+                hideBall[ballIndex].ChangeID(id);
             });
         }
         hideBall[index].SetCallBack(callback);
@@ -78,6 +78,8 @@ public class HideBallArea : MonoBehaviour
         {
             // The instant path places the balls directly and fires their finish callbacks by hand,
             // so the listeners behave as if the tween had finished.
+            tp.onFinished.Clear();
+            pubTW.onFinished.Clear();
             for (int i = 0; i < index; i++)
             {
                 hideBall[i].transform.parent = point[i].parent;
