@@ -103,12 +103,14 @@ public class JudgmentController : MonoBehaviour
                 }
                 break;
             case 0:
+                // No valid total is settled by the public ball count of all the seats passed in.
+                DisplayBallNumber(clients);
+                break;
             case 2:
             case 3:
 
-                // A tie, or no valid total, is settled by the public ball count of all the seats
-                // passed in, including seats whose totals were not the best.
-                DisplayBallNumber(clients);
+                // A tie is settled by the public ball count of the seats sharing the best total.
+                DisplayBallNumber(maxCounts.ToArray());
                 break;
             default:
                 Debug.LogError("判断最大分数的逻辑有误");
