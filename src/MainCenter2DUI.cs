@@ -57,6 +57,11 @@ public class MainCenter2DUI : BaseUI
     void CreateComponents()
     {
         int index = 0;
+        for (int i = 0; i < ListScript.Count; i++)
+        {
+            UIManager.Instance.DestroyComponentUI("Main2DComponentUI", ListScript[i].index);
+        }
+        ListScript.Clear();
         int ListCount = JsonManager.Instance.main2DMenuConfigure.Count;
         SetShowSort();
         for (int i = 0; i < ListCount; i++)
@@ -139,6 +144,8 @@ public class MainCenter2DUI : BaseUI
 
     void SetShowSort()
     { 
+        configure1 = new List<Main2DMenuConfigure>();
+        configure2 = new List<Main2DMenuConfigure>();
         for(int i = 0; i < JsonManager.Instance.main2DMenuConfigure.Count; i++)
         {
             if (JsonManager.Instance.main2DMenuConfigure[i].Unlock)
