@@ -191,9 +191,8 @@ public class MainLeftTopUI : BaseUI
             var minutesString = deltaTime.Minutes.ToString().Length > 1 ? deltaTime.Minutes.ToString() : "0" + deltaTime.Minutes;
             var secondString = deltaTime.Seconds.ToString().Length > 1 ? deltaTime.Seconds.ToString() : "0" + deltaTime.Seconds;
             
-            // The label is updated only while at least one hour remains, so in the last hour it
-            // keeps its previous text.
-            if (deltaTime.Hours > 0)
+            // The label is updated on every refresh, including the last hour of the countdown.
+            if (deltaTime.Hours >= 0)
             {
                 FreeCoinsTimer.text = "0" + deltaTime.Hours.ToString() + ":" + minutesString + ":" + secondString;
             }
@@ -241,8 +240,8 @@ public class MainLeftTopUI : BaseUI
                 break;
             }
         }
-        // If no tier is above the player's points, the result is 0/0, which is NaN.
-        return num / v;
+        // If no tier is above the player's points, the progress is full.
+        return v > 0 ? num / v : 1f;
 
 
     }
