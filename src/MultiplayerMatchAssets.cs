@@ -25,11 +25,11 @@ public class MultiplayerMatchAssets
     {
         for (int i = 0; i < playerList.Length; i++)
         {
-            if (playerList[i].serverID.Equals(winnerID))
+            if (playerList[i].serverID.Equals(winnerID.ToString()))
             {
                 winnerList.Add(i);
             }
-            if (playerList[i].serverID.Equals(loserID))
+            if (playerList[i].serverID.Equals(loserID.ToString()))
             {
                 loserList.Add(i);
             }
