@@ -18,7 +18,7 @@ public class MultiplayerMatchUI : BaseUI
 
     /// <summary>
     /// Inclusive range of player indices that can meet in each match slot; e.g. slot 4 covers
-    /// players 0-3 and slot 6 covers 3-7.
+    /// players 0-3 and slot 5 covers 4-7. The final, slot 6, has no entry.
     /// </summary>
     private int[] leftMatchPos = { 0, 2, 4, 6, 0, 4 };
     private int[] rightMatchPos = { 1, 3, 5, 7, 3, 7 };
@@ -234,7 +234,7 @@ public class MultiplayerMatchUI : BaseUI
     /// </summary>
     public void MatchRoleUIPosChange(int winnerIndex, int loserIndex)
     {
-        for (int i = 0; i < multiplayerMatchInfo.Length; i++)
+        for (int i = 0; i < multiplayerMatchInfo.Length - 1; i++)
         {
             if (winnerIndex <= rightMatchPos[i] && winnerIndex >= leftMatchPos[i] &&
                 loserIndex <= rightMatchPos[i] && loserIndex >= leftMatchPos[i])
@@ -242,6 +242,7 @@ public class MultiplayerMatchUI : BaseUI
                 if (nextRoleInfo[i] == 1)
                 {
                     multiplayerMatchInfo[nextMatch[i]].matchRole1Info.roleName.text = roleName;
+                    multiplayerMatchInfo[nextMatch[i]].role1name = roleName;
                     multiplayerMatchInfo[nextMatch[i]].matchRole1Info.roleLevel.text = roleLevel;
                     multiplayerMatchInfo[nextMatch[i]].matchRole1Info.index = roleIndex;
                     multiplayerMatchInfo[nextMatch[i]].matchRole1Info.roleCup.gameObject.SetActive(false);
@@ -257,6 +258,7 @@ public class MultiplayerMatchUI : BaseUI
                 else
                 {
                     multiplayerMatchInfo[nextMatch[i]].matchRole2Info.roleName.text = roleName;
+                    multiplayerMatchInfo[nextMatch[i]].role2name = roleName;
                     multiplayerMatchInfo[nextMatch[i]].matchRole2Info.roleLevel.text = roleLevel;
                     multiplayerMatchInfo[nextMatch[i]].matchRole2Info.index = roleIndex;
                     multiplayerMatchInfo[nextMatch[i]].matchRole2Info.roleCup.gameObject.SetActive(false);
