@@ -112,6 +112,10 @@ public class PlayerProfileUI : PopUpMenuBaseUI
     private int trophyMaxNum;
     private int tempValue;
     /// <summary>
+    /// 金币图标初始x坐标
+    /// </summary>
+    private float coinsIconBaseX = float.NaN;
+    /// <summary>
     /// 技能系统增强系数
     /// </summary>
     private float forceAddition;
@@ -195,6 +199,7 @@ public class PlayerProfileUI : PopUpMenuBaseUI
         // Only completed achievements count, and the "fledging" entry never counts.
         achievement = DataManager.Instance.Client.Achievements.MyAchievements;
 
+        progress = 0;
         for (int i = 0; i < achievement.Length; i++)
         {
             if (achievement[i].Completed && achievement[i].Id != "fledging")
@@ -336,7 +341,11 @@ public class PlayerProfileUI : PopUpMenuBaseUI
 
         // The coin icon is moved left by the label width, after scaling its x by the screen ratio,
         // so it sits before the number.
-        CoinsIcon.localPosition = new Vector3(CoinsIcon.localPosition.x * UIManager.screenRationToNormal - TotalWinning.width, CoinsIcon.localPosition.y, CoinsIcon.localPosition.z);
+        if (float.IsNaN(coinsIconBaseX))
+        {
+            coinsIconBaseX = CoinsIcon.localPosition.x;
+        }
+        CoinsIcon.localPosition = new Vector3(coinsIconBaseX * UIManager.screenRationToNormal - TotalWinning.width, CoinsIcon.localPosition.y, CoinsIcon.localPosition.z);
 
         GamesWon.text = PlayerDataManager.Instance.currRoledata.playerContestAssets.WinGames + " of " + PlayerDataManager.Instance.currRoledata.playerContestAssets.TotalGames;
         // Zero wins shows 0% without dividing, which also covers zero games played.
