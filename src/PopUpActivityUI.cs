@@ -137,7 +137,7 @@ public class PopUpActivityUI : PopUpMenuBaseUI
 						ListScript[ListScript.Count - 1].InitData(ActivityManager.Instance.map[ActivityManager.Instance.ActivitiesList.list[i]]);
 					}
                 }
-                else
+                else if(ActivityManager.Instance.map.ContainsKey(ActivityManager.Instance.ActivitiesList.list[i]))
                 {
                     if (DataManager.Instance.ActivitySevenSign.List.Count > 0)
                     {
@@ -145,8 +145,8 @@ public class PopUpActivityUI : PopUpMenuBaseUI
                         ListScript.Add(UIManager.Instance.GetComponentUI("ActivityComponentUI", i) as ActivityComponentUI);
 						
 						ListScript[ListScript.Count - 1].transform.localScale *= UIManager.screenRationToNormal;
-						// This branch also runs for ids missing from map, where the map lookup
-						// here would throw.
+						// This branch runs only for ids present in map, so the map lookup
+						// here finds the event.
 						ListScript[ListScript.Count - 1].InitData(ActivityManager.Instance.map[ActivityManager.Instance.ActivitiesList.list[i]]);
                     }
                 }
