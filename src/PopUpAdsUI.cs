@@ -156,10 +156,17 @@ public class PopUpAdsUI : BaseUI
 
     private static void Analysis(string data, ref string UIName, ref int num)
     {
-        // Splits at the last '#'; a string without '#' makes Substring throw, and a non-numeric
-        // suffix makes int.Parse throw.
-        UIName = data.Substring(0, data.LastIndexOf("#"));
-        num = int.Parse(data.Substring(data.LastIndexOf("#") + 1));
+        // Splits at the last '#'; a string without '#' is taken whole as the name with number 0, and
+        // a non-numeric suffix makes int.Parse throw.
+        int index = data.LastIndexOf("#");
+        if (index < 0)
+        {
+            UIName = data;
+            num = 0;
+            return;
+        }
+        UIName = data.Substring(0, index);
+        num = int.Parse(data.Substring(index + 1));
     }
 
     
