@@ -115,6 +115,7 @@ public class PopUpGotFragUI : BaseUI
         // are ignored.
         if (IsClick)
         {
+            IsClick = false;
             NGUITools.SetActive(CueFragsEct.gameObject, false);
             CueFragHideOut.PlayForward();
             StartCoroutine(WaitPlayCoinsAni());
