@@ -600,7 +600,7 @@ public class PopUpRankingListUI : PopUpMenuBaseUI
             {
                 WorldDBObj = WorldRankManager.Instance.GetThisWeekWorldRankData;
                 DBObj = WorldDBObj;
-                ChangePage(WorldPage);
+                ChangePage(WorldPage, true);
 
                 // The list and clip window are reset to their starting offsets, so a new page
                 // opens scrolled to the top.
@@ -617,7 +617,7 @@ public class PopUpRankingListUI : PopUpMenuBaseUI
             {
                 CountryObj = WorldRankManager.Instance.GetThisWeekCountryRankData;
                 DBObj = CountryObj;
-                ChangePage(CountryPage);
+                ChangePage(CountryPage, true);
                 ListTrans.transform.localPosition = new Vector3(0, startY-1, 0);
                 Panel.clipOffset = new Vector2(0,  - 231);
 
