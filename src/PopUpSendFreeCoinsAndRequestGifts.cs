@@ -166,6 +166,7 @@ public class PopUpSendFreeCoinsAndRequestGifts : BaseUI
 		{
 			UIManager.Instance.DestroyComponentUI("SendFreeCoinsAndRequestGiftsComponentUI", i);
 		}
+		ListScript.Clear();
 	}
 
 	/// <summary>
