@@ -86,8 +86,7 @@ public class PopUpVIPUI : PopUpMenuBaseUI
             GetCurrVipPoint(currVipPoint);
 
             // For example, with tiers at 100 and 300 points and 180 points held, this shows
-            // "80/300". The left side is measured from the current tier, but the right side is the
-            // next tier's full threshold.
+            // "80/200". Both sides are measured from the current tier.
             nowExp.text = currtierexp + "/" + nexttierexp;
 
             progressbar.value = (float)currtierexp/ (float)nexttierexp;
@@ -262,7 +261,7 @@ public class PopUpVIPUI : PopUpMenuBaseUI
             if (configure[i].NeedPoint > vipPoint)
             {
                 currtierexp = vipPoint - (uint)configure[i-1].NeedPoint;
-                nexttierexp = (uint)configure[i].NeedPoint;
+                nexttierexp = (uint)configure[i].NeedPoint - (uint)configure[i-1].NeedPoint;
                 return;
             }
         }
