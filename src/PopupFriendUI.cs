@@ -93,6 +93,8 @@ public class PopupFriendUI : PopUpMenuBaseUI
 
 	private int StartY;
 
+	private float CueLimitStartX;
+
 	public bool SelectAll = true;
 
 	public Dictionary<string, Texture2D> InviteIcons = new Dictionary<string, Texture2D>();
@@ -115,6 +117,7 @@ public class PopupFriendUI : PopUpMenuBaseUI
 	{
 	    this.UIName  = "PopupFriendUI";
 		this.StartY = 0;
+		this.CueLimitStartX = this.CueLimitObj.transform.localPosition.x;
 		this.Search = new List<FriendMessage>();
 		this.SearchScript = new List<FriendComponentUI>();
 		this.InviteScript = new List<InviteComponentUI>();
@@ -398,8 +401,8 @@ public class PopupFriendUI : PopUpMenuBaseUI
 	}
 
 	/// <summary>
-	/// Row 0 is always the local player, so rows number friends + 1. FriendScript is never cleared,
-	/// so opening the tab again appends to the earlier rows.
+	/// Row 0 is always the local player, so rows number friends + 1. FriendScript is cleared once
+	/// the list has loaded, so opening the tab again rebuilds the rows.
 	/// </summary>
 	private IEnumerator WaitCreateFriendComponentUI()
 	{
@@ -408,6 +411,7 @@ public class PopupFriendUI : PopUpMenuBaseUI
 		{
 			yield return null;
 		}
+		this.FriendScript.Clear();
 		int num = 0;
 		num = FacebookHandler.Instance.GameFriendMList.Count + 1;
 		for (int i = 0; i < num; i++)
@@ -634,9 +638,9 @@ public class PopupFriendUI : PopUpMenuBaseUI
 		CueConfigure cueConfigure = JsonManager.Instance.findCueByID(PopupFreeCueUI.CueId);
 		// The cue's name entry is a format string, filled with language entry 46.
 		this.CuesName.text = string.Format(JsonManager.Instance.languageConfigure[(int)cueConfigure.Name], JsonManager.Instance.languageConfigure[46]);
-		// Moves the limit badge right by the name label's width, from its current position, so
-		// each call shifts it further.
-		this.CueLimitObj.transform.localPosition = new Vector3(this.CueLimitObj.transform.localPosition.x + (float)this.CuesName.width, this.CueLimitObj.transform.localPosition.y, 0f);
+		// Moves the limit badge right by the name label's width, from its starting position, so
+		// repeated calls place it the same way.
+		this.CueLimitObj.transform.localPosition = new Vector3(this.CueLimitStartX + (float)this.CuesName.width, this.CueLimitObj.transform.localPosition.y, 0f);
 		this.ForceValue.text = JsonManager.Instance.GetAttributeStr((int)cueConfigure.Force);
 		this.AimValue.text = JsonManager.Instance.GetAttributeStr(cueConfigure.Aim);
 		this.SpinValue.text = JsonManager.Instance.GetAttributeStr(cueConfigure.Spin);
