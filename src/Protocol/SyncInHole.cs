@@ -19,7 +19,7 @@ namespace Protocol {
 				if (connection == null || !connection.Connected)  {
 					
 					
-					if ((DataManager.Instance.GameType != GameType.Offline8Ball) && (DataManager.Instance.GameType != GameType.OfflineSnooker))  {
+					if ((DataManager.Instance.GameType != GameType.Offline8Ball) && (DataManager.Instance.GameType != GameType.OfflineSnooker) && (DataManager.Instance.GameType != GameType.OffLineSidePocket))  {
 						PlayerIODataBaseServerSessionManager.Instance.MyRoom.SyncInHole(ballID, holeID);
 						}
 					
