@@ -20,9 +20,9 @@ public class SyncShotTimeData : ReqProtocolBase {
 		}
 		count *= 3;
 
-		data[count + 1] = CuePivotAngles.x;
-		data[count + 2] = CuePivotAngles.y;
-		data[count + 3] = CuePivotAngles.z;
+		data[count] = CuePivotAngles.x;
+		data[count + 1] = CuePivotAngles.y;
+		data[count + 2] = CuePivotAngles.z;
 		count += 3;
 		data[count++] = cueslope;
 		data[count++] = focevalue;
