@@ -169,6 +169,10 @@ public class ShopCuesComponentUI : BaseUI
         HalfPriceBuyBtn.SetActive(false);
         // The two lookups below set CurrLimitCue and IsHalfPriceCue. SetPageOnclickShow depends on
         // them, so they must run first.
+        IsLimitCue = false;
+        IsHalfPriceCue = false;
+        CurrLimitCue = new CueAsset();
+        HalfPriceAssets = new CueAsset();
         CurrCueIsLimitCue(id);
         CurrCueIsHalfPriceCue(id);
         SetPageOnclickShow();
@@ -943,14 +947,14 @@ public class ShopCuesComponentUI : BaseUI
     }
 
     /// <summary>
-    /// Takes the first time-limited entry whose id text contains this id, again as a substring
-    /// match. The flag is only ever set and never cleared.
+    /// Takes the first time-limited entry whose id equals this id. The flag is only set here;
+    /// CreateCueInShopCuesUI clears it before each fill.
     /// </summary>
     private void CurrCueIsLimitCue(int cueid)
     {
         for (int i = 0; i < NewTimeLimitCue.Instance.TimeLimitCueListCanUse.Count; i++)
         {
-            if (NewTimeLimitCue.Instance.TimeLimitCueListCanUse[i].Id.ToString().Contains(cueid.ToString()))
+            if (NewTimeLimitCue.Instance.TimeLimitCueListCanUse[i].Id == cueid)
             {
                 CurrLimitCue = NewTimeLimitCue.Instance.TimeLimitCueListCanUse[i];
                 IsLimitCue = true;
@@ -960,13 +964,13 @@ public class ShopCuesComponentUI : BaseUI
     }
 
     /// <summary>
-    /// Same substring matching as above, against the half-price list. The first match wins.
+    /// Same id matching as above, against the half-price list. The first match wins.
     /// </summary>
     private void CurrCueIsHalfPriceCue(int cueid)
     {
         for (int i = 0; i < NewTimeLimitCue.Instance.HalfPriseCueList.Count; i++)
         {
-            if (NewTimeLimitCue.Instance.HalfPriseCueList[i].Id.ToString().Contains(cueid.ToString()))
+            if (NewTimeLimitCue.Instance.HalfPriseCueList[i].Id == cueid)
             {
                 HalfPriceAssets = NewTimeLimitCue.Instance.HalfPriseCueList[i];
                 IsHalfPriceCue = true;
