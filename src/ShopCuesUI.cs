@@ -168,7 +168,7 @@ public class ShopCuesUI : PopUpMenuBaseUI
 			num = JsonManager.Instance.cuesShopConfigure.CoinsTabID.Count;
 			break;
 		case 1:
-			num = JsonManager.Instance.cuesShopConfigure.JewelsTabID.Count - NewTimeLimitCue.Instance.TimeLimitCueListCanUse.Count;
+			num = JsonManager.Instance.cuesShopConfigure.JewelsTabID.Count;
 			break;
 		case 2:
 			num = JsonManager.Instance.cuesShopConfigure.TreasureTabID.Count;
@@ -178,6 +178,7 @@ public class ShopCuesUI : PopUpMenuBaseUI
 			break;
 		}
 		RealContainsCuesID.Clear();
+		TreasureCuesId.Clear();
 		for (int i = 0; i < num; i++)
 		{
 			switch (currentPage)
@@ -195,12 +196,17 @@ public class ShopCuesUI : PopUpMenuBaseUI
 				}
 				if (NewTimeLimitCue.Instance.TimeLimitCueListCanUse.Count > 0)
 				{
+					bool flag = false;
                     for (int j = 0; j < NewTimeLimitCue.Instance.TimeLimitCueListCanUse.Count; j++)
 					{
-						if (!NewTimeLimitCue.Instance.TimeLimitCueListCanUse[j].Id.ToString().Contains(JsonManager.Instance.cuesShopConfigure.JewelsTabID[i].ToString()))
+						if (NewTimeLimitCue.Instance.TimeLimitCueListCanUse[j].Id == JsonManager.Instance.cuesShopConfigure.JewelsTabID[i])
 						{
-							RealContainsCuesID.Add(JsonManager.Instance.cuesShopConfigure.JewelsTabID[i]);
+							flag = true;
 						}
+					}
+					if (!flag)
+					{
+						RealContainsCuesID.Add(JsonManager.Instance.cuesShopConfigure.JewelsTabID[i]);
 					}
 				}
 				else
