@@ -56,10 +56,10 @@ public class ShopLevelGiftComponentUI : BaseUI {
 			AssetsValueLabel[0].text = MathHelper.Instance.Get888Comma888FormatString(DataManager.Instance.LevelGiftConfigure.List[giftType].coins);
 			AssetsValueLabel[1].text = MathHelper.Instance.Get888Comma888FormatString(DataManager.Instance.LevelGiftConfigure.List[giftType].cash);
 			AssetsValueLabel[2].text = MathHelper.Instance.Get888Comma888FormatString(DataManager.Instance.LevelGiftConfigure.List[giftType].box);
-			// Shifts diamonds and box right by 200 only when an earlier asset is shown, so visible
+			// Shifts diamonds and box right by 200 for each earlier asset that is shown, so visible
 			// items never leave a gap at the left.
 			AssetsTrans[1].localPosition = new Vector3(DataManager.Instance.LevelGiftConfigure.List[giftType].coins > 0 ? 200 : 0, AssetsTrans[1].localPosition.y, AssetsTrans[1].localPosition.z);
-			AssetsTrans[2].localPosition = new Vector3((DataManager.Instance.LevelGiftConfigure.List[giftType].coins > 0 || DataManager.Instance.LevelGiftConfigure.List[giftType].cash > 0) ? 200 : 0, AssetsTrans[2].localPosition.y, AssetsTrans[2].localPosition.z);
+			AssetsTrans[2].localPosition = new Vector3((DataManager.Instance.LevelGiftConfigure.List[giftType].coins > 0 ? 200 : 0) + (DataManager.Instance.LevelGiftConfigure.List[giftType].cash > 0 ? 200 : 0), AssetsTrans[2].localPosition.y, AssetsTrans[2].localPosition.z);
 			// Hidden items are never reactivated here, so the panel relies on a fresh instance for
 			// each gift.
 			if(DataManager.Instance.LevelGiftConfigure.List[giftType].coins == 0){
