@@ -241,7 +241,7 @@ public class ShopUI : PopUpMenuBaseUI
 		
 		// Nothing is built when the activity has no assets, but the loading object is still hidden
 		// below.
-		if (gift.Assets.Count > 0) {
+		if (gift != null && gift.Assets.Count > 0) {
 			for (int everyGift = 0; everyGift < num; everyGift++) {
 				
 				if (CheckLevelGiftToShow () && everyGift == 0) {
@@ -380,13 +380,14 @@ public class ShopUI : PopUpMenuBaseUI
 	}
 
 	/// <summary>
-	/// Turns off buying on each card whose reward is already claimed for this mark; card index i is
-	/// passed as the reward index.
+	/// Turns off buying on each card whose reward is already claimed for this mark; the card's
+	/// config index (card index less one when the level gift card is in slot 0) is the reward index.
 	/// </summary>
 	public void RefreshGift (int mark)
 	{
-		for (int i = 0; i < ActivityGiftScript.Count; i++) {
-			if (ActivityManager.Instance.IsGotReward (i, mark)) {
+		int offset = ActivityGiftScript.Count > giftConfigure.Count ? 1 : 0;
+		for (int i = offset; i < ActivityGiftScript.Count; i++) {
+			if (ActivityManager.Instance.IsGotReward (i - offset, mark)) {
 				ActivityGiftScript [i].BuyBtn.enabled = false;
 				ActivityGiftScript [i].BuyScaleBtn.enabled = false;
 				ActivityGiftScript [i].MaskSpr.SetActive (false);
