@@ -65,6 +65,7 @@ public class SlotsManager
             // map to 0..3. Any other bet size can fall outside the four-slot arrays.
             slotPoolmark = slotPoolMarkAll[cathectic.ToString().Length - 2];
             lastusewhichone = lastUseWhichOneAll[cathectic.ToString().Length - 2];
+            UseWhichOne = lastusewhichone;
         }
 
         if (firstPlaythisGame < 20)
@@ -225,7 +226,10 @@ public class SlotsManager
                 {
                     if (0.4f * Pool(cathectic, TimeManager.Instance.ServerTime) < Pool(cathectic, TimeManager.Instance.ServerTime.AddMinutes(10)))
                     {
-                        UseWhichOne -= 3;
+                        if (UseWhichOne >= 3)
+                        {
+                            UseWhichOne -= 3;
+                        }
                         slotPoolMarkAll[cathectic.ToString().Length - 2] = false;
                         slotPoolmark = false;
                     }
