@@ -552,7 +552,9 @@ public class TwentyEightClient
         // The cached start message is handled first so the seats are mapped before any queued
         // message is replayed.
         initia.Invoke(rltbase);
-        foreach (RltProtocolBase rlt in this.rlt)
+        RltProtocolBase[] pending = this.rlt.ToArray();
+        this.rlt.Clear();
+        foreach (RltProtocolBase rlt in pending)
         {
             rlt.handler();
         }
