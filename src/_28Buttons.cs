@@ -207,16 +207,19 @@ public class _28Buttons : MonoBehaviour
             {
                 UISprite raiseButton = raiseButtons.transform.GetChild(i).GetComponent<UISprite>();
                 UILabel number = raiseButton.transform.GetChild(0).GetComponent<UILabel>();
-                if (i < stake.Length)
-                {
-                    number.text = stake[i].ToString();
-                }
-                else
-                {
-                    number.text = "---";
-                }
                 raiseNumber.Add(number);
                 raiseIcon.Add(raiseButton);
+            }
+        }
+        for (int i = 0; i < raiseNumber.Count; i++)
+        {
+            if (i < stake.Length)
+            {
+                raiseNumber[i].text = stake[i].ToString();
+            }
+            else
+            {
+                raiseNumber[i].text = "---";
             }
         }
     }
