@@ -10,9 +10,12 @@ public class _28Icon : MonoBehaviour
     void Start()
     {
         sprite = GetComponent<UISprite>();
+        // An icon that DisplayIcon showed before Start already holds its tween and stays shown.
+        bool shown = ts != null;
         ts = GetComponent<TweenScale>();
         strPos = transform.position;
-        SetActive(false);
+        if (!shown)
+            SetActive(false);
     }
 
     /// <summary>
@@ -23,6 +26,10 @@ public class _28Icon : MonoBehaviour
     {
         if (active)
         {
+            if (ts == null)
+            {
+                ts = GetComponent<TweenScale>();
+            }
             ts.ResetToBeginning();
             ts.from = Vector3.one * 1.5f;
             ts.to = Vector3.one;
