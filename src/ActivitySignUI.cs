@@ -151,7 +151,8 @@ public class ActivitySignUI : BaseUI
 		
 		int weeknow = Convert.ToInt32(CurrServerTime.DayOfWeek);
 		if(weeknow == 0) weeknow = 7;
-		if(dd >= 7 || dd >= weeknow) 
+		DateTime weekStart = CurrServerTime.Date.AddDays(1 - weeknow);
+		if(dd >= 7 || StartTime < weekStart) 
 				index = 0;
 		else
 				index = PlayerDataManager.Instance.currRoledata.playerCoinsAssets.SevenSignCount;
