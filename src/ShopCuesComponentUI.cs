@@ -929,16 +929,15 @@ public class ShopCuesComponentUI : BaseUI
     }
 
     /// <summary>
-    /// A match means the player holds the cue with LifeTime 0 or less. Ids are matched as decimal
-    /// substrings, so id 12 also matches 112. The comparison uses the cueid field, not the
-    /// parameter.
+    /// A match means the player holds the cue with LifeTime 0 or less. The comparison uses the
+    /// cueid field, not the parameter.
     /// </summary>
     private bool IsHaveCurrrentCue(int Cueid)
     {
         bool isHave = false;
         for (int i = 0; i < PlayerDataManager.Instance.currRoledata.playerCuesAssets.CuesList.Count; i++)
         {
-            if (PlayerDataManager.Instance.currRoledata.playerCuesAssets.CuesList[i].Id.ToString().Contains(cueid.ToString()) && PlayerDataManager.Instance.currRoledata.playerCuesAssets.CuesList[i].LifeTime <= 0)
+            if (PlayerDataManager.Instance.currRoledata.playerCuesAssets.CuesList[i].Id == cueid && PlayerDataManager.Instance.currRoledata.playerCuesAssets.CuesList[i].LifeTime <= 0)
             {
                 isHave = true;
             }
