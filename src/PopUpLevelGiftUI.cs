@@ -56,10 +56,10 @@ public class PopUpLevelGiftUI : BaseUI
             AssetsValueLabel[0].text = MathHelper.Instance.Get888Comma888FormatString(DataManager.Instance.LevelGiftConfigure.List[giftType].coins);
             AssetsValueLabel[1].text = MathHelper.Instance.Get888Comma888FormatString(DataManager.Instance.LevelGiftConfigure.List[giftType].cash);
             AssetsValueLabel[2].text = MathHelper.Instance.Get888Comma888FormatString(DataManager.Instance.LevelGiftConfigure.List[giftType].box);
-            // The cash and box items move to x 300 when an item before them has a nonzero amount,
-            // else to 0; items with zero amounts are hidden.
+            // The cash and box items move right by 300 for each item before them with a nonzero
+            // amount; items with zero amounts are hidden.
             AssetsTrans[1].localPosition = new Vector3(DataManager.Instance.LevelGiftConfigure.List[giftType].coins > 0 ? 300 : 0, AssetsTrans[1].localPosition.y, AssetsTrans[1].localPosition.z);
-            AssetsTrans[2].localPosition = new Vector3((DataManager.Instance.LevelGiftConfigure.List[giftType].coins > 0 || DataManager.Instance.LevelGiftConfigure.List[giftType].cash > 0) ? 300 : 0, AssetsTrans[2].localPosition.y, AssetsTrans[2].localPosition.z);
+            AssetsTrans[2].localPosition = new Vector3((DataManager.Instance.LevelGiftConfigure.List[giftType].coins > 0 ? 300 : 0) + (DataManager.Instance.LevelGiftConfigure.List[giftType].cash > 0 ? 300 : 0), AssetsTrans[2].localPosition.y, AssetsTrans[2].localPosition.z);
             if (DataManager.Instance.LevelGiftConfigure.List[giftType].coins == 0)
             { NGUITools.SetActive(AssetsTrans[0].gameObject, false); }
             if (DataManager.Instance.LevelGiftConfigure.List[giftType].cash == 0)
