@@ -97,6 +97,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheShopOpensWhenNoGiftPackIsOnOffer()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // The sign-in and a count activity, no gift packs.
+                ServerKeeps(run, "Activities", "current", Activities());
+                LogIn(run);
+                run.Do("press MainRightBottomUI.OnPressShopPanel", "wait 3");
+                ShopUI shop = UIManager.Instance.GetUI("ShopUI") as ShopUI;
+                Assert.False(shop.Loading.activeSelf);
+                Assert.True(shop.GiftList.activeSelf);
+            }
+        }
+
+        [Fact]
         public void TheRankingShowsThisWeeksPlayersAndTheirPlaces()
         {
             using (GameRun run = new GameRun())
