@@ -75,6 +75,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASignInLateLastSundayStartsThisWeekAgainFromTheFirstDay()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // All seven days of last week signed, the last a minute before this Monday.
+                System.DateTime monday = System.DateTime.Now.Date.AddDays(-(((int)System.DateTime.Now.DayOfWeek + 6) % 7));
+                LobbyTests.ServerKeeps(run, "PlayerCoinsAssets", LobbyTests.Guest, new PlayerIOClient.DatabaseObject().Set("Coins", 1000L)
+                    .Set("Cash", 0).Set("Box", 0).Set("Score", 0).Set("SevenSignCount", 7).Set("SevenSignLasetTime", monday.AddMinutes(-1)));
+                ServerDataTests.LogIn(run);
+                run.Do("press MainLeftBottomUI.OnPressActivityPanel", "wait 3");
+                ActivitySignUI sign = (UIManager.Instance.GetUI("PopUpActivityUI") as PopUpActivityUI).SignInUIObj;
+                Assert.True(sign.ListScript[0].ItemBtn.isEnabled);
+                Assert.False(sign.ListScript[1].ItemBtn.isEnabled);
+            }
+        }
+
+        [Fact]
         public void TwoSlotSpinsStopAndShowTheirWins()
         {
             using (GameRun run = new GameRun())
