@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -176,6 +177,23 @@ namespace Game.Tests
                     return;
                 }
                 Assert.Fail("The player won no game.");
+            }
+        }
+
+        [Fact]
+        public void APlayerSeatedBackAtTheGameSeesEachBallOnce()
+        {
+            using (GameRun run = new GameRun())
+            {
+                LogIn(run, 1000);
+                EnterTable(run);
+                for (int i = 0; i < 40 && !MyTurn(); i++) run.Do("wait 0.5");
+                // The next seat takes a ball before the player leaves and comes back.
+                run.Do("press _28Buttons.FoldButton", "wait 2", "click Table/back", "wait 1");
+                EnterTable(run);
+                ClientMap next = TwentyEightClient.instance[(TwentyEightClient.instance.theClientID + 1) % 3];
+                Assert.NotEmpty(next.allPublicBall);
+                Assert.All(TwentyEightClient.instance.clientMaps, seat => Assert.Equal(seat.allPublicBall.Distinct(), seat.allPublicBall));
             }
         }
 
