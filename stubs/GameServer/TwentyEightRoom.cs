@@ -408,8 +408,9 @@ namespace GameServer
         }
 
         /// <summary>The winner as the client judges the seats still in: the best score not over
-        /// 28; on a tie (or none under 29) the most public balls among those seats, then the
-        /// highest public ball. The winner takes all that was put in.</summary>
+        /// 28; on a tie the most public balls among the tied seats (with none under 29, among
+        /// all those seats), then the highest public ball. The winner takes all that was put
+        /// in.</summary>
         int Judge()
         {
             List<int> inGame = Enumerable.Range(0, Seats).Where(i => seats[i].In).ToList();
@@ -417,8 +418,9 @@ namespace GameServer
             int best = inGame.Select(i => seats[i].Score).Where(s => s <= 28).DefaultIfEmpty(-1).Max();
             List<int> top = inGame.Where(i => seats[i].Score == best).ToList();
             if (top.Count == 1) return top[0];
-            int most = inGame.Max(i => seats[i].balls.Count);
-            List<int> many = inGame.Where(i => seats[i].balls.Count == most).ToList();
+            if (top.Count == 0) top = inGame;
+            int most = top.Max(i => seats[i].balls.Count);
+            List<int> many = top.Where(i => seats[i].balls.Count == most).ToList();
             if (many.Count == 1) return many[0];
             return many.OrderByDescending(i => seats[i].balls.DefaultIfEmpty(0).Max()).First();
         }
