@@ -33,6 +33,13 @@ public class PopupFreeCueUI : BaseUI
 
     public UISprite CueLevel;
 
+    private float LimitTimeStartX;
+
+    void Awake()
+    {
+        LimitTimeStartX = Limit_Time.transform.localPosition.x;
+    }
+
     public override void Show()
     {
         InitData(CueId);
@@ -51,7 +58,7 @@ public class PopupFreeCueUI : BaseUI
         CueConfigure cueConfigure = JsonManager.Instance.findCueByID(cueID);
         CueName.text = string.Format(JsonManager.Instance.languageConfigure[cueConfigure.Name], JsonManager.Instance.languageConfigure[46]);
 
-        Limit_Time.transform.localPosition = new Vector3(Limit_Time.transform.localPosition.x + CueName.width + 10, Limit_Time.transform.localPosition.y, 0);
+        Limit_Time.transform.localPosition = new Vector3(LimitTimeStartX + CueName.width + 10, Limit_Time.transform.localPosition.y, 0);
 
         CueLevel.spriteName = MathHelper.Instance.GetCuesLevel(cueID);
 
