@@ -136,6 +136,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheWorldTabPressedAgainShowsTheRankingAsItNowStands()
+        {
+            using (GameRun run = new GameRun())
+            {
+                LogIn(run);
+                int week = WorldRankManager.Instance.GetThisWeekNumber();
+                ServerKeeps(run, "WorldRank", week.ToString(), new DatabaseObject().Set("List", Array(Me)));
+                run.Do("press MainRightBottomUI.OnPressRankPanel", "wait 2");
+                // Ann passes the player this week.
+                ServerKeeps(run, "UserBase", "ann", new DatabaseObject().Set("NickName", "Ann").Set("IconUrl", "").Set("Country", "").Set("Level", 3));
+                ServerKeeps(run, "WorldRank", week.ToString(), new DatabaseObject().Set("List", Array("ann", Me)));
+                run.Do("press PopUpRankingListUI.OnPressWorldHanlder", "wait 2");
+
+                Assert.Equal("Ann", (UIManager.Instance.GetComponentUI("RankComponentUI", 0) as RankComponentUI).RoleName.text);
+            }
+        }
+
+        [Fact]
         public void ClaimingLastWeeksRankRewardMarksTheWeekClaimed()
         {
             using (GameRun run = new GameRun())
