@@ -101,5 +101,28 @@ namespace Game.Tests
                 Assert.Equal(cash + (won.ItemType == 2 ? won.ItemNum : 0), PlayerDataManager.Instance.currRoledata.playerCoinsAssets.Cash);
             }
         }
+
+        [Fact]
+        public void AnAdWithNoScreenToOpenShowsWithoutItsGoButton()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // A player of level 10, and the server's one ad opens no screen.
+                ServerDataTests.Profile(run, Me, new DatabaseObject().Set("NickName", "Guest").Set("Level", 10).Set("Exp", 5000L));
+                PlayerIO.Connect("server", "server", delegate (Client server)
+                {
+                    server.BigDB.Load("Ads", "current", delegate (DatabaseObject ads)
+                    {
+                        ads.Set("List", new DatabaseArray().Add(new DatabaseObject().Set("ImageUrl", "https://ads.example/news.png").Set("OpenUI", ""))).Save();
+                    });
+                }, null);
+                ServerDataTests.LogIn(run);
+                run.Do("wait 2");
+
+                PopUpAdsUI ui = UIManager.Instance.GetUI("PopUpAdsUI") as PopUpAdsUI;
+                Assert.NotNull(ui);
+                Assert.False(ui.GotoButton.activeSelf);
+            }
+        }
     }
 }
