@@ -225,7 +225,7 @@ public class MainLeftTopUI : BaseUI
 
     /// <summary>
     /// Finds the first VIP tier whose NeedPoint is above the player's points, and divides the
-    /// points gained since the previous tier by that tier's own NeedPoint.
+    /// points gained since the previous tier by the points between the two tiers.
     /// </summary>
     public float GetcurrVipProgress(uint vipPoint)
     {
@@ -236,7 +236,7 @@ public class MainLeftTopUI : BaseUI
             if (JsonManager.Instance.vipConfigure[i].NeedPoint > (long)vipPoint)
             {
                 num = vipPoint - (uint)JsonManager.Instance.vipConfigure[i - 1].NeedPoint;
-                v = (uint)JsonManager.Instance.vipConfigure[i].NeedPoint;
+                v = (uint)JsonManager.Instance.vipConfigure[i].NeedPoint - (uint)JsonManager.Instance.vipConfigure[i - 1].NeedPoint;
                 break;
             }
         }
