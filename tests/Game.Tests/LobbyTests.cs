@@ -258,6 +258,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheVipScreenShowsTheProgressWithinTheTier()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // 30 VIP points: 20 past the tier at 10, of the 40 up to the tier at 50.
+                ServerDataTests.Profile(run, Guest, new DatabaseObject().Set("NickName", "Guest").Set("Level", 1).Set("Vip", 30));
+                LogIn(run);
+                run.Do("press MainLeftTopUI.OnPressVIPHandler", "wait 2");
+                Assert.Equal("20/40", (UIManager.Instance.GetUI("PopUpVIPUI") as PopUpVIPUI).nowExp.text);
+            }
+        }
+
+        [Fact]
         public void TheFreeCoinsScreenShowsTheCoinsEarnedSinceTheLastClaim()
         {
             using (GameRun run = new GameRun())
