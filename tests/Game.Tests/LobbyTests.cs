@@ -271,6 +271,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFreeCoinsCountdownRunsInItsLastHour()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // Free coins taken seven and a half hours ago: half an hour to the next.
+                ServerKeeps(run, "PlayerCoinsAssets", Guest, new DatabaseObject().Set("Coins", 1000L).Set("Cash", 0)
+                    .Set("Box", 0).Set("Score", 0).Set("SevenSignCount", 0).Set("FreeTime", DateTime.Now.AddHours(-7.5)));
+                LogIn(run);
+                Assert.StartsWith("00:29:", (UIManager.Instance.GetUI("MainLeftTopUI") as MainLeftTopUI).FreeCoinsTimer.text);
+            }
+        }
+
+        [Fact]
         public void TheFreeCoinsScreenShowsTheCoinsEarnedSinceTheLastClaim()
         {
             using (GameRun run = new GameRun())
