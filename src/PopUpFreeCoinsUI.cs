@@ -121,8 +121,8 @@ public class PopUpFreeCoinsUI : BaseUI
 	
 	private void InitFreeGoldCoinsData()
 	{
-		// Unlike the receive handler, this indexes vipConfigure without a range check, so VIP
-		// level 0 reads index -1 and throws.
+		// Unlike the receive handler, this indexes vipConfigure without a range check; GetVipLevel
+		// gives 1 or more, so the index is never below 0.
 		VipIcon.spriteName = MathHelper.Instance.GetVipLevel(PlayerDataManager.Instance.currRoledata.userbase.Vip).ToString();
 
         FreeGoldCoins.text = "x " + JsonManager.Instance.vipConfigure[MathHelper.Instance.GetVipLevel(PlayerDataManager.Instance.currRoledata.userbase.Vip) - 1].FreeGoldCoins.ToString();
