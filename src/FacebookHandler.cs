@@ -367,16 +367,16 @@ public class FacebookHandler : MonoBehaviour
             // The list is cut out of the raw text by its last '[' and last ']', so a nested array
             // inside the last element would shift the slice; a missing bracket or a '[' at index 0
             // ends the load with an empty list.
-            int num = result.RawResult.ToString().LastIndexOf("[");
-            int num2 = result.RawResult.ToString().LastIndexOf("]");
-            if (num <= 0 || num2 <= 0 || num2 <= num)
+            int start = result.RawResult.ToString().LastIndexOf("[");
+            int end = result.RawResult.ToString().LastIndexOf("]");
+            if (start <= 0 || end <= 0 || end <= start)
             {
                 this.MarkInvitable = true;
                 this.InvitableFriends = new List<FacebookFriend2>();
                 return;
             }
             Debug.Log(result.RawResult.ToString());
-            string text = result.RawResult.ToString().Substring(num, num2 - num + 1);
+            string text = result.RawResult.ToString().Substring(start, end - start + 1);
             // A slice holding no '{' means the array had no objects, so the list stays empty while
             // MarkInvitable is still raised for the waiting UI.
             if (!text.Contains("{"))
@@ -471,8 +471,8 @@ public class FacebookHandler : MonoBehaviour
             // The same last-bracket slicing as the invitable call, but without the bounds check,
             // so a reply with no brackets makes Substring throw inside the callback.
             int startIndex = result.RawResult.ToString().LastIndexOf("[");
-            int num = result.RawResult.ToString().LastIndexOf("]");
-            string raw = result.RawResult.ToString().Substring(startIndex, num - startIndex + 1);
+            int endIndex = result.RawResult.ToString().LastIndexOf("]");
+            string raw = result.RawResult.ToString().Substring(startIndex, endIndex - startIndex + 1);
             this.FacebookFriendMsgList = JsonManager.Instance.getJsonArray<FacebookFriendMsg>(raw);
             this.IInviteAndTheyComenumber = this.IInviteAndTheyCome();
             this.InviteMeNumeber = this.InviteMe();
@@ -630,9 +630,9 @@ public class FacebookHandler : MonoBehaviour
         if (string.IsNullOrEmpty(result.Error) && !result.Cancelled)
         {
             this.GameFriendsList.Clear();
-            int num = result.RawResult.ToString().LastIndexOf("[");
-            int num2 = result.RawResult.ToString().LastIndexOf("]");
-            string text = result.RawResult.ToString().Substring(num, num2 - num + 1);
+            int start = result.RawResult.ToString().LastIndexOf("[");
+            int end = result.RawResult.ToString().LastIndexOf("]");
+            string text = result.RawResult.ToString().Substring(start, end - start + 1);
             // An empty friends array sets the completion flags at once, so code waiting on allMark
             // or MarkLoadNextTotalWinning does not wait for loads that never start.
             if (!text.Contains("{"))
