@@ -109,13 +109,8 @@ namespace Game.Tests
             {
                 // A player of level 10, and the server's one ad opens no screen.
                 ServerDataTests.Profile(run, Me, new DatabaseObject().Set("NickName", "Guest").Set("Level", 10).Set("Exp", 5000L));
-                PlayerIO.Connect("server", "server", delegate (Client server)
-                {
-                    server.BigDB.Load("Ads", "current", delegate (DatabaseObject ads)
-                    {
-                        ads.Set("List", new DatabaseArray().Add(new DatabaseObject().Set("ImageUrl", "https://ads.example/news.png").Set("OpenUI", ""))).Save();
-                    });
-                }, null);
+                LobbyTests.ServerKeeps(run, "Ads", "current", new DatabaseObject().Set("List",
+                    new DatabaseArray().Add(new DatabaseObject().Set("ImageUrl", "https://ads.example/news.png").Set("OpenUI", ""))));
                 ServerDataTests.LogIn(run);
                 run.Do("wait 2");
 
