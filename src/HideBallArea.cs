@@ -12,7 +12,6 @@ public class HideBallArea : MonoBehaviour
     private TweenPosition tp;
 
     private int index;
-    private int currentIndex;
     private List<_28BallUnit> hideBall = new List<_28BallUnit>();
     private List<Transform> point = new List<Transform>();
     private List<ClientMap> client = new List<ClientMap>();
@@ -63,11 +62,6 @@ public class HideBallArea : MonoBehaviour
         point.Add(hideBallPos);
         this.client.Add(client);
         index++;
-    }
-
-    int GetIndex()
-    {
-        return currentIndex++;
     }
 
     public void SendHideBall(bool useAnimate = true)
@@ -134,7 +128,7 @@ public class HideBallArea : MonoBehaviour
         tp.onFinished.Clear();
         pubTW.onFinished.Clear();
         // The handler runs once the tween has finished reversing. It resets every ball to id 0,
-        // puts it back at its start, and rewinds the id counter used by GetIndex.
+        // puts it back at its start.
         EventDelegate.Add(tp.onFinished, () =>
         {
             foreach (var ball in hideBall)
@@ -142,7 +136,6 @@ public class HideBallArea : MonoBehaviour
                 ball.ChangeID(0);
                 ball.ResetPosition();
                 ball.transform.localPosition = Vector3.zero;
-                currentIndex = 0;
             }
         });
 
