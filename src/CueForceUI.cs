@@ -242,11 +242,10 @@ public class CueForceUI : BaseUI
 	{
 		if (CheckWidth())
 		{
-			// The touch rect is computed before the layout moves the transform, so on wide screens
-			// it uses the scene position.
+			base.transform.localPosition = new Vector3(50f, base.transform.localPosition.y, -50f);
+			// The touch rect is taken after the move, so it lies where the bar is shown.
 			leftBottom = new Vector2(base.transform.localPosition.x - Collider.size.x / 2f, base.transform.localPosition.y - Collider.size.y / 2f);
 			RightTop = new Vector2(base.transform.localPosition.x + Collider.size.x / 2f, base.transform.localPosition.y + Collider.size.y / 2f);
-			base.transform.localPosition = new Vector3(50f, base.transform.localPosition.y, -50f);
 			PauseObj.transform.localPosition = new Vector3(Collider.size.x / 2f + 50f, 0f, 0f);
 			CueForceTweenPos.from = base.transform.localPosition;
 			CueForceTweenPos.to = new Vector3(-100f, base.transform.localPosition.y, base.transform.localPosition.z);

@@ -108,6 +108,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnAWideScreenAPullOfThePowerBarWhereItStandsShoots()
+        {
+            int width = Screen.width;
+            Screen.width = 1600;
+            try
+            {
+                using (GameRun run = new GameRun())
+                {
+                    TableController table = StartOffline8Ball(run);
+                    Vector3 white = table.CueBall.PhysicsPosition;
+                    // The wide layout stands the bar upright at x 50: a pull down along it.
+                    run.Do("drag 70 200 70 40", "wait 1");
+                    Assert.NotEqual(white, table.CueBall.PhysicsPosition);
+                }
+            }
+            finally
+            {
+                Screen.width = width;
+            }
+        }
+
+        [Fact]
         public void GivingUpAnOfflineSnookerMatchLosesIt()
         {
             using (GameRun run = new GameRun())
