@@ -170,8 +170,8 @@ public class MainLeftBottomUI : BaseUI
         UIManager.Instance.CreateUI("PopUpActivityUI", UIManager.Instance.Center,false);
 
         
-        // Only the first listed activity that is in the map and has type 0 gets an item, and the
-        // loading screen is hidden only in that case.
+        // Only the first listed activity that is in the map and has type 0 gets an item; the
+        // loading screen is hidden either way.
         for (int i = 0; i < ActivityManager.Instance.ActivitiesList.list.Count; i++)
         {
             if (ActivityManager.Instance.map.ContainsKey(ActivityManager.Instance.ActivitiesList.list[i]) )
@@ -183,11 +183,11 @@ public class MainLeftBottomUI : BaseUI
                 {
                     (UIManager.Instance.GetUI("PopUpActivityUI") as PopUpActivityUI).CreateActivityItem(item.id);
 
-                    UIManager.Instance.Hide("Loading");
                     break;
                 }
             }
         }
+        UIManager.Instance.Hide("Loading");
     }
 
     //Pop up the reward menu

@@ -97,6 +97,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheActivitiesOpenFromUnderTheLoadingScreenWhenNoSignInIsListed()
+        {
+            using (GameRun run = new GameRun())
+            {
+                // The count activity alone.
+                ServerKeeps(run, "Activities", "current", new DatabaseObject().Set("List", Array(Activities().GetArray("List").GetObject(1))));
+                LogIn(run);
+                run.Do("press MainLeftBottomUI.OnPressActivityPanel", "wait 2");
+                Assert.True(UIManager.Instance.ContainsUI("PopUpActivityUI"));
+                Assert.False(UIManager.Instance.GetUI("Loading").gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
         public void TheShopOpensWhenNoGiftPackIsOnOffer()
         {
             using (GameRun run = new GameRun())
