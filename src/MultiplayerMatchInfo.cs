@@ -40,12 +40,9 @@ public class MultiplayerMatchInfo : MonoBehaviour
         {
             matchRole1Info.roleLevel.text = matchAssets.playerList[matchRole1Info.index].userbase.Level.ToString();
             role1name = matchAssets.playerList[matchRole1Info.index].userbase.NickName;
-            // role2name is only set in the else branch, so when slot 1 is 0 its label keeps the
-            // serialized value.
-            role2name = matchAssets.playerList[matchRole2Info.index].userbase.NickName;
         }
 
-        
+        role2name = matchAssets.playerList[matchRole2Info.index].userbase.NickName;
         matchRole2Info.roleLevel.text = matchAssets.playerList[matchRole2Info.index].userbase.Level.ToString();
         if (matchRole1Info.roleName != null)
         {
