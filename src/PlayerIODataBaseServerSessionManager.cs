@@ -252,7 +252,7 @@ public class PlayerIODataBaseServerSessionManager : MonoBehaviour
 						{
 							// Only an unfinished AI game is resumed on the server.
 							SendMsg(new ReqPlayWithAIStart(ClientServer.Instance.RoomID, (DataManager.Instance.GameType == GameType.SingleOnlineSnooker)));
-							SendMsg(new ReqReconnectPlayWithAI(((DataManager.Instance.GameType == GameType.SingleOnline8Ball) && ClientServer.Instance.IsAI()) || ((DataManager.Instance.GameType == GameType.SingleOnlineSnooker) && SnookerClientServer.Instance.IsAI())));
+							SendMsg(new ReqReconnectPlayWithAI(((DataManager.Instance.GameType == GameType.SingleOnline8Ball) && ClientServer.Instance.IsAI()) || ((DataManager.Instance.GameType == GameType.SingleOnlineSnooker) && SnookerClientServer.Instance.IsAI()) || ((DataManager.Instance.GameType == GameType.SingleOnLineSidePocket) && SideClientServer.Instance.IsAI())));
 						}
 						NewGameManager.Instance.GamePause = false;
 						handleRoomDisconnectRunning = false;
